@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[AddComponentMenu("NGUI/Interaction/Slider")]
+
+[ExecuteInEditMode]
+public class ChangeValueWhenSliderMove : MonoBehaviour {
+
+    private UISlider uis;
+    public UILabel uil;
+
+
+	// Use this for initialization
+	void Start () {
+        uis = GetComponent<UISlider>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Slider value 0..1 is shown as an integer percentage; 0.456 shows 45.
+        uil.text = ((int)(uis.sliderValue * 100)).ToString();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Kongregate : MonoBehaviour{
+    
+	static bool isKongregate = false;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UnlockInformation : MonoBehaviour 
+{
+	public UILabel unlockInformation;
+	public GameObject unlockMessage;
+	
+	void Awake ()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members. It adds nothing beyond MonoBehaviour.
+/// </summary>
+public class UpgradeSelect : MonoBehaviour {
+	
+	
+	
+}
