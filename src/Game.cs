@@ -1318,6 +1318,53 @@ public class Game : Bs {
 			}
 		}
 	}
+
+	/// <summary>
+	/// Ends a team round: 1 red wins, 0 blue, 2 draw.
+	/// </summary>
+	[RPC]
+	public void Win(int team){
+		if(win){
+			return;
+		}
+		winText.text = team == 1 ? "[b22222]Red[-] Team Wins" : team == 0 ? "[4682b4]Blue[-] Team Wins" : "Draw";
+		EndRound();
+	}
+
+	/// <summary>
+	/// Ends a death match round, won by the tank of that name.
+	/// </summary>
+	[RPC]
+	public void DMWin(string winner){
+		if(win){
+			return;
+		}
+		winText.text = "[F5CD49]" + winner + "[-] Wins";
+		EndRound();
+	}
+
+	/// <summary>
+	/// Shows the result for 5 s and counts the round, then ResetScene starts the next round or,
+	/// at the end of the match, goes back to the menu, which then opens the garage.
+	/// </summary>
+	private void EndRound(){
+		win = true;
+		winText.enabled = true;
+		roundsPlayed++;
+		if((deathMatch || roundsPlayed >= 5) && account != null){
+			account.comingFromGame = true;
+			account.rewardScreen = false;
+		}
+		StartCoroutine(AddMethod(5f, () => {
+			// Offline, the bots' records are freed so that every tank spawns again next round.
+			for(int i = 0; i < botDummys.Count; i++){
+				botDummys[i].spawning = false;
+				botDummys[i].spawnPoint = Vector3.zero;
+				botDummys[i].spectatorCamera = -1;
+			}
+			ResetScene();
+		}));
+	}
 	
 	void OnMasterClientSwitched(PhotonPlayer newMasterClient){
 		if(PhotonNetwork.isMasterClient && deathMatch){
