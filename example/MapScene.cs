@@ -9,6 +9,8 @@
 // so its children are placed in pixels; the buttons sit under "BottomLeft", whose origin is the
 // screen's bottom-left corner (HUDButton and Hud place them in pixels from there). A closed shell of
 // level colliders far around the map (ground, four walls, ceiling) gives every aiming ray a hit.
+// The terrain is 400 x 60 x 400 m with a 65 x 65 heightmap and a 64 x 64 alphamap of five layers
+// (LevelEditor.Bum indexes both by the heightmap's size and paints layer 4).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -24,8 +26,8 @@ public static class MapScene
 	public const float Size = 400f;
 	public const float Height = 60f;
 	public const float BaseHeight = 15f;
-	public const int HeightmapResolution = 129;
-	public const int AlphamapResolution = 128;
+	public const int HeightmapResolution = 65;
+	public const int AlphamapResolution = 64;
 	public const int AlphaLayers = 5;
 
 	const float ScreenW = 1280f, ScreenH = 720f;

@@ -207,7 +207,7 @@ public class Game : Bs {
 		
 		Application.RegisterLogCallback(new Application.LogCallback(LogCallback));
 		
-		Mobile = true;
+		Mobile = base.Mobile;
 		winCheck = true;
 		redTeam = true;
 		

@@ -1,0 +1,66 @@
+// Scene bindings of the main menu that carry an argument. Unity's scene joined these buttons to the
+// scripts' methods with a fixed value (a map name, a game mode, a cell width, a model name); NGUI's
+// UIButtonMessage passes only the button itself, and the first commit holds no script for them, so
+// the example's scene 0 (MenuScene.cs) makes these small bindings. They call the game's own methods
+// and set nothing the game's scripts do not read.
+using UnityEngine;
+
+/// A map button of the level select: hands its map to LevelSelectManager.SetMapName and shows it.
+public class MapButton : MonoBehaviour
+{
+	public LevelSelectManager levelSelect;
+	public string mapName;
+	public UILabel label;
+
+	void OnClick ()
+	{
+		levelSelect.SetMapName (mapName);
+		if (label != null)
+			label.text = mapName;
+	}
+}
+
+/// A game-mode button of the level select: hands its mode to LevelSelectManager (SetGameMode, and
+/// ActivateButton lights its sprite) and to the Account, whose mode a single-player match reads.
+public class GameModeButton : MonoBehaviour
+{
+	public LevelSelectManager levelSelect;
+	public string gameMode;
+	public UILabel label;
+
+	void OnClick ()
+	{
+		levelSelect.SetGameMode (gameMode);
+		levelSelect.ActivateButton (GetComponent<UISlicedSprite> ());
+		Account account = (Account)FindObjectOfType (typeof(Account));
+		if (account != null)
+			account.gameMode = gameMode;
+		if (label != null)
+			label.text = gameMode;
+	}
+}
+
+/// The tank locker's start, run once by the locker screen's InitializeHandler (callAfterInitialize
+/// "Initialize"): LockingManager reads each tank's state, OrganizeTiers lays the row out one cell
+/// apart, and ChangeModel shows the last previewed model (PlayerPrefs "ModelName", as ChangeModel
+/// saves it) or the first tank.
+public class LockerSetup : MonoBehaviour
+{
+	public LockingManager lockingManager;
+	public OrganizeTiers organizeTiers;
+	public ChangeModel changeModel;
+	public float cellWidth = 160f;
+	public string defaultModel = "MKVI";
+	public bool done = false;
+
+	void Initialize ()
+	{
+		if (done)
+			return;
+		done = true;
+		lockingManager.Initialize ();
+		organizeTiers.RePlaceItems_AND_Initialize (cellWidth);
+		changeModel.Initialize ();
+		changeModel.DefaultViewModel (PlayerPrefs.GetString ("ModelName", defaultModel));
+	}
+}
