@@ -53,7 +53,7 @@ public static class Example
 			Host.Frame ();
 			return true;
 		case "click":
-			GameObject clicked = Active (arg);
+			GameObject clicked = Active ((arg + " " + rest).Trim ());
 			if (clicked != null) {
 				clicked.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 				Host.Frame ();

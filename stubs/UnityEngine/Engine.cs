@@ -46,6 +46,8 @@ namespace UnityEngine
 		// ---------------------------------------------------------------- reset
 		internal static void Reset ()
 		{
+			// as when the player quits: every live script is disabled first, so it can let go of static events
+			foreach (MonoBehaviour mb in behaviours.ToArray ()) if (mb.IsLive) Deactivate (mb);
 			foreach (GameObject go in objects.ToArray ()) MarkDestroyed (go);
 			objects.Clear ();
 			behaviours.Clear ();

@@ -11,7 +11,7 @@ namespace UnityEngine
 		// every Debug.Log -> "log: ...", every error/exception -> "error: ..."
 		public static Action<string> Output = Console.WriteLine;
 
-		// Destroys every object (DontDestroyOnLoad ones too, without calling scripts), clears the scene state,
+		// Destroys every object (DontDestroyOnLoad ones too; scripts get only OnDisable, as at quit), clears the scene state,
 		// time, input and PlayerPrefs and reseeds Random. Registered scenes and resources stay.
 		public static void Reset ()
 		{
