@@ -343,6 +343,9 @@ public static class MapScene
 		hud.cameraView = cameraView;
 		hud.sniper = sniper;
 		hud.confirmButton = confirm;
+		// The button N and M scale in edit mode until a touch picks another: the sniper button,
+		// the one movable button the desktop HUD shows.
+		hud.scaleButton = sniper.transform.parent;
 		hud.crossHair = crossHair;
 		hud.crossHairCenter = crossHairCenter;
 		hud.crossHairCircle = crossHairCircle;
@@ -409,6 +412,13 @@ public static class MapScene
 		UiSprite ("ChatOff", icons, 0f, 0f, 48f, "button_chat_off");
 		UiSprite ("ChatGlobal", icons, 100f, 0f, 48f, "button_chat_global");
 		UISlicedSprite team = UiSprite ("ChatTeam", icons, 200f, 0f, 48f, "button_chat_team");
+		// Off, global, team: the strip is dragged onto an icon (ChatIconDrag), and letting go has
+		// the switch read where the strip rests (CheckState).
+		foreach (Transform icon in icons.transform) {
+			Prefabs.Box (icon.gameObject, Vector3.zero, Vector3.one);
+			icon.gameObject.AddComponent<ChatIconDrag> ().strip = icons;
+			Prefabs.Message (icon.gameObject, switchObject, "CheckState");
+		}
 
 		GameObject inputObject = UiObj ("ChatInput", switchObject, 300f, 0f);
 		UIInput input = inputObject.AddComponent<UIInput> ();
@@ -451,7 +461,11 @@ public static class MapScene
 		}
 
 		Prefabs.Message (MenuButton (menuObject, "Resume", "Resume", 0f, -120f), root, "PausePressed");
-		Prefabs.Message (MenuButton (menuObject, "EditHUD", "Edit HUD", 0f, -170f), root, "EnableUIEdit");
+		// Edit HUD closes the menu first (Hud refills the touches that edit mode picks buttons by
+		// only while it is closed), then turns edit mode on.
+		GameObject editHud = MenuButton (menuObject, "EditHUD", "Edit HUD", 0f, -170f);
+		Prefabs.Message (editHud, root, "PausePressed");
+		Prefabs.Message (editHud, root, "EnableUIEdit");
 
 		GameObject options = UiObj ("Options", menuObject, 0f, -230f);
 		Check (options, "MovementStyle", "RotationState", "OnRotationStateToggle", false, -400f);

@@ -463,6 +463,7 @@ public static class MenuScene
 		setup.lockingManager = lockingManager;
 		setup.organizeTiers = organize;
 		setup.changeModel = changeModel;
+		setup.offers = new[] { "T2_Light_Tank", "T2_Medium_Tank" };
 		InitializeHandler init = setupObject.AddComponent<InitializeHandler> ();
 		init.target2 = setupObject;
 		init.callAfterInitialize = "Initialize";
@@ -472,8 +473,9 @@ public static class MenuScene
 
 	/// One locker tank: a button named T<tier>_<Class>_Tank with its LockInformation, a background
 	/// sprite, the class icon (resized to its sprite by LockInformation), its display name and the
-	/// "<name>_Buy" price tag. The tier-1 light and medium tanks are the starting tanks and the tier-2
-	/// ones are offered for sale (their inspector state); every other tank reads its saved state.
+	/// "<name>_Buy" price tag. The tier-1 light and medium tanks are the starting tanks (their
+	/// inspector state); every other tank reads its saved state (LockerSetup first offers the tier-2
+	/// ones for sale, so a purchase saved by LockInformation.BuyTank holds after a reload).
 	static LockInformation LockerTank (GameObject row, int c, int tier, GameObject preview)
 	{
 		string cls = lockerClasses[c];
@@ -502,9 +504,6 @@ public static class MenuScene
 		if (c <= 1 && tier == 1) {
 			li.skipPlayerPrefs = true;
 			li.locked = false;
-		} else if (c <= 1 && tier == 2) {
-			li.skipPlayerPrefs = true;
-			li.buy = true;
 		}
 		return li;
 	}

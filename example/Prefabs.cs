@@ -100,8 +100,8 @@ public static class Prefabs
 		atlas.spriteList.Add (sprite);
 	}
 
-	/// Particle effects: the muzzle flash, the two explosions (each removes itself when its
-	/// particles stop) and the fire on a destroyed tank (it goes with the tank).
+	/// Particle effects: the muzzle flash, the two explosions (one-shot bursts, each removes itself
+	/// when its particles stop) and the fire on a destroyed tank (it loops and goes with the tank).
 	static void Effects ()
 	{
 		fire = Effect ("Fire", false);
@@ -113,9 +113,14 @@ public static class Prefabs
 	static GameObject Effect (string name, bool autoDestroy)
 	{
 		GameObject go = Obj (name, null);
-		go.AddComponent<ParticleSystem> ();
-		if (autoDestroy)
+		ParticleSystem particles = go.AddComponent<ParticleSystem> ();
+		if (autoDestroy) {
+			// A one-shot burst: emits for half a second, its particles live one second.
+			particles.loop = false;
+			particles.duration = 0.5f;
+			particles.startLifetime = 1f;
 			go.AddComponent<AutoDestroy> ();
+		}
 		Host.RegisterResource (name, go);
 		return go;
 	}

@@ -54,6 +54,12 @@ public static class Example
 			return true;
 		case "click":
 			GameObject clicked = Active ((arg + " " + rest).Trim ());
+			// NGUI finds what is clicked through its collider: a disabled one takes no click
+			Collider hit = clicked != null ? clicked.GetComponent<Collider> () : null;
+			if (hit != null && !hit.enabled) {
+				Console.WriteLine ("host: " + clicked.name + " takes no click (its collider is disabled)");
+				clicked = null;
+			}
 			if (clicked != null) {
 				clicked.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
 				Host.Frame ();
@@ -106,14 +112,15 @@ public static class Example
 		return false;
 	}
 
-	/// The text of every label on an active object, "path: text".
+	/// The text of every label on an active object, "path: text" (a disabled label is not drawn).
 	public static string[] Labels ()
 	{
 		UILabel[] labels = (UILabel[])UnityEngine.Object.FindObjectsOfType (typeof(UILabel));
-		string[] lines = new string[labels.Length];
+		System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string> ();
 		for (int i = 0; i < labels.Length; i++)
-			lines[i] = Path (labels[i].transform) + ": " + labels[i].text;
-		return lines;
+			if (labels[i].enabled)
+				lines.Add (Path (labels[i].transform) + ": " + labels[i].text);
+		return lines.ToArray ();
 	}
 
 	public static string Path (Transform t)

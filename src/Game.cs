@@ -1250,8 +1250,9 @@ public class Game : Bs {
 	
 	/// <summary>
 	/// Deathmatch ends when time runs out, or online when only one player is left after 10 s. The
-	/// winner has the most kills, then the fewest deaths, then the latest last kill. With no kills
-	/// at all, index 0 wins unless a later entry has fewer deaths.
+	/// winner has the most kills, then the fewest deaths, then the latest last kill (a kill time is
+	/// the clock's remaining gameEndTimer, so the smallest). With no kills at all, index 0 wins
+	/// unless a later entry has fewer deaths.
 	/// </summary>
 	private void DeathMatchWin(){
 		if((gameEndTimer <= 0 && !win)
@@ -1276,7 +1277,7 @@ public class Game : Bs {
 							index = i;
 						}
 						else if(lobbyPlayers[i].GetDeaths() == currentMaxDeaths){
-							if(lobbyPlayers[i].GetLastKillTime() > lobbyPlayers[index].GetLastKillTime()){
+							if(lobbyPlayers[i].GetLastKillTime() < lobbyPlayers[index].GetLastKillTime()){
 								currentMaxKills = lobbyPlayers[i].GetKills();
 								currentMaxDeaths = lobbyPlayers[i].GetDeaths();
 								index = i;
@@ -1305,7 +1306,7 @@ public class Game : Bs {
 							index = i;
 						}
 						else if(botDummys[i].GetDeaths() == currentMaxDeaths){
-							if(botDummys[i].GetLastKillTime() > botDummys[index].GetLastKillTime()){
+							if(botDummys[i].GetLastKillTime() < botDummys[index].GetLastKillTime()){
 								currentMaxKills = botDummys[i].GetKills();
 								currentMaxDeaths = botDummys[i].GetDeaths();
 								index = i;
@@ -2076,7 +2077,7 @@ public class Game : Bs {
 		capturePointsToWin = false;
 		
 		playerFound = false;
-		playersCount = 0;
+		playersCount = botDummys.Count;
 		win = false;
 		ResetCapturePoints ();
 		winCheck = true;

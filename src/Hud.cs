@@ -1013,10 +1013,10 @@ public class Hud : Bs {
 			}
 			else {
 				if (scaleButton.localScale.x >= 0.25f || scaleButton.localScale.y >= 0.25f) {
-					// On desktop the scale is set from the screen height against the resolution
+					// On desktop the scale grows by the screen height against the resolution
 					// captured at startup, times the pinch difference. Without touches that
-					// difference is 0.
-					scaleButton.localScale = new Vector3(Screen.height / originalResolution.x, Screen.height / originalResolution.y, 1f) * (diff / 100f);
+					// difference is 0, so only N and M below change it.
+					scaleButton.localScale += new Vector3(Screen.height / originalResolution.x, Screen.height / originalResolution.y, 1f) * (diff / 100f);
 				}
 			}
 

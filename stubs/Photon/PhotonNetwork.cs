@@ -19,6 +19,8 @@ public static class PhotonNetwork
 	static PhotonPlayer localPlayer = new PhotonPlayer (true, -1, "");
 	static int lastSceneViewId;
 	static int lastPlayerViewId;
+	/// What PhotonNetwork.Instantiate and InstantiateSceneObject made in the current room.
+	static List<GameObject> instantiated = new List<GameObject> ();
 
 	public static bool isMessageQueueRunning = true;
 	public static int sendRate = 20;
@@ -182,8 +184,14 @@ public static class PhotonNetwork
 		SendCallback ("OnLeftRoom");
 	}
 
+	/// As PUN cleans up on leaving: every networked object made in the room (this client's and the
+	/// room's) is destroyed on this client, also those kept with DontDestroyOnLoad.
 	static void CloseRoom ()
 	{
+		foreach (GameObject go in instantiated)
+			if (go != null)
+				Object.Destroy (go);
+		instantiated.Clear ();
 		currentRoom.SetPlayerCount (0);
 		currentRoom = null;
 		localPlayer.ID = -1;
@@ -257,6 +265,7 @@ public static class PhotonNetwork
 			views [i].viewID = ids [i];
 			views [i].ownerId = ownerId;
 		}
+		instantiated.Add (go);
 		go.SendMessage ("OnPhotonInstantiate", new PhotonMessageInfo (localPlayer, Time.time, views [0]), SendMessageOptions.DontRequireReceiver);
 		return go;
 	}
@@ -331,6 +340,7 @@ public static class PhotonNetwork
 		localPlayer = new PhotonPlayer (true, -1, "");
 		lastSceneViewId = 0;
 		lastPlayerViewId = 0;
+		instantiated.Clear ();
 		isMessageQueueRunning = true;
 		sendRate = 20;
 		sendRateOnSerialize = 10;

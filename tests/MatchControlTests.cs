@@ -1,0 +1,399 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// The single-player match controls (issue 5, jobs 3 to 8): driving and shooting the player's tank
+/// with desktop input, the pause menu's score rows, HUD layout editing, spectating, the radar, and
+/// the terrain and effect scripts. Each match starts from the main menu as a player starts it:
+/// garage, T-70, Play, the mode, Start.
+public class MatchControlTests
+{
+	static Game StartMatch (string mode)
+	{
+		Example.Start (null);
+		foreach (string line in new[] { "click GarageButton", "wait 0.5", "click T-70", "click PlayButton", "wait 0.5",
+			"click Mode_" + mode, "click StartMatchButton", "wait 3" })
+			Example.Command (line);
+		Assert.NotNull (Bs._Player);
+		return Bs._Game;
+	}
+
+	static void Run (params string[] lines)
+	{
+		foreach (string line in lines)
+			Example.Command (line);
+	}
+
+	static T Field<T> (object o, string name)
+	{
+		for (System.Type t = o.GetType (); t != null; t = t.BaseType) {
+			FieldInfo f = t.GetField (name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null)
+				return (T)f.GetValue (o);
+		}
+		throw new MissingMemberException (name);
+	}
+
+	static int PlayerShells ()
+	{
+		return Object.FindObjectsOfType (typeof(Ball)).Count (b => b.name == "PlayerBullet");
+	}
+
+	static string ActiveCamera (Player p)
+	{
+		return p.CamHolder.Cast<Transform> ().Single (t => t.gameObject.activeSelf).name;
+	}
+
+	static Shared Mate (Game game)
+	{
+		return game.players.First (s => s != Bs._Player && s.red == Bs._Player.red && s.alive);
+	}
+
+	/// Puts a tank (held still) with its body centre on the line the player's cannon fires along.
+	static void PutInLineOfFire (Shared target, float distance)
+	{
+		Player p = Bs._Player;
+		Transform cannon = Field<Transform> (p, "cannon");
+		Transform firePoint = Field<Transform> (p, "firePoint");
+		target.rigidbody.isKinematic = true;
+		target.transform.rotation = Quaternion.identity;
+		Vector3 body = Field<Transform> (target, "turret").root.GetComponentsInChildren<Transform> ().First (t => t.name == "body").position;
+		target.transform.position += firePoint.position + cannon.forward * distance - body;
+	}
+
+	// ---- one test a job ----
+
+	[Fact]
+	public void Job3_WsDriveAdTurnTheMouseAimsMouse0FiresAndCCyclesCameras ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Assert.Equal ("T-70(Clone)", p.model.name);
+		Vector3 start = p.transform.position;
+		Run ("hold W", "wait 1", "release W");
+		Assert.True (Vector3.Dot (p.transform.position - start, p.transform.forward) > 3f);
+
+		float yaw = p.transform.eulerAngles.y;
+		Run ("hold A", "wait 0.5", "release A");
+		Assert.True (Mathf.DeltaAngle (yaw, p.transform.eulerAngles.y) < -10f);
+
+		Transform turret = Field<Transform> (p, "turret");
+		float turretYaw = turret.eulerAngles.y;
+		for (int i = 0; i < 6; i++)
+			Run ("mouse 5 0");
+		Run ("wait 0.5");
+		Assert.InRange (Mathf.DeltaAngle (turretYaw, turret.eulerAngles.y), 20f, 40f);
+
+		Run ("wait 3", "press Mouse0");
+		Assert.Equal (1, PlayerShells ());
+		Run ("press C");
+		Assert.Equal ("fps", ActiveCamera (p));
+	}
+
+	[Fact]
+	public void Job4_TabOpensAndClosesThePauseMenuWithNameKillsAndDeathsRows ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Shared mate = Mate (game);
+		mate.Damage (1000f);
+		Run ("wait 0.2", "press Tab");
+		Assert.NotNull (GameObject.Find ("IngameMenu"));
+		string[] labels = Example.Labels ();
+		string row = labels.First (l => l.EndsWith ("/Name: " + mate.name)).Split ('/')[3];
+		Assert.Contains ("HUD/IngameMenu/Scores/" + row + "/Deaths: 1", labels);
+		Assert.Contains ("HUD/IngameMenu/Scores/" + row + "/Kills: 0", labels);
+		Assert.Contains (labels, l => l.EndsWith ("/Name: Player"));
+		Assert.Equal (12, labels.Count (l => l.Contains ("/Name: ") && !l.EndsWith (": ")));
+		Run ("press Tab");
+		Assert.Null (GameObject.Find ("IngameMenu"));
+	}
+
+	[Fact]
+	public void Job5_EditModeNAndMScaleTheButtonConfirmSavesItAndTheNextMatchPutsItThere ()
+	{
+		StartMatch ("TeamBattle");
+		Run ("press Tab", "click EditHUD");
+		Hud hud = Bs._Hud;
+		Assert.True (hud.GetEdit ());
+		Assert.False (hud.GetMenuSystemActive ());
+		Assert.True (GameObject.Find ("confirm") != null);
+		Run ("press N", "press N", "press N", "press M", "click confirm");
+		Assert.False (hud.GetEdit ());
+		Transform sniper = hud.sniper.transform.parent;
+		Assert.Equal (1.02f, sniper.localScale.x, 3);
+		Vector3 saved = sniper.localPosition;
+
+		Run ("load TB_HillSide02");
+		Transform next = Bs._Hud.sniper.transform.parent;
+		Assert.NotSame (sniper, next);
+		Assert.Equal (1.02f, next.localScale.x, 3);
+		Assert.Equal (1.02f, next.localScale.y, 3);
+		Assert.Equal (saved, next.localPosition);
+	}
+
+	[Fact]
+	public void Job6_WhileDeadMouse0WatchesEachLivingTeammateThenTheOverview ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Vector3 overview = game.mainCamera.transform.position;
+		Shared enemy = game.players.First (s => s.red != p.red);
+		enemy.transform.position = p.transform.position + Vector3.right * 30f;
+		p.Damage (1000f);
+		Run ("wait 2.5");
+		Assert.True (Bs._Player == null);
+		Assert.True (game.spectatorModeOn);
+
+		int teammates = game.players.Count (s => s != null && s.alive && s.red == p.red);
+		System.Collections.Generic.List<string> watched = new System.Collections.Generic.List<string> ();
+		for (int i = 0; i < teammates; i++) {
+			Run ("press Mouse0");
+			Bot bot = game.players.OfType<Bot> ().OrderBy (b => Vector3.Distance (game.mainCamera.transform.position, b.turret.position - b.turret.forward * 11.25f + Vector3.up * 1.875f)).First ();
+			Assert.Equal (bot.turret.position - bot.turret.forward * 11.25f + Vector3.up * 1.875f, game.mainCamera.transform.position);
+			Assert.True (bot.red);
+			watched.Add (bot.name);
+		}
+		Assert.Equal (teammates, watched.Distinct ().Count ());
+		Run ("press Mouse0");
+		Assert.Equal (overview, game.mainCamera.transform.position);
+	}
+
+	[Fact]
+	public void Job7_RadarMarksEachTankAroundThePlayerInTeamColoursAndFadesTheDead ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Radar radar = (Radar)Object.FindObjectOfType (typeof(Radar));
+		Run ("wait 2.5");
+		Transform points = radar.transform.GetChild (0);
+		Assert.Equal (12, points.childCount);
+		Shared mate = Mate (game);
+		Radarpoint marker = RadarMarker (radar, mate.name);
+		Assert.Equal ("RadarRedFriend", marker.GetComponent<UISlicedSprite> ().spriteName);
+		Assert.Equal (RadarPosition (mate.transform.position), (Vector2)marker.transform.localPosition);
+
+		mate.Damage (1000f);
+		Run ("wait 1");
+		UISlicedSprite sprite = marker.GetComponent<UISlicedSprite> ();
+		Assert.Equal ("RadarDeath", sprite.spriteName);
+		Assert.InRange (sprite.color.a, 0.01f, 0.99f);
+		Run ("wait 3");
+		Assert.True (marker == null);
+	}
+
+	[Fact]
+	public void Job8_BumDigsAndPaintsEffectsAndPopUpsRemoveThemselvesTracksStep ()
+	{
+		StartMatch ("TeamBattle");
+		LevelEditor editor = (LevelEditor)Object.FindObjectOfType (typeof(LevelEditor));
+		TerrainData td = editor.terrain.terrainData;
+		Vector3 point = new Vector3 (200f, 0f, 200f);
+		float before = editor.terrain.SampleHeight (point);
+		editor.Bum (point);
+		Assert.Equal (before - 2.4f, editor.terrain.SampleHeight (point), 2);
+		float[,,] alpha = td.GetAlphamaps (32, 32, 1, 1);
+		Assert.Equal (0.6f, alpha[0, 0, 4], 3);
+		Assert.Equal (0.4f, alpha[0, 0, 0], 3);
+		Assert.Equal (0f, td.GetAlphamaps (0, 0, 1, 1)[0, 0, 4]);
+
+		GameObject popup = (GameObject)Object.Instantiate (Resources.Load ("ErrorPopup"));
+		GameObject flash = (GameObject)Object.Instantiate (Resources.Load ("MuzzleFlash"));
+		Run ("wait 1.4");
+		Assert.True (flash != null);
+		Run ("wait 0.2");
+		Assert.True (flash == null);
+		Run ("wait 2.3");
+		Assert.True (popup != null);
+		Run ("wait 0.2");
+		Assert.True (popup == null);
+
+		MoveTrack track = Bs._Player.model.GetComponentsInChildren<MoveTrack> ().First (t => t.name == "Lefttrack");
+		Renderer trackRenderer = track.GetComponent<Renderer> ();
+		Run ("hold W", "wait 0.5");
+		Assert.Equal (1, track.GearStatus);
+		Texture shown = trackRenderer.material.mainTexture;
+		int steps = 0;
+		for (int i = 0; i < 10; i++) {
+			Run ("wait 0.1");
+			if (trackRenderer.material.mainTexture != shown)
+				steps++;
+			shown = trackRenderer.material.mainTexture;
+		}
+		Assert.True (steps >= 5);
+		Run ("release W");
+	}
+
+	static Radarpoint RadarMarker (Radar radar, string name)
+	{
+		return ((System.Collections.Generic.Dictionary<string, Radarpoint>)typeof(Radar)
+			.GetField ("radarID", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (radar))[name];
+	}
+
+	/// Where the radar should show a world point: half its distance from the player (the map sprite
+	/// 128 minus half a 16 px marker, over the 120 m range, halved), turned so the camera's forward
+	/// is up.
+	static Vector2 RadarPosition (Vector3 world)
+	{
+		Player p = Bs._Player;
+		Vector3 forward = Field<Camera> (p, "camera").transform.forward;
+		Vector3 rel = Bs.ZeroY (world - p.transform.position);
+		float angle = Bs.AngleSigned (Bs.ZeroY (forward), rel, Vector3.down);
+		float r = rel.magnitude * (120f / 120f) / 2f;
+		return new Vector2 (Mathf.Cos ((angle + 90f) * Mathf.Deg2Rad) * r, Mathf.Sin ((angle + 90f) * Mathf.Deg2Rad) * r);
+	}
+
+	// ---- the rules the jobs rest on ----
+
+	[Fact]
+	public void FireWaitsForTheReloadAndTheCrosshairAndReloadIndicatorFollowIt ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Hud hud = Bs._Hud;
+		Run ("wait 3");
+		Assert.Equal (Color.green, hud.crossHairCenter.color);
+		Assert.Equal (0.001f, hud.reloadIndicator.material.GetFloat ("_Cutoff"), 3);
+		Run ("press Mouse0");
+		Assert.Equal (1, PlayerShells ());
+		float shot = p.lastTimeShoot;
+		Run ("wait 0.1");
+		Assert.Equal (Color.gray * 0.5f, hud.crossHairCenter.color);
+		Assert.True (hud.reloadIndicator.material.GetFloat ("_Cutoff") > 0.9f);
+
+		Run ("press Mouse0", "wait 1", "press Mouse0");
+		Assert.Equal (shot, p.lastTimeShoot);
+		Assert.InRange (hud.reloadIndicator.material.GetFloat ("_Cutoff"), 0.4f, 0.7f);
+
+		Run ("wait 2", "press Mouse0");
+		Assert.True (p.lastTimeShoot > shot + p.fireRate);
+		Assert.Equal (Color.gray * 0.5f, hud.crossHairCenter.color);
+	}
+
+	[Fact]
+	public void CAndZCycleFirstPersonAndThirdPersonAndNeverTheSniperView ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Assert.Equal ("third", ActiveCamera (p));
+		string[] seen = new string[6];
+		for (int i = 0; i < seen.Length; i++) {
+			Run (i % 2 == 0 ? "press C" : "press Z");
+			seen[i] = ActiveCamera (p);
+		}
+		Assert.Equal (new[] { "fps", "third", "fps", "third", "fps", "third" }, seen);
+	}
+
+	[Fact]
+	public void WDrivesOnlyWhileTheTankRestsOnTheGround ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		p.transform.position += Vector3.up * 60f;
+		Run ("hold W", "wait 0.5");
+		Assert.True (Bs.ZeroY (p.rigidbody.velocity).magnitude < 0.5f);
+		Run ("wait 4");
+		Assert.True (Vector3.Dot (p.rigidbody.velocity, p.transform.forward) > 3f);
+		Run ("release W");
+	}
+
+	[Fact]
+	public void TheTankUnderTheCrosshairIsSpottedAndNamedThenTheTagFades ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Hud hud = Bs._Hud;
+		Shared enemy = game.players.First (s => s.red != p.red);
+		Camera camera = Field<Camera> (p, "camera");
+		Ray aim = camera.ViewportPointToRay (camera.ScreenToViewportPoint (hud.uiCamera.WorldToScreenPoint (hud.crossHairCenter.transform.parent.position)));
+		enemy.rigidbody.isKinematic = true;
+		Vector3 body = enemy.transform.GetComponentsInChildren<Transform> ().First (t => t.name == "body").position;
+		enemy.transform.position += aim.GetPoint (40f) - body;
+		Run ("wait 0.1");
+		Assert.True (enemy.spotted);
+		Assert.Equal (enemy.name, hud.nameTag.text);
+		Assert.Equal ("Medium Tank: Panzer IV", hud.tankInfo.text);
+		Assert.Equal (new Color (70f / 255f, 130f / 255f, 180f / 255f, 1f), hud.nameTag.color);
+		Assert.Equal (Color.red, hud.crossHairCenter.color);
+
+		enemy.transform.position += Vector3.up * 50f;
+		Run ("wait 1.2");
+		Assert.False (enemy.spotted);
+		Run ("wait 0.5");
+		Assert.InRange (hud.nameTag.color.a, 0.01f, 0.8f);
+	}
+
+	[Fact]
+	public void AShellFromThePlayerShowsDamageOverTheHitBotAndAHitShowsAnIndicatorTowardsTheShooter ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Shared enemy = game.players.First (s => s.red != p.red);
+		PutInLineOfFire (enemy, 15f);
+		float life = enemy.life;
+		Run ("wait 3", "press Mouse0", "wait 1");
+		HitText hitText = enemy.GetComponentInChildren<HitText> ();
+		Assert.NotNull (hitText);
+		Assert.Equal ("[ffff00]" + (int)p.damage + "[-]", hitText.hitText.text);
+		Assert.Equal (life - p.damage, enemy.life, 3);
+		Assert.Equal ("Player", enemy.shooterID);
+
+		// A shooter to the right of the camera's view puts the cone on the right of the crosshair,
+		// one straight ahead above it.
+		Transform camera = Field<Camera> (p, "camera").transform;
+		enemy.transform.position = p.transform.position + Bs.ZeroY (camera.right).normalized * 40f;
+		p.SetShooterID (enemy.botName, enemy.tankName);
+		HitIndicator right = Object.FindObjectsOfType (typeof(HitIndicator)).Cast<HitIndicator> ().Single ();
+		Assert.Equal (128f, right.transform.localPosition.x, 0);
+		Assert.Equal (0f, right.transform.localPosition.y, 0);
+		enemy.transform.position = p.transform.position + Bs.ZeroY (camera.forward).normalized * 40f;
+		Run ("wait 0.1");
+		Assert.Equal (0f, right.transform.localPosition.x, 0);
+		Assert.Equal (128f, right.transform.localPosition.y, 0);
+		Run ("wait 2");
+		Assert.True (right == null);
+	}
+
+	[Fact]
+	public void RadarHidesTanksOutOfRangeAndEnemiesUntilSpotted ()
+	{
+		Game game = StartMatch ("TeamBattle");
+		Radar radar = (Radar)Object.FindObjectOfType (typeof(Radar));
+		Player p = Bs._Player;
+		Shared enemy = game.players.First (s => s.red != p.red);
+		enemy.rigidbody.isKinematic = true;
+		enemy.transform.position = p.transform.position + Vector3.forward * 200f;
+		Run ("wait 0.1");
+		Radarpoint marker = RadarMarker (radar, enemy.name);
+		Assert.False (marker.gameObject.activeSelf);
+
+		enemy.transform.position = p.transform.position + Vector3.right * 60f;
+		Run ("wait 0.1");
+		Assert.False (marker.gameObject.activeSelf);
+		enemy.spotted = true;
+		Run ("wait 0.1", "wait 0.1");
+		Assert.True (marker.gameObject.activeSelf);
+		Assert.Equal ("RadarBlueEnemy", marker.GetComponent<UISlicedSprite> ().spriteName);
+		Assert.Equal (RadarPosition (enemy.transform.position), (Vector2)marker.transform.localPosition);
+	}
+
+	[Fact]
+	public void ConfirmSavesEveryMovedButtonButNotConfirmOrPauseAndHudButtonRestoresThem ()
+	{
+		StartMatch ("TeamBattle");
+		Run ("press Tab", "click EditHUD");
+		Hud hud = Bs._Hud;
+		Transform radar = ((Radar)Object.FindObjectOfType (typeof(Radar))).transform;
+		Transform cameraView = hud.cameraView.transform.parent;
+		Transform pause = hud.pauseButton.transform.parent;
+		radar.localPosition = new Vector3 (900f, 500f, 0f);
+		cameraView.localPosition = new Vector3 (700f, 300f, 0f);
+		pause.localPosition = new Vector3 (500f, 500f, 0f);
+		Run ("click confirm");
+
+		Run ("load TB_HillSide02");
+		hud = Bs._Hud;
+		Assert.Equal (new Vector3 (900f, 500f, 0f), ((Radar)Object.FindObjectOfType (typeof(Radar))).transform.localPosition);
+		Assert.Equal (new Vector3 (700f, 300f, 0f), hud.cameraView.transform.parent.localPosition);
+		Assert.Equal (new Vector3 (40f, 680f, 0f), hud.pauseButton.transform.parent.localPosition);
+	}
+}
