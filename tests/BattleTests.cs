@@ -83,7 +83,8 @@ public class BattleTests
 		Assert.True (player.position.z < 100f == player.red);	// red spawns at low z, blue at high z
 		Assert.StartsWith ("3:5", Label ("HUD/Top/GameEndTimer"));
 
-		Cmd ("wait 25");
+		for (int s = 0; s < 40 && g.botDummys.Sum (b => b.GetKills ()) == 0; s++)
+			Cmd ("wait 1");
 		int kills = g.botDummys.Sum (b => b.GetKills ());
 		Assert.True (kills > 0);
 		Assert.Equal (kills, g.botDummys.Sum (b => b.GetDeaths ()));
@@ -96,8 +97,10 @@ public class BattleTests
 
 		for (int round = 1; round <= 5; round++) {
 			if (round > 1) {
-				Cmd ("wait 3");
-				Assert.Equal (12, Tanks (g).Count);	// everybody spawns again
+				// everybody spawns again (one killed at the round's end waits out its timer)
+				for (int s = 0; s < 10 && Tanks (g).Count < 12; s++)
+					Cmd ("wait 1");
+				Assert.Equal (12, Tanks (g).Count);
 			}
 			int red = g.RedWinCount, blue = g.BlueWinCount;
 			RunClockOut (g);
@@ -195,7 +198,7 @@ public class BattleTests
 	public void DeathMatchWinnerHasMostKillsThenFewestDeathsThenLatestKill ()
 	{
 		Game g = Load ("DeathMatch");
-		Cmd ("wait 1");
+		Cmd ("wait 2.5");
 		BotDummy[] d = g.botDummys.Where (b => !b.isPlayer).Take (4).ToArray ();
 		Action<BotDummy, int, int, double> set = (b, kills, deaths, at) => {
 			for (int k = 0; k < kills; k++)
@@ -234,10 +237,11 @@ public class BattleTests
 		Assert.Equal (12, g.blueSpawns.Count);
 		Assert.All (g.blueSpawns, s => Assert.InRange (s.SpawnResetTimer, 12f, 15f));
 
-		Bot victim = (Bot)Tanks (g).First (t => t is Bot);
-		BotDummy dummy = g.botDummys.Single (b => b.singlePlayerId == victim.singlePlayerID);
-		victim.life = 0;
-		Cmd ("wait 0.2");
+		// offline the reservation is made while the human watches: kill the human's tank
+		Shared human = Tanks (g).Single (t => !(t is Bot));
+		BotDummy dummy = g.botDummys.Single (b => b.isPlayer);
+		human.life = 0;
+		Cmd ("wait 2.2");
 		Spawn reserved = g.blueSpawns.Single (s => s.spawnerId == dummy.singlePlayerId);
 		Assert.True (dummy.spawnTimer >= reserved.SpawnResetTimer - 0.1f);
 

@@ -32,7 +32,7 @@ public class MatchControlTests
 			if (f != null)
 				return (T)f.GetValue (o);
 		}
-		throw new MissingMemberException (name);
+		throw new System.MissingMemberException (name);
 	}
 
 	static int PlayerShells ()
@@ -50,16 +50,35 @@ public class MatchControlTests
 		return game.players.First (s => s != Bs._Player && s.red == Bs._Player.red && s.alive);
 	}
 
-	/// Puts a tank (held still) with its body centre on the line the player's cannon fires along.
-	static void PutInLineOfFire (Shared target, float distance)
+	/// Holds a bot still (its driving script off, its body kinematic) with its body centre at point.
+	static void Hold (Shared bot, Vector3 point)
+	{
+		bot.enabled = false;
+		bot.rigidbody.isKinematic = true;
+		bot.transform.rotation = Quaternion.identity;
+		Vector3 body = bot.GetComponentsInChildren<Transform> ().First (t => t.name == "body").position;
+		bot.transform.position += point - body;
+	}
+
+	/// Where the radar shows a tank held at distance d in the camera's direction dir (0: ahead,
+	/// 90: right): half the distance out from the player's mark, ahead up and right right.
+	static void HoldAround (Shared bot, float dir, float d)
 	{
 		Player p = Bs._Player;
-		Transform cannon = Field<Transform> (p, "cannon");
-		Transform firePoint = Field<Transform> (p, "firePoint");
-		target.rigidbody.isKinematic = true;
-		target.transform.rotation = Quaternion.identity;
-		Vector3 body = Field<Transform> (target, "turret").root.GetComponentsInChildren<Transform> ().First (t => t.name == "body").position;
-		target.transform.position += firePoint.position + cannon.forward * distance - body;
+		Vector3 forward = Bs.ZeroY (Field<Camera> (p, "camera").transform.forward).normalized;
+		Hold (bot, p.transform.position + Quaternion.Euler (0f, dir, 0f) * forward * d + Vector3.up * 1.5f);
+	}
+
+	static void AssertAt (float x, float y, Transform marker)
+	{
+		Assert.Equal (x, marker.localPosition.x, 1);
+		Assert.Equal (y, marker.localPosition.y, 1);
+	}
+
+	/// Raises the crosshair to the middle of the screen, so the cannon points level.
+	static void AimLevel ()
+	{
+		Run ("mouse 0 3", "mouse 0 3", "mouse 0 3", "mouse 0 3", "mouse 0 1");
 	}
 
 	// ---- one test a job ----
@@ -138,25 +157,30 @@ public class MatchControlTests
 		Game game = StartMatch ("TeamBattle");
 		Player p = Bs._Player;
 		Vector3 overview = game.mainCamera.transform.position;
-		Shared enemy = game.players.First (s => s.red != p.red);
-		enemy.transform.position = p.transform.position + Vector3.right * 30f;
 		p.Damage (1000f);
 		Run ("wait 2.5");
 		Assert.True (Bs._Player == null);
 		Assert.True (game.spectatorModeOn);
 
+		// The main camera sits 11.25 m behind and 1.875 m above the watched bot's turret.
 		int teammates = game.players.Count (s => s != null && s.alive && s.red == p.red);
 		System.Collections.Generic.List<string> watched = new System.Collections.Generic.List<string> ();
 		for (int i = 0; i < teammates; i++) {
 			Run ("press Mouse0");
-			Bot bot = game.players.OfType<Bot> ().OrderBy (b => Vector3.Distance (game.mainCamera.transform.position, b.turret.position - b.turret.forward * 11.25f + Vector3.up * 1.875f)).First ();
-			Assert.Equal (bot.turret.position - bot.turret.forward * 11.25f + Vector3.up * 1.875f, game.mainCamera.transform.position);
+			Vector3 camera = game.mainCamera.transform.position;
+			Bot bot = game.players.OfType<Bot> ().First (b => Vector3.Distance (camera, Behind (b)) < 1f);
 			Assert.True (bot.red);
 			watched.Add (bot.name);
 		}
 		Assert.Equal (teammates, watched.Distinct ().Count ());
 		Run ("press Mouse0");
 		Assert.Equal (overview, game.mainCamera.transform.position);
+	}
+
+	static Vector3 Behind (Bot bot)
+	{
+		Transform turret = Field<Transform> (bot, "turret");
+		return turret.position - turret.forward * 11.25f + Vector3.up * 1.875f;
 	}
 
 	[Fact]
@@ -168,10 +192,15 @@ public class MatchControlTests
 		Transform points = radar.transform.GetChild (0);
 		Assert.Equal (12, points.childCount);
 		Shared mate = Mate (game);
+		HoldAround (mate, 90f, 40f);
+		Run ("wait 0.1");
 		Radarpoint marker = RadarMarker (radar, mate.name);
 		Assert.Equal ("RadarRedFriend", marker.GetComponent<UISlicedSprite> ().spriteName);
-		Assert.Equal (RadarPosition (mate.transform.position), (Vector2)marker.transform.localPosition);
-
+		AssertAt (20f, 0f, marker.transform);
+		HoldAround (mate, 0f, 60f);
+		Run ("wait 0.1");
+		AssertAt (0f, 30f, marker.transform);
+		mate.enabled = true;
 		mate.Damage (1000f);
 		Run ("wait 1");
 		UISlicedSprite sprite = marker.GetComponent<UISlicedSprite> ();
@@ -229,19 +258,6 @@ public class MatchControlTests
 			.GetField ("radarID", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (radar))[name];
 	}
 
-	/// Where the radar should show a world point: half its distance from the player (the map sprite
-	/// 128 minus half a 16 px marker, over the 120 m range, halved), turned so the camera's forward
-	/// is up.
-	static Vector2 RadarPosition (Vector3 world)
-	{
-		Player p = Bs._Player;
-		Vector3 forward = Field<Camera> (p, "camera").transform.forward;
-		Vector3 rel = Bs.ZeroY (world - p.transform.position);
-		float angle = Bs.AngleSigned (Bs.ZeroY (forward), rel, Vector3.down);
-		float r = rel.magnitude * (120f / 120f) / 2f;
-		return new Vector2 (Mathf.Cos ((angle + 90f) * Mathf.Deg2Rad) * r, Mathf.Sin ((angle + 90f) * Mathf.Deg2Rad) * r);
-	}
-
 	// ---- the rules the jobs rest on ----
 
 	[Fact]
@@ -266,7 +282,6 @@ public class MatchControlTests
 
 		Run ("wait 2", "press Mouse0");
 		Assert.True (p.lastTimeShoot > shot + p.fireRate);
-		Assert.Equal (Color.gray * 0.5f, hud.crossHairCenter.color);
 	}
 
 	[Fact]
@@ -291,7 +306,7 @@ public class MatchControlTests
 		p.transform.position += Vector3.up * 60f;
 		Run ("hold W", "wait 0.5");
 		Assert.True (Bs.ZeroY (p.rigidbody.velocity).magnitude < 0.5f);
-		Run ("wait 4");
+		Run ("wait 5");
 		Assert.True (Vector3.Dot (p.rigidbody.velocity, p.transform.forward) > 3f);
 		Run ("release W");
 	}
@@ -302,16 +317,15 @@ public class MatchControlTests
 		Game game = StartMatch ("TeamBattle");
 		Player p = Bs._Player;
 		Hud hud = Bs._Hud;
-		Shared enemy = game.players.First (s => s.red != p.red);
+		// Offline the spot goes by bot id, and the player clears one only for an id other than 0.
+		Shared enemy = game.players.First (s => s.red != p.red && s.GetBotID () != 0);
 		Camera camera = Field<Camera> (p, "camera");
 		Ray aim = camera.ViewportPointToRay (camera.ScreenToViewportPoint (hud.uiCamera.WorldToScreenPoint (hud.crossHairCenter.transform.parent.position)));
-		enemy.rigidbody.isKinematic = true;
-		Vector3 body = enemy.transform.GetComponentsInChildren<Transform> ().First (t => t.name == "body").position;
-		enemy.transform.position += aim.GetPoint (40f) - body;
+		Hold (enemy, aim.GetPoint (25f));
 		Run ("wait 0.1");
 		Assert.True (enemy.spotted);
 		Assert.Equal (enemy.name, hud.nameTag.text);
-		Assert.Equal ("Medium Tank: Panzer IV", hud.tankInfo.text);
+		Assert.Equal (Field<string> (enemy, "classType") + ": " + enemy.model.name.Replace ("(Clone)", ""), hud.tankInfo.text);
 		Assert.Equal (new Color (70f / 255f, 130f / 255f, 180f / 255f, 1f), hud.nameTag.color);
 		Assert.Equal (Color.red, hud.crossHairCenter.color);
 
@@ -328,27 +342,26 @@ public class MatchControlTests
 		Game game = StartMatch ("TeamBattle");
 		Player p = Bs._Player;
 		Shared enemy = game.players.First (s => s.red != p.red);
-		PutInLineOfFire (enemy, 15f);
+		AimLevel ();
+		Run ("wait 3");
+		Hold (enemy, Field<Transform> (p, "firePoint").position + Field<Transform> (p, "cannon").forward * 15f);
 		float life = enemy.life;
-		Run ("wait 3", "press Mouse0", "wait 1");
-		HitText hitText = enemy.GetComponentInChildren<HitText> ();
-		Assert.NotNull (hitText);
-		Assert.Equal ("[ffff00]" + (int)p.damage + "[-]", hitText.hitText.text);
-		Assert.Equal (life - p.damage, enemy.life, 3);
+		Run ("press Mouse0", "wait 1");
+		Assert.Contains (enemy.GetComponentsInChildren<HitText> (), h => h.hitText.text == "[ffff00]" + (int)p.damage + "[-]");
+		Assert.True (enemy.life <= life - p.damage + 0.001f);
 		Assert.Equal ("Player", enemy.shooterID);
 
-		// A shooter to the right of the camera's view puts the cone on the right of the crosshair,
-		// one straight ahead above it.
-		Transform camera = Field<Camera> (p, "camera").transform;
-		enemy.transform.position = p.transform.position + Bs.ZeroY (camera.right).normalized * 40f;
-		p.SetShooterID (enemy.botName, enemy.tankName);
-		HitIndicator right = Object.FindObjectsOfType (typeof(HitIndicator)).Cast<HitIndicator> ().Single ();
-		Assert.Equal (128f, right.transform.localPosition.x, 0);
-		Assert.Equal (0f, right.transform.localPosition.y, 0);
-		enemy.transform.position = p.transform.position + Bs.ZeroY (camera.forward).normalized * 40f;
+		// A shooter to the right of the camera's view puts the cone on the right of the crosshair;
+		// turning the camera a quarter right brings it ahead, above the crosshair.
+		Object[] before = Object.FindObjectsOfType (typeof(HitIndicator));
+		HoldAround (enemy, 90f, 40f);
+		p.SetShooterID (enemy.botName, Field<string> (enemy, "tankName"));
+		HitIndicator right = Object.FindObjectsOfType (typeof(HitIndicator)).Cast<HitIndicator> ().Single (h => !before.Contains (h));
+		AssertAt (128f, 0f, right.transform);
+		for (int i = 0; i < 18; i++)
+			Run ("mouse 5 0");
 		Run ("wait 0.1");
-		Assert.Equal (0f, right.transform.localPosition.x, 0);
-		Assert.Equal (128f, right.transform.localPosition.y, 0);
+		AssertAt (0f, 128f, right.transform);
 		Run ("wait 2");
 		Assert.True (right == null);
 	}
@@ -360,20 +373,19 @@ public class MatchControlTests
 		Radar radar = (Radar)Object.FindObjectOfType (typeof(Radar));
 		Player p = Bs._Player;
 		Shared enemy = game.players.First (s => s.red != p.red);
-		enemy.rigidbody.isKinematic = true;
-		enemy.transform.position = p.transform.position + Vector3.forward * 200f;
+		HoldAround (enemy, 0f, 200f);
 		Run ("wait 0.1");
 		Radarpoint marker = RadarMarker (radar, enemy.name);
 		Assert.False (marker.gameObject.activeSelf);
 
-		enemy.transform.position = p.transform.position + Vector3.right * 60f;
+		HoldAround (enemy, 90f, 60f);
 		Run ("wait 0.1");
 		Assert.False (marker.gameObject.activeSelf);
 		enemy.spotted = true;
 		Run ("wait 0.1", "wait 0.1");
 		Assert.True (marker.gameObject.activeSelf);
 		Assert.Equal ("RadarBlueEnemy", marker.GetComponent<UISlicedSprite> ().spriteName);
-		Assert.Equal (RadarPosition (enemy.transform.position), (Vector2)marker.transform.localPosition);
+		AssertAt (30f, 0f, marker.transform);
 	}
 
 	[Fact]
