@@ -80,7 +80,7 @@ public class BattleTests
 		Assert.Equal (11, tanks.Count (t => t is Bot));
 		Shared player = tanks.Single (t => !(t is Bot));
 		Assert.Equal (human.red, player.red);
-		Assert.True (player.position.z < 100f == player.red);	// red spawns at low z, blue at high z
+		Assert.Equal (player.red, player.position.z < 100f);	// red spawns at low z, blue at high z
 		Assert.StartsWith ("3:5", Label ("HUD/Top/GameEndTimer"));
 
 		for (int s = 0; s < 40 && g.botDummys.Sum (b => b.GetKills ()) == 0; s++)
