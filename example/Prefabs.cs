@@ -61,8 +61,21 @@ public static class Prefabs
 		}
 	}
 
+	/// The match's sounds, by the names Ball, Shared and Game play them (blank placeholders).
+	static readonly string[] matchClips = {
+		"he88hit_explosion", "rockfly", "LT_EngDies01", "LT_EngRunning01", "LT_EngStationary01",
+		"Ardo - Tank Battle One Loop", "Ardo - Tank Battle Two Loop",
+	};
+
 	static void Assets ()
 	{
+		foreach (string clip in matchClips)
+			Host.RegisterResource (clip, Clip (clip));
+		for (int i = 1; i <= 6; i++)
+			Host.RegisterResource ("LT_EngRev0" + i, Clip ("LT_EngRev0" + i));
+		foreach (string gun in new[] { "MkVI", "Medium", "Heavy" })
+			for (int i = 1; i <= 4; i++)
+				Host.RegisterResource (gun + "_GunFire0" + i, Clip (gun + "_GunFire0" + i));
 		GameObject fontObject = Obj ("Font", null);
 		font = fontObject.AddComponent<UIFont> ();
 		Host.RegisterResource ("UI/Font", fontObject);
