@@ -161,8 +161,13 @@ public static class Program
 		TextReader reader = script != null ? new StreamReader (script) : Console.In;
 		Example.Start (online);
 		string line;
-		while ((line = reader.ReadLine ()) != null)
-			Example.Command (line);
+		while ((line = reader.ReadLine ()) != null) {
+			try {
+				Example.Command (line);
+			} catch (Exception e) when (e is ArgumentException || e is FormatException) {
+				Console.WriteLine ("host: cannot read \"" + line.Trim () + "\": " + e.Message);
+			}
+		}
 		if (Example.server != null)
 			Example.server.Stop ();
 		return 0;

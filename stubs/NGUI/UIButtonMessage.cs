@@ -8,8 +8,6 @@ public class UIButtonMessage : MonoBehaviour {
 
 	public enum Trigger {
 		OnClick,
-		OnPress,
-		OnRelease,
 	}
 
 	public GameObject target;
@@ -19,11 +17,6 @@ public class UIButtonMessage : MonoBehaviour {
 
 	void OnClick () {
 		if (enabled && trigger == Trigger.OnClick) Send();
-	}
-
-	void OnPress (bool isPressed) {
-		if (!enabled) return;
-		if ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease)) Send();
 	}
 
 	void Send () {

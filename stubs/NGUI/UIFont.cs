@@ -6,9 +6,7 @@ using UnityEngine;
 public class UIFont : MonoBehaviour {
 
 	public enum SymbolStyle {
-		None,
 		Uncolored,
-		Colored,
 	}
 
 	internal const float defaultCharWidth = 0.5f;

@@ -7,9 +7,4 @@ public abstract class UIWidget : MonoBehaviour {
 
 	public Color color = Color.white;
 	public int depth = 0;
-
-	/// <summary>
-	/// NGUI rebuilds its draw buffers after this; with no drawing there is nothing to rebuild.
-	/// </summary>
-	public void MarkAsChanged () {}
 }

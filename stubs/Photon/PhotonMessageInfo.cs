@@ -8,13 +8,10 @@ public class PhotonMessageInfo
 
 	public PhotonPlayer sender { get; private set; }
 
-	public PhotonView photonView { get; private set; }
-
-	public PhotonMessageInfo (PhotonPlayer sender, double timestamp, PhotonView view)
+	public PhotonMessageInfo (PhotonPlayer sender, double timestamp)
 	{
 		this.sender = sender;
 		this.timestamp = timestamp;
-		photonView = view;
 	}
 
 	public override string ToString ()

@@ -61,11 +61,6 @@ public static class PhotonNetwork
 		get { return currentRoom != null ? new PhotonPlayer[] { localPlayer } : new PhotonPlayer[0]; }
 	}
 
-	/// The other players in the current room: there are none.
-	public static PhotonPlayer[] otherPlayers {
-		get { return new PhotonPlayer[0]; }
-	}
-
 	/// Connects to the in-process server and joins its lobby: OnConnectedToPhoton, OnJoinedLobby and
 	/// OnReceivedRoomListUpdate are sent.
 	public static bool ConnectUsingSettings (string gameVersion)
@@ -84,20 +79,6 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	/// Leaves the room (OnLeftRoom) when in one, then disconnects: OnDisconnectedFromPhoton.
-	public static void Disconnect ()
-	{
-		if (!isConnected)
-			return;
-		if (currentRoom != null) {
-			CloseRoom ();
-			SendCallback ("OnLeftRoom");
-		}
-		isConnected = false;
-		inLobby = false;
-		SendCallback ("OnDisconnectedFromPhoton");
-	}
-
 	/// The rooms the lobby lists: the in-process server has no room but this client's own, listed
 	/// while this client is in it and it is visible.
 	public static RoomInfo[] GetRoomList ()
@@ -105,11 +86,6 @@ public static class PhotonNetwork
 		if (!isConnected || currentRoom == null || !currentRoom.visible)
 			return new RoomInfo[0];
 		return new RoomInfo[] { currentRoom.ListedInfo () };
-	}
-
-	public static void CreateRoom (string roomName)
-	{
-		CreateRoom (roomName, true, true, 0, null, null);
 	}
 
 	/// Creates the room and this client joins it as its master client: OnCreatedRoom, then
@@ -148,27 +124,6 @@ public static class PhotonNetwork
 			return;
 		}
 		SendCallback ("OnPhotonJoinRoomFailed");
-	}
-
-	/// Joins any open room. The in-process server has none to join: OnPhotonRandomJoinFailed.
-	public static void JoinRandomRoom ()
-	{
-		JoinRandomRoom (null, 0);
-	}
-
-	/// Joins an open room whose properties hold expectedCustomRoomProperties. The in-process server
-	/// has none to join: OnPhotonRandomJoinFailed.
-	public static void JoinRandomRoom (Hashtable expectedCustomRoomProperties, byte expectedMaxPlayers)
-	{
-		if (!isConnected) {
-			Debug.LogError ("JoinRandomRoom() failed. Not connected to Photon.");
-			return;
-		}
-		if (currentRoom != null) {
-			Debug.LogError ("JoinRandomRoom() failed. Client is already in a room.");
-			return;
-		}
-		SendCallback ("OnPhotonRandomJoinFailed");
 	}
 
 	/// Leaves the room, which closes as its last player goes: OnLeftRoom. The client stays
@@ -266,7 +221,7 @@ public static class PhotonNetwork
 			views [i].ownerId = ownerId;
 		}
 		instantiated.Add (go);
-		go.SendMessage ("OnPhotonInstantiate", new PhotonMessageInfo (localPlayer, Time.time, views [0]), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage ("OnPhotonInstantiate", new PhotonMessageInfo (localPlayer, Time.time), SendMessageOptions.DontRequireReceiver);
 		return go;
 	}
 
@@ -287,15 +242,6 @@ public static class PhotonNetwork
 			return;
 		}
 		Object.Destroy (targetGo);
-	}
-
-	public static void Destroy (PhotonView targetView)
-	{
-		if (targetView == null) {
-			Debug.LogError ("Destroy(targetPhotonView) failed, cause targetPhotonView is null.");
-			return;
-		}
-		Destroy (targetView.gameObject);
 	}
 
 	/// The next view number of a scene view (owner 0): 1 .. MaxViewIds - 1, in turn.

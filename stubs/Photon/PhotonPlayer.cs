@@ -26,11 +26,6 @@ public class PhotonPlayer
 		}
 	}
 
-	/// True for the master client of the current room: this machine's player while it is in one.
-	public bool isMasterClient {
-		get { return PhotonNetwork.room != null && this == PhotonNetwork.player; }
-	}
-
 	/// The player with that actor number in the current room, or null.
 	public static PhotonPlayer Find (int id)
 	{

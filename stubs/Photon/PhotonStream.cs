@@ -1,6 +1,7 @@
 // Stands in for Photon PUN's PhotonStream (the values that OnPhotonSerializeView writes or reads). The
 // room is in-process: this machine is the only client and the master client, so no view is ever
-// serialized to another client; the stream still works as a plain queue of values.
+// serialized and no stream is made here; the members the scripts call keep a stream's rules
+// (a plain queue of values, written or read).
 using System.Collections.Generic;
 
 public class PhotonStream
@@ -9,23 +10,12 @@ public class PhotonStream
 	readonly List<object> data;
 	int readIndex;
 
-	/// A writing stream starts empty; a reading stream hands out incomingData in order.
-	public PhotonStream (bool write, object[] incomingData)
-	{
-		this.write = write;
-		data = incomingData == null ? new List<object> () : new List<object> (incomingData);
-	}
-
 	public bool isWriting {
 		get { return write; }
 	}
 
 	public bool isReading {
 		get { return !write; }
-	}
-
-	public int Count {
-		get { return data.Count; }
 	}
 
 	public void SendNext (object value)

@@ -74,7 +74,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
 	void ExecuteRpc (string methodName, object[] parameters)
 	{
-		PhotonMessageInfo info = new PhotonMessageInfo (PhotonNetwork.player, Time.time, this);
+		PhotonMessageInfo info = new PhotonMessageInfo (PhotonNetwork.player, Time.time);
 		bool named = false;
 		bool called = false;
 		foreach (UnityEngine.MonoBehaviour script in GetComponents<UnityEngine.MonoBehaviour> ()) {

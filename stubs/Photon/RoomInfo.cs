@@ -38,10 +38,6 @@ public class RoomInfo
 		get { return roomOpen; }
 	}
 
-	public bool visible {
-		get { return roomVisible; }
-	}
-
 	public Hashtable customProperties {
 		get { return roomProperties; }
 	}

@@ -52,11 +52,6 @@ public static class GoogleIAB
 		GoogleIABManager.QueryInventorySucceeded (new List<GooglePurchase> (owned), found);
 	}
 
-	public static void purchaseProduct (string sku)
-	{
-		purchaseProduct (sku, "");
-	}
-
 	/// Nobody pays here: purchaseFailedEvent.
 	public static void purchaseProduct (string sku, string developerPayload)
 	{
@@ -86,11 +81,6 @@ public static class GoogleIAB
 		GoogleIABManager.ConsumePurchaseFailed ("not owned: " + sku);
 	}
 
-	public static void unbindService ()
-	{
-		initialized = false;
-	}
-
 	/// For tests only (not the plugin's API): a test's own call completes a purchase of sku, which then
 	/// is owned, and raises purchaseSucceededEvent. Returns false for a product the shop does not have.
 	public static bool CompleteTestPurchase (string sku)
@@ -98,7 +88,7 @@ public static class GoogleIAB
 		if (Find (sku) == null)
 			return false;
 		lastOrder++;
-		GooglePurchase purchase = new GooglePurchase (sku, "", "test-order-" + lastOrder);
+		GooglePurchase purchase = new GooglePurchase (sku, "test-order-" + lastOrder);
 		owned.Add (purchase);
 		GoogleIABManager.PurchaseSucceeded (purchase);
 		return true;

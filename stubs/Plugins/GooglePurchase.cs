@@ -3,13 +3,11 @@
 public class GooglePurchase
 {
 	public string productId { get; private set; }
-	public string developerPayload { get; private set; }
 	public string orderId { get; private set; }
 
-	public GooglePurchase (string productId, string developerPayload, string orderId)
+	public GooglePurchase (string productId, string orderId)
 	{
 		this.productId = productId;
-		this.developerPayload = developerPayload;
 		this.orderId = orderId;
 	}
 

@@ -37,7 +37,7 @@ namespace RestNet
 			}
 			catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is InvalidOperationException)
 			{
-				throw new RestException(request.Method + " " + url + " failed: " + e.Message, 0, string.Empty, e);
+				throw new RestException(request.Method + " " + url + " failed: " + e.Message, e);
 			}
 			using (response)
 			{
@@ -49,7 +49,7 @@ namespace RestNet
 				int status = (int)response.StatusCode;
 				if (status < 200 || status > 299)
 				{
-					throw new RestException(request.Method + " " + url + " answered " + status + ": " + text, status, text, null);
+					throw new RestException(request.Method + " " + url + " answered " + status + ": " + text, null);
 				}
 				return text;
 			}

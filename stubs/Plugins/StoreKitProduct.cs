@@ -2,8 +2,4 @@
 // Android billing stand-in (GoogleIAB) never produces one.
 public class StoreKitProduct
 {
-	public string productIdentifier;
-	public string title;
-	public string description;
-	public string price;
 }

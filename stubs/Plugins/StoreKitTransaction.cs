@@ -2,7 +2,4 @@
 // the Android billing stand-in (GoogleIAB) never produces one.
 public class StoreKitTransaction
 {
-	public string productIdentifier;
-	public string transactionIdentifier;
-	public int quantity;
 }

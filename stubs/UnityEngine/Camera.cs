@@ -1,15 +1,9 @@
 // Stand-in for UnityEngine.Camera: perspective (vertical fieldOfView in degrees) and orthographic projection
 // for the screen / viewport / world conversions on the 1280 x 720 screen. Nothing is drawn.
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
-	[Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-
 	public class Camera : Behaviour
 	{
 		float m_fieldOfView = 60f, m_near = 0.3f, m_far = 1000f, m_orthographicSize = 5f, m_depth;
@@ -23,55 +17,15 @@ namespace UnityEngine
 		public float farClipPlane { get { return m_far; } set { m_far = value; } }
 		public float orthographicSize { get { return m_orthographicSize; } set { m_orthographicSize = value; } }
 		public bool orthographic { get { return m_orthographic; } set { m_orthographic = value; } }
-		[Obsolete] public bool isOrthoGraphic { get { return m_orthographic; } set { m_orthographic = value; } }
 		public float depth { get { return m_depth; } set { m_depth = value; } }
 		public int cullingMask { get { return m_cullingMask; } set { m_cullingMask = value; } }
-		public int eventMask { get; set; } = -1;
-		public Color backgroundColor { get; set; } = new Color (0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
-		public DepthTextureMode depthTextureMode { get; set; }
-		public bool useOcclusionCulling { get; set; } = true;
-		public bool hdr { get; set; }
-		public RenderTexture targetTexture { get; set; }
-		public float[] layerCullDistances { get; set; } = new float[32];
-		public bool layerCullSpherical { get; set; }
-		public Rect rect { get { return m_rect; } set { m_rect = value; } }
 		public Rect pixelRect {
 			get { return new Rect (m_rect.x * Screen.width, m_rect.y * Screen.height, m_rect.width * Screen.width, m_rect.height * Screen.height); }
 			set { m_rect = new Rect (value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect {
 			get { if (m_aspect.HasValue) return m_aspect.Value; Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; }
 			set { m_aspect = value; }
-		}
-		public void ResetAspect () { m_aspect = null; }
-		public Vector3 velocity { get { return Vector3.zero; } }
-		public Matrix4x4 worldToCameraMatrix {
-			get { Matrix4x4 m = Matrix4x4.Scale (new Vector3 (1, 1, -1)); return m * Matrix4x4.TRS (transform.position, transform.rotation, Vector3.one).inverse; }
-		}
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-
-		public static Camera main {
-			get {
-				foreach (Camera c in Object.FindObjectsOfType<Camera> ())
-					if (c.enabled && c.gameObject.CompareTag ("MainCamera")) return c;
-				return null;
-			}
-		}
-		public static Camera current { get { return null; } }
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera> ().Where (c => c.enabled).ToArray (); } }
-		public static int allCamerasCount { get { return allCameras.Length; } }
-
-		public void Render () { }
-		public void RenderWithShader (Shader shader, string replacementTag) { }
-		public void CopyFrom (Camera other)
-		{
-			m_fieldOfView = other.m_fieldOfView; m_near = other.m_near; m_far = other.m_far; m_orthographic = other.m_orthographic;
-			m_orthographicSize = other.m_orthographicSize; m_depth = other.m_depth; m_rect = other.m_rect; m_aspect = other.m_aspect;
-			m_cullingMask = other.m_cullingMask; transform.position = other.transform.position; transform.rotation = other.transform.rotation;
 		}
 
 		// camera space: x right, y up, z forward (distance in front of the camera)
@@ -113,15 +67,5 @@ namespace UnityEngine
 			Vector3 near = ViewportToWorldPoint (new Vector3 (v.x, v.y, m_near));
 			return new Ray (near, near - transform.position);
 		}
-		public Ray ScreenPointToRay (Vector3 position) { return ViewportPointToRay (ScreenToViewportPoint (position)); }
-	}
-
-	public class RenderTexture : Texture
-	{
-		public RenderTexture (int width, int height, int depth) { m_width = width; m_height = height; }
-		public bool Create () { return true; }
-		public void Release () { }
-		public bool IsCreated () { return true; }
-		public static RenderTexture active { get; set; }
 	}
 }

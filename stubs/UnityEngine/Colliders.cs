@@ -1,5 +1,5 @@
-// Stand-in for Unity's colliders: Collider, BoxCollider (an oriented box through the transform), SphereCollider,
-// CapsuleCollider and MeshCollider (their bounding boxes), TerrainCollider (the terrain's heightmap).
+// Stand-in for Unity's colliders: Collider, BoxCollider (an oriented box through the transform) and
+// TerrainCollider (the terrain's heightmap).
 using System;
 
 namespace UnityEngine
@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_isTrigger;
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public bool isTrigger { get { return m_isTrigger; } set { m_isTrigger = value; } }
-		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		public Rigidbody attachedRigidbody {
 			get {
 				for (Transform t = transform; t != null; t = t.m_parent) {
@@ -22,7 +20,6 @@ namespace UnityEngine
 			}
 		}
 		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
-		public Vector3 ClosestPointOnBounds (Vector3 p) { Bounds b = bounds; return Vector3.Max (b.min, Vector3.Min (b.max, p)); }
 		public bool Raycast (Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit ();
@@ -41,14 +38,9 @@ namespace UnityEngine
 			float tmin, tmax; int axis;
 			if (!Physics.SlabTest (lo - center, ld, size * 0.5f, out tmin, out tmax, out axis)) return false;
 			if (tmin < 0f || tmin > distance) return false; // starts inside (or behind): no hit
-			Vector3 n = Vector3.zero;
-			n[axis] = ld[axis] > 0 ? -1f : 1f;
-			Vector3 ls = t.lossyScale;
-			if (ls[axis] < 0) n[axis] = -n[axis];
 			hit.m_Collider = this;
 			hit.distance = tmin;
 			hit.point = ray.origin + ray.direction * tmin;
-			hit.normal = (t.rotation * n).normalized;
 			Vector3 lp = lo + ld * tmin - center;
 			int u = axis == 0 ? 2 : 0, v = axis == 1 ? 2 : 1;
 			hit.textureCoord = new Vector2 (size[u] != 0 ? lp[u] / size[u] + 0.5f : 0, size[v] != 0 ? lp[v] / size[v] + 0.5f : 0);
@@ -72,68 +64,8 @@ namespace UnityEngine
 		Vector3 m_size = Vector3.one;
 		public Vector3 center { get { return m_center; } set { m_center = value; } }
 		public Vector3 size { get { return m_size; } set { m_size = value; } }
-		[Obsolete] public Vector3 extents { get { return m_size * 0.5f; } set { m_size = value * 2f; } }
 		public override Bounds bounds { get { return LocalBoxBounds (m_center, m_size); } }
 		internal override bool RaycastInternal (Ray ray, float distance, out RaycastHit hit) { return RaycastLocalBox (ray, distance, m_center, m_size, out hit); }
-	}
-
-	public class SphereCollider : Collider
-	{
-		Vector3 m_center = Vector3.zero;
-		float m_radius = 0.5f;
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public float radius { get { return m_radius; } set { m_radius = value; } }
-		float WorldRadius { get { Vector3 s = transform.lossyScale; return m_radius * Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z))); } }
-		public override Bounds bounds { get { float r = WorldRadius; return new Bounds (transform.TransformPoint (m_center), new Vector3 (r, r, r) * 2f); } }
-		internal override bool RaycastInternal (Ray ray, float distance, out RaycastHit hit)
-		{
-			hit = new RaycastHit ();
-			Vector3 c = transform.TransformPoint (m_center);
-			float r = WorldRadius;
-			Vector3 oc = ray.origin - c;
-			if (oc.sqrMagnitude <= r * r) return false;
-			float b = Vector3.Dot (oc, ray.direction);
-			float disc = b * b - (oc.sqrMagnitude - r * r);
-			if (disc < 0) return false;
-			float t = -b - (float)Math.Sqrt (disc);
-			if (t < 0 || t > distance) return false;
-			hit.m_Collider = this;
-			hit.distance = t;
-			hit.point = ray.GetPoint (t);
-			hit.normal = (hit.point - c).normalized;
-			return true;
-		}
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		Vector3 m_center = Vector3.zero;
-		float m_radius = 0.5f, m_height = 2f;
-		int m_direction = 1;
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public float radius { get { return m_radius; } set { m_radius = value; } }
-		public float height { get { return m_height; } set { m_height = value; } }
-		public int direction { get { return m_direction; } set { m_direction = value; } }
-		Vector3 BoxSize { get { Vector3 s = new Vector3 (m_radius * 2, m_radius * 2, m_radius * 2); s[m_direction] = Math.Max (m_height, m_radius * 2); return s; } }
-		public override Bounds bounds { get { return LocalBoxBounds (m_center, BoxSize); } }
-		internal override bool RaycastInternal (Ray ray, float distance, out RaycastHit hit) { return RaycastLocalBox (ray, distance, m_center, BoxSize, out hit); }
-	}
-
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
-		public bool smoothSphereCollisions { get; set; }
-		Bounds LocalBounds {
-			get {
-				if (sharedMesh != null) return sharedMesh.bounds;
-				MeshFilter mf = GetComponent<MeshFilter> ();
-				if (mf != null && mf.sharedMesh != null) return mf.sharedMesh.bounds;
-				return new Bounds (Vector3.zero, Vector3.one);
-			}
-		}
-		public override Bounds bounds { get { Bounds b = LocalBounds; return LocalBoxBounds (b.center, b.size); } }
-		internal override bool RaycastInternal (Ray ray, float distance, out RaycastHit hit) { Bounds b = LocalBounds; return RaycastLocalBox (ray, distance, b.center, b.size, out hit); }
 	}
 
 	public class TerrainCollider : Collider
@@ -183,7 +115,6 @@ namespace UnityEngine
 					hit.distance = th;
 					hit.point = ray.origin + d * th;
 					hit.textureCoord = new Vector2 (size.x != 0 ? lp.x / size.x : 0, size.z != 0 ? lp.z / size.z : 0);
-					hit.normal = td.GetInterpolatedNormal (hit.textureCoord.x, hit.textureCoord.y);
 					return true;
 				}
 				prevT = t; prevF = f;

@@ -1,5 +1,4 @@
-// Stand-in for Unity's Color and Color32 value types.
-using System;
+// Stand-in for Unity's Color value type.
 using System.Globalization;
 
 namespace UnityEngine
@@ -8,34 +7,14 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) { this.r = r; this.g = g; this.b = b; this.a = 1f; }
-		public float this[int i] {
-			get { switch (i) { case 0: return r; case 1: return g; case 2: return b; case 3: return a; default: throw new IndexOutOfRangeException ("Invalid Color index!"); } }
-			set { switch (i) { case 0: r = value; break; case 1: g = value; break; case 2: b = value; break; case 3: a = value; break; default: throw new IndexOutOfRangeException ("Invalid Color index!"); } }
-		}
 		public static Color red { get { return new Color (1, 0, 0, 1); } }
 		public static Color green { get { return new Color (0, 1, 0, 1); } }
-		public static Color blue { get { return new Color (0, 0, 1, 1); } }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color black { get { return new Color (0, 0, 0, 1); } }
 		public static Color yellow { get { return new Color (1, 0.921568632f, 0.0156862754f, 1); } }
-		public static Color cyan { get { return new Color (0, 1, 1, 1); } }
-		public static Color magenta { get { return new Color (1, 0, 1, 1); } }
 		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1); } }
 		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color (0, 0, 0, 0); } }
-		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-		public static Color Lerp (Color x, Color y, float t)
-		{
-			t = Mathf.Clamp01 (t);
-			return new Color (x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-		}
-		public static Color operator + (Color x, Color y) { return new Color (x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-		public static Color operator - (Color x, Color y) { return new Color (x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
-		public static Color operator * (Color x, Color y) { return new Color (x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a); }
 		public static Color operator * (Color x, float f) { return new Color (x.r * f, x.g * f, x.b * f, x.a * f); }
-		public static Color operator * (float f, Color x) { return x * f; }
-		public static Color operator / (Color x, float f) { return new Color (x.r / f, x.g / f, x.b / f, x.a / f); }
 		public static bool operator == (Color x, Color y) { return (Vector4)x == (Vector4)y; }
 		public static bool operator != (Color x, Color y) { return !(x == y); }
 		public static implicit operator Vector4 (Color c) { return new Vector4 (c.r, c.g, c.b, c.a); }
@@ -43,18 +22,5 @@ namespace UnityEngine
 		public override bool Equals (object o) { return o is Color c && r.Equals (c.r) && g.Equals (c.g) && b.Equals (c.b) && a.Equals (c.a); }
 		public override int GetHashCode () { return ((Vector4)this).GetHashCode (); }
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-	}
-
-	public struct Color32
-	{
-		public byte r, g, b, a;
-		public Color32 (byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static implicit operator Color32 (Color c)
-		{
-			return new Color32 ((byte)(Mathf.Clamp01 (c.r) * 255f), (byte)(Mathf.Clamp01 (c.g) * 255f), (byte)(Mathf.Clamp01 (c.b) * 255f), (byte)(Mathf.Clamp01 (c.a) * 255f));
-		}
-		public static implicit operator Color (Color32 c) { return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
-		public static Color32 Lerp (Color32 x, Color32 y, float t) { return Color.Lerp (x, y, t); }
-		public override string ToString () { return string.Format ("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
 	}
 }

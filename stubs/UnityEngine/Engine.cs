@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's core (internal): the object registry, the script lifecycle (Awake, OnEnable,
-// Start, Update ...), messages, coroutines, Invoke, Instantiate's deep clone, Destroy and scene loading.
+// Start, Update ...), messages, coroutines, Instantiate's deep clone, Destroy and scene loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,25 +23,15 @@ namespace UnityEngine
 		internal static readonly List<Collider> colliders = new List<Collider> ();
 		internal static readonly List<Rigidbody> bodies = new List<Rigidbody> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
-		internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry> ();
 		internal static readonly List<KeyValuePair<Object, double>> pendingDestroy = new List<KeyValuePair<Object, double>> ();
 
 		// scenes and resources
 		internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>> ();
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object> ();
 		internal static readonly Queue<KeyValuePair<int, bool>> pendingLoads = new Queue<KeyValuePair<int, bool>> ();
-		internal static int loadedLevel = -1;
 		internal static string loadedLevelName = "";
 
 		internal const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-		internal class InvokeEntry
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public double at;
-			public float repeat;
-		}
 
 		// ---------------------------------------------------------------- reset
 		internal static void Reset ()
@@ -54,10 +44,8 @@ namespace UnityEngine
 			colliders.Clear ();
 			bodies.Clear ();
 			coroutines.Clear ();
-			invokes.Clear ();
 			pendingDestroy.Clear ();
 			pendingLoads.Clear ();
-			loadedLevel = -1;
 			loadedLevelName = "";
 			building = false; loading = false; inFrame = false; creatingAsset = false;
 		}
@@ -92,30 +80,15 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static Type FindType (string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies ()) {
-				Type t = a.GetType (name, false);
-				if (t != null) return t;
-			}
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies ()) {
-				Type[] ts;
-				try { ts = a.GetTypes (); } catch (ReflectionTypeLoadException e) { ts = e.Types.Where (x => x != null).ToArray (); }
-				foreach (Type t in ts) if (t.Name == name && typeof (Component).IsAssignableFrom (t)) return t;
-			}
-			return null;
-		}
-
 		static object Invoke (MethodInfo m, object target, object[] args)
 		{
 			return m.Invoke (target, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
 
 		// Calls the method of that name (0 or 1 parameter) on the script through Host.SafeCall.
-		// Returns false when the script has no such method. A returned IEnumerator is handed back in result.
-		internal static bool CallMethod (MonoBehaviour mb, string name, object arg, bool hasArg, out object result, bool startCoroutine)
+		// Returns false when the script has no such method. A returned IEnumerator runs as a coroutine.
+		internal static bool CallMethod (MonoBehaviour mb, string name, object arg, bool hasArg)
 		{
-			result = null;
 			MethodInfo[] ms = FindMethods (mb.GetType (), name);
 			if (ms.Length == 0) return false;
 			MethodInfo pick = null; object[] args = null;
@@ -141,8 +114,7 @@ namespace UnityEngine
 			if (pick == null) return false;
 			object r = null;
 			Host.SafeCall (() => { r = Invoke (pick, mb, args); });
-			result = r;
-			if (startCoroutine && r is IEnumerator e && mb.IsLive) StartCoroutine (mb, e, name);
+			if (r is IEnumerator e && mb.IsLive) StartCoroutine (mb, e);
 			return true;
 		}
 
@@ -152,7 +124,7 @@ namespace UnityEngine
 			if (m == null) return;
 			object r = null;
 			Host.SafeCall (() => { r = Invoke (m, mb, null); });
-			if (r is IEnumerator e && mb.IsLive) StartCoroutine (mb, e, name);
+			if (r is IEnumerator e && mb.IsLive) StartCoroutine (mb, e);
 		}
 
 		// ---------------------------------------------------------------- lifecycle
@@ -250,7 +222,7 @@ namespace UnityEngine
 					if (now) Activate (mb);
 					else {
 						Deactivate (mb);
-						StopCoroutines (mb, x => true);
+						StopCoroutines (mb);
 					}
 				}
 			}
@@ -333,13 +305,6 @@ namespace UnityEngine
 			foreach (Component c in list) r.Add ((T)(object)c);
 			return r.ToArray ();
 		}
-		internal static Component[] ToArray<T> (IEnumerable<Component> list, Type type) where T : Component
-		{
-			List<Component> l = list.ToList ();
-			Array arr = Array.CreateInstance (typeof (Component).IsAssignableFrom (type) ? type : typeof (Component), l.Count);
-			for (int i = 0; i < l.Count; i++) arr.SetValue (l[i], i);
-			return (Component[])arr;
-		}
 
 		internal static GameObject FindGameObject (string path)
 		{
@@ -370,41 +335,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_components.ToArray ()) {
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || !mb.IsLive) continue;
-					object r;
-					if (CallMethod (mb, name, arg, hasArg, out r, true)) found = true;
-				}
-			}
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("SendMessage " + name + " has no receiver!");
-		}
-
-		internal static void BroadcastMessage (GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
-		{
-			if (go == null || go.m_destroyed) return;
-			bool found = false;
-			foreach (GameObject g in Subtree (go)) {
-				if (!g.activeInHierarchy || g.m_destroyed) continue;
-				foreach (Component c in g.m_components.ToArray ()) {
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || !mb.IsLive) continue;
-					object r;
-					if (CallMethod (mb, name, arg, hasArg, out r, true)) found = true;
-				}
-			}
-			if (!found && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("BroadcastMessage " + name + " has no receiver!");
-		}
-
-		internal static void SendMessageUpwards (GameObject go, string name, object arg, bool hasArg, SendMessageOptions options)
-		{
-			if (go == null || go.m_destroyed) return;
-			bool found = false;
-			for (Transform t = go.m_transform; t != null; t = t.m_parent) {
-				foreach (Component c in t.m_gameObject.m_components.ToArray ()) {
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || !mb.IsLive) continue;
-					object r;
-					if (CallMethod (mb, name, arg, hasArg, out r, true)) found = true;
+					if (CallMethod (mb, name, arg, hasArg)) found = true;
 				}
 			}
 			if (!found && options == SendMessageOptions.RequireReceiver)
@@ -419,23 +350,23 @@ namespace UnityEngine
 		}
 
 		// ---------------------------------------------------------------- coroutines
-		internal static Coroutine StartCoroutine (MonoBehaviour mb, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine (MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!mb.IsLive || mb.m_gameObject.m_isAsset || !mb.m_gameObject.activeInHierarchy) {
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = mb, routine = routine, methodName = methodName };
+			Coroutine c = new Coroutine { owner = mb, routine = routine };
 			coroutines.Add (c);
 			Step (c);
 			return c;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour mb, Func<Coroutine, bool> match)
+		internal static void StopCoroutines (MonoBehaviour mb)
 		{
 			foreach (Coroutine c in coroutines)
-				if (c.owner == (object)mb && !c.done && match (c)) c.done = true;
+				if (c.owner == (object)mb && !c.done) c.done = true;
 		}
 
 		static void Step (Coroutine c)
@@ -459,7 +390,7 @@ namespace UnityEngine
 			else if (y is WaitForEndOfFrame) c.kind = 3;
 			else if (y is Coroutine co) { c.kind = 4; c.waitFor = co; }
 			else if (y is IEnumerator ie) {
-				Coroutine child = StartCoroutine (c.owner, ie, null);
+				Coroutine child = StartCoroutine (c.owner, ie);
 				if (child == null) { c.kind = 0; c.yieldFrame = Time.s_frameCount; } else { c.kind = 4; c.waitFor = child; }
 			} else { c.kind = 0; c.yieldFrame = Time.s_frameCount; }
 		}
@@ -493,32 +424,6 @@ namespace UnityEngine
 			coroutines.RemoveAll (c => c.done);
 		}
 
-		// ---------------------------------------------------------------- Invoke
-		internal static void AddInvoke (MonoBehaviour mb, string name, float time, float repeat)
-		{
-			invokes.Add (new InvokeEntry { owner = mb, method = name, at = Time.s_time + time, repeat = repeat });
-		}
-		internal static void CancelInvoke (MonoBehaviour mb, string name)
-		{
-			invokes.RemoveAll (e => e.owner == (object)mb && (name == null || e.method == name));
-		}
-		internal static bool IsInvoking (MonoBehaviour mb, string name)
-		{
-			return invokes.Any (e => e.owner == (object)mb && (name == null || e.method == name));
-		}
-		internal static void RunInvokes ()
-		{
-			foreach (InvokeEntry e in invokes.OrderBy (x => x.at).ToArray ()) {
-				if (!invokes.Contains (e)) continue;
-				if (!e.owner.IsLive) { invokes.Remove (e); continue; }
-				if (e.at > Time.s_time + 1e-9) continue;
-				if (e.repeat > 0) e.at += e.repeat; else invokes.Remove (e);
-				object r;
-				if (!CallMethod (e.owner, e.method, null, false, out r, true))
-					Debug.LogError ("Trying to Invoke method: " + e.owner.GetType ().Name + "." + e.method + " couldn't be called.");
-			}
-		}
-
 		// ---------------------------------------------------------------- destroy
 		internal static void ScheduleDestroy (Object obj, float t)
 		{
@@ -550,8 +455,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb) {
 					Deactivate (mb);
 					if (mb.m_awoken) CallLifecycle (mb, "OnDestroy");
-					StopCoroutines (mb, x => true);
-					CancelInvoke (mb, null);
+					StopCoroutines (mb);
 				}
 				Unregister (c);
 				c.m_destroyed = true;
@@ -577,10 +481,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_components) {
 					c.m_destroyed = true;
 					Unregister (c);
-					if (c is MonoBehaviour mb) {
-						StopCoroutines (mb, x => true);
-						CancelInvoke (mb, null);
-					}
+					if (c is MonoBehaviour mb) StopCoroutines (mb);
 				}
 				objects.Remove (go);
 			}
@@ -758,7 +659,6 @@ namespace UnityEngine
 				Time.s_frameCount++;
 				float dt = Host.FrameTime;
 				Time.s_unscaledTime += dt;
-				Time.s_unscaledDeltaTime = dt;
 				float sdt = dt * Time.s_timeScale;
 				Time.s_time += sdt;
 				Time.s_deltaTime = sdt;
@@ -775,7 +675,6 @@ namespace UnityEngine
 				}
 				Time.s_deltaTime = sdt;
 				CallAll ("Update", true);
-				RunInvokes ();
 				RunCoroutines (0);
 				CallAll ("LateUpdate", false);
 				RunCoroutines (3);
@@ -818,7 +717,6 @@ namespace UnityEngine
 						foreach (GameObject g in roots) DestroyNow (g);
 					}
 					pendingDestroy.RemoveAll (kv => !kv.Key.IsLive);
-					loadedLevel = index;
 					loadedLevelName = scenes[index].Key;
 					Time.s_levelLoadTime = Time.s_time;
 				}

@@ -24,8 +24,6 @@ namespace UnityEngine
 			Screen.Reset ();
 			QualitySettings.Reset ();
 			Physics.Reset ();
-			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 		}
 
 		// scene index = order of registration (the first is scene 0)
@@ -49,7 +47,7 @@ namespace UnityEngine
 			try { return new GameObject (name); } finally { Engine.creatingAsset = was; }
 		}
 
-		// one frame: 1/30 s; FixedUpdate steps of 0.02 s with physics, Update, Invoke, coroutines, LateUpdate,
+		// one frame: 1/30 s; FixedUpdate steps of 0.02 s with physics, Update, coroutines, LateUpdate,
 		// end-of-frame Destroy, pending level loads; this frame's input edges are then cleared
 		public static void Frame () { Engine.Frame (); }
 

@@ -13,8 +13,6 @@ namespace UnityEngine
 		readonly int m_instanceId = ++Engine.nextInstanceId;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID () { return m_instanceId; }
 
 		internal virtual bool IsLive { get { return !m_destroyed; } }
 
@@ -46,10 +44,6 @@ namespace UnityEngine
 			if (IsNull (obj)) return;
 			Engine.ScheduleDestroy (obj, t);
 		}
-		public static void DestroyImmediate (Object obj) { if (!IsNull (obj)) Engine.DestroyNow (obj); }
-		public static void DestroyImmediate (Object obj, bool allowDestroyingAssets) { DestroyImmediate (obj); }
-		public static void DestroyObject (Object obj) { Destroy (obj); }
-		public static void DestroyObject (Object obj, float t) { Destroy (obj, t); }
 
 		public static void DontDestroyOnLoad (Object target)
 		{
@@ -65,7 +59,6 @@ namespace UnityEngine
 			foreach (Object o in Engine.FindAll (type, false)) return o;
 			return null;
 		}
-		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 		public static Object[] FindObjectsOfType (Type type)
 		{
 			List<Object> list = new List<Object> (Engine.FindAll (type, false));
@@ -73,11 +66,5 @@ namespace UnityEngine
 			for (int i = 0; i < list.Count; i++) arr.SetValue (list[i], i);
 			return (Object[])arr;
 		}
-		public static T[] FindObjectsOfType<T> () where T : Object { return (T[])FindObjectsOfType (typeof (T)); }
-		public static Object[] FindObjectsOfTypeAll (Type type) { return FindObjectsOfType (type); }
-		public static Object[] FindSceneObjectsOfType (Type type) { return FindObjectsOfType (type); }
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 }

@@ -1,9 +1,8 @@
-// Stand-in for UnityEngine.Physics, RaycastHit and Collision: raycasts against the box, sphere and terrain
+// Stand-in for UnityEngine.Physics, RaycastHit and Collision: raycasts against the box and terrain
 // colliders of active objects (honouring layer masks), and the plain rigidbody step (forces, torque, drag,
 // gravity, resting on the ground with OnCollisionStay). No other collision response.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,93 +10,39 @@ namespace UnityEngine
 	{
 		internal Collider m_Collider;
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Vector2 textureCoord { get; set; }
-		public Vector2 textureCoord2 { get { return textureCoord; } }
-		public Vector2 lightmapCoord { get { return textureCoord; } }
-		public Vector3 barycentricCoordinate { get; set; }
-		public int triangleIndex { get { return -1; } }
 		public Collider collider { get { return m_Collider; } }
-		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
-		public Transform transform {
-			get {
-				Rigidbody rb = rigidbody;
-				if (rb != null) return rb.transform;
-				return m_Collider != null ? m_Collider.transform : null;
-			}
-		}
 	}
 
-	public struct ContactPoint
-	{
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public Collider thisCollider { get; set; }
-		public Collider otherCollider { get; set; }
-	}
-
-	public class Collision
-	{
-		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { Rigidbody rb = rigidbody; return rb != null ? rb.transform : collider != null ? collider.transform : null; } }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Vector3 relativeVelocity { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-		public IEnumerator<ContactPoint> GetEnumerator () { return ((IEnumerable<ContactPoint>)contacts).GetEnumerator (); }
-	}
+	public class Collision { }
 
 	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
 		public static Vector3 gravity { get; set; } = new Vector3 (0, -9.81f, 0);
 		public static bool raycastsHitTriggers { get; set; } = true;
-		public static float bounceThreshold { get; set; } = 2f;
-		public static float sleepVelocity { get; set; } = 0.15f;
-		public static float sleepAngularVelocity { get; set; } = 0.14f;
-		public static float maxAngularVelocity { get; set; } = 7f;
-		public static int solverIterationCount { get; set; } = 6;
-		public static float minPenetrationForPenalty { get; set; } = 0.01f;
 
 		internal static void Reset () { gravity = new Vector3 (0, -9.81f, 0); raycastsHitTriggers = true; }
 
-		// ---------------------------------------------------------------- raycasts
-		public static bool Raycast (Vector3 origin, Vector3 direction) { return Raycast (origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast (Vector3 origin, Vector3 direction, float distance) { return Raycast (origin, direction, distance, DefaultRaycastLayers); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			RaycastHit h; return Closest (new Ray (origin, direction), distance, layerMask, out h, null);
 		}
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast (origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast (origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			return Closest (new Ray (origin, direction), distance, layerMask, out hitInfo, null);
 		}
-		public static bool Raycast (Ray ray) { return Raycast (ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast (Ray ray, float distance) { return Raycast (ray.origin, ray.direction, distance, DefaultRaycastLayers); }
-		public static bool Raycast (Ray ray, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, distance, layerMask); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { return Raycast (ray.origin, ray.direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance) { return Raycast (ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast (ray.origin, ray.direction, out hitInfo, distance, layerMask); }
 
-		public static RaycastHit[] RaycastAll (Ray ray) { return RaycastAll (ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll (Ray ray, float distance) { return RaycastAll (ray.origin, ray.direction, distance, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll (Ray ray, float distance, int layerMask) { return RaycastAll (ray.origin, ray.direction, distance, layerMask); }
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction) { return RaycastAll (origin, direction, Mathf.Infinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance) { return RaycastAll (origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			return All (new Ray (origin, direction), distance, layerMask, null).ToArray ();
 		}
 
-		public static bool Linecast (Vector3 start, Vector3 end) { return Linecast (start, end, DefaultRaycastLayers); }
 		public static bool Linecast (Vector3 start, Vector3 end, int layerMask)
 		{
 			RaycastHit h; return Linecast (start, end, out h, layerMask);
@@ -110,22 +55,6 @@ namespace UnityEngine
 			if (d.sqrMagnitude < 1e-12f) return false;
 			return Closest (new Ray (start, d), d.magnitude, layerMask, out hitInfo, null);
 		}
-
-		public static Collider[] OverlapSphere (Vector3 position, float radius) { return OverlapSphere (position, radius, AllLayers); }
-		public static Collider[] OverlapSphere (Vector3 position, float radius, int layerMask)
-		{
-			List<Collider> r = new List<Collider> ();
-			foreach (Collider c in ActiveColliders ())
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.bounds.SqrDistance (position) <= radius * radius) r.Add (c);
-			return r.ToArray ();
-		}
-		public static bool CheckSphere (Vector3 position, float radius) { return OverlapSphere (position, radius).Length > 0; }
-		public static bool CheckSphere (Vector3 position, float radius, int layerMask) { return OverlapSphere (position, radius, layerMask).Length > 0; }
-		public static void IgnoreCollision (Collider a, Collider b) { }
-		public static void IgnoreCollision (Collider a, Collider b, bool ignore) { }
-		public static void IgnoreLayerCollision (int a, int b) { }
-		public static void IgnoreLayerCollision (int a, int b, bool ignore) { }
-		public static bool GetIgnoreLayerCollision (int a, int b) { return false; }
 
 		internal static IEnumerable<Collider> ActiveColliders ()
 		{
@@ -188,14 +117,5 @@ namespace UnityEngine
 			foreach (Rigidbody rb in bodies)
 				if (rb.IsLive && rb.gameObject.activeInHierarchy) rb.Step (dt);
 		}
-	}
-
-	public class PhysicMaterial : Object
-	{
-		public PhysicMaterial () { }
-		public PhysicMaterial (string name) { m_name = name; }
-		public float dynamicFriction { get; set; } = 0.6f;
-		public float staticFriction { get; set; } = 0.6f;
-		public float bounciness { get; set; }
 	}
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class PlayerPrefsException : System.Exception { public PlayerPrefsException (string m) : base (m) { } }
-
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> prefs = new Dictionary<string, object> ();
@@ -19,9 +17,5 @@ namespace UnityEngine
 		public static float GetFloat (string key, float defaultValue) { object v; return prefs.TryGetValue (key, out v) && v is float f ? f : defaultValue; }
 		public static string GetString (string key) { return GetString (key, ""); }
 		public static string GetString (string key, string defaultValue) { object v; return prefs.TryGetValue (key, out v) && v is string s ? s : defaultValue; }
-		public static bool HasKey (string key) { return prefs.ContainsKey (key); }
-		public static void DeleteKey (string key) { prefs.Remove (key); }
-		public static void DeleteAll () { prefs.Clear (); }
-		public static void Save () { }
 	}
 }

@@ -9,11 +9,6 @@ namespace UnityEngine
 		public float x, y, z, w;
 		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
-		public float this[int i] {
-			get { switch (i) { case 0: return x; case 1: return y; case 2: return z; case 3: return w; default: throw new IndexOutOfRangeException ("Invalid Quaternion index!"); } }
-			set { switch (i) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; case 3: w = value; break; default: throw new IndexOutOfRangeException ("Invalid Quaternion index!"); } }
-		}
-		public void Set (float nx, float ny, float nz, float nw) { x = nx; y = ny; z = nz; w = nw; }
 
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
@@ -34,8 +29,6 @@ namespace UnityEngine
 				(xy + wz) * v.x + (1f - (xx + zz)) * v.y + (yz - wx) * v.z,
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 		}
-		public static bool operator == (Quaternion a, Quaternion b) { return Dot (a, b) > 0.999999f; }
-		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
 		public static float Dot (Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
 		public static Quaternion AngleAxis (float angle, Vector3 axis)
@@ -45,14 +38,6 @@ namespace UnityEngine
 			double h = angle * Mathf.Deg2Rad * 0.5;
 			float s = (float)Math.Sin (h);
 			return new Quaternion (axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos (h));
-		}
-		public void ToAngleAxis (out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize (this);
-			if (q.w < 0) q = new Quaternion (-q.x, -q.y, -q.z, -q.w);
-			angle = 2f * (float)Math.Acos (Math.Min (1f, q.w)) * Mathf.Rad2Deg;
-			float s = (float)Math.Sqrt (Math.Max (0, 1 - q.w * q.w));
-			axis = s < 1e-6f ? Vector3.right : new Vector3 (q.x / s, q.y / s, q.z / s);
 		}
 		public static Quaternion Euler (float x, float y, float z)
 		{
@@ -133,8 +118,6 @@ namespace UnityEngine
 			}
 			return Normalize (q);
 		}
-		public void SetLookRotation (Vector3 view) { this = LookRotation (view); }
-		public void SetLookRotation (Vector3 view, Vector3 up) { this = LookRotation (view, up); }
 
 		public static Quaternion FromToRotation (Vector3 from, Vector3 to)
 		{
@@ -149,7 +132,6 @@ namespace UnityEngine
 			Vector3 c = Vector3.Cross (a, b);
 			return Normalize (new Quaternion (c.x, c.y, c.z, 1f + d));
 		}
-		public void SetFromToRotation (Vector3 from, Vector3 to) { this = FromToRotation (from, to); }
 
 		public static Quaternion Inverse (Quaternion q)
 		{
@@ -163,33 +145,11 @@ namespace UnityEngine
 			if (m < 1e-12f) return identity;
 			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
 		}
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) { return SlerpUnclamped (a, b, Mathf.Clamp01 (t)); }
-		public static Quaternion SlerpUnclamped (Quaternion a, Quaternion b, float t)
-		{
-			float d = Dot (a, b);
-			if (d < 0) { b = new Quaternion (-b.x, -b.y, -b.z, -b.w); d = -d; }
-			if (d > 0.9995f) return Lerp (a, b, t);
-			double th = Math.Acos (Math.Min (1f, d));
-			double s = Math.Sin (th);
-			float wa = (float)(Math.Sin ((1 - t) * th) / s), wb = (float)(Math.Sin (t * th) / s);
-			return Normalize (new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-		}
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
 		{
 			t = Mathf.Clamp01 (t);
 			if (Dot (a, b) < 0) b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
 			return Normalize (new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-		public static float Angle (Quaternion a, Quaternion b)
-		{
-			float d = Math.Min (Math.Abs (Dot (Normalize (a), Normalize (b))), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos (d) * 2f * Mathf.Rad2Deg;
-		}
-		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle (from, to);
-			if (angle == 0f) return to;
-			return SlerpUnclamped (from, to, Math.Min (1f, maxDegreesDelta / angle));
 		}
 		public override bool Equals (object o) { return o is Quaternion q && x.Equals (q.x) && y.Equals (q.y) && z.Equals (q.z) && w.Equals (q.w); }
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2) ^ (w.GetHashCode () >> 1); }

@@ -5,11 +5,9 @@ namespace UnityEngine
 	{
 		internal const int DefaultSeed = 12345;
 		static System.Random rng = new System.Random (DefaultSeed);
-		static int s_seed = DefaultSeed;
 
-		internal static void Reset () { seed = DefaultSeed; }
+		internal static void Reset () { rng = new System.Random (DefaultSeed); }
 
-		public static int seed { get { return s_seed; } set { s_seed = value; rng = new System.Random (value); } }
 		// inclusive of both ends
 		public static float value { get { return (float)(rng.Next (0, 16777217) / 16777216.0); } }
 		public static float Range (float min, float max) { return min + (max - min) * value; }
@@ -23,23 +21,5 @@ namespace UnityEngine
 				}
 			}
 		}
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 v = new Vector2 (Range (-1f, 1f), Range (-1f, 1f));
-					if (v.sqrMagnitude <= 1f) return v;
-				}
-			}
-		}
-		public static Vector3 onUnitSphere {
-			get {
-				while (true) {
-					Vector3 v = insideUnitSphere;
-					if (v.sqrMagnitude > 1e-6f) return v.normalized;
-				}
-			}
-		}
-		public static Quaternion rotation { get { return Quaternion.Euler (Range (0f, 360f), Range (0f, 360f), Range (0f, 360f)); } }
-		public static Quaternion rotationUniform { get { return rotation; } }
 	}
 }

@@ -8,11 +8,9 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
+		FreezeRotationZ = 64
 	}
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
 	public class Rigidbody : Component
 	{
@@ -31,35 +29,12 @@ namespace UnityEngine
 		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public bool freezeRotation {
-			get { return (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set { if (value) constraints |= RigidbodyConstraints.FreezeRotation; else constraints &= ~RigidbodyConstraints.FreezeRotation; }
-		}
 		public RigidbodyConstraints constraints { get; set; }
-		public RigidbodyInterpolation interpolation { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
 		public bool detectCollisions { get; set; } = true;
 		public float maxAngularVelocity { get; set; } = 7f;
-		public float sleepVelocity { get; set; } = 0.15f;
-		public float sleepAngularVelocity { get; set; } = 0.14f;
-		public int solverIterationCount { get; set; } = 6;
 		public Vector3 centerOfMass { get { return m_centerOfMass ?? Vector3.zero; } set { m_centerOfMass = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint (centerOfMass); } }
 		public Vector3 inertiaTensor { get { return m_inertia ?? ComputeInertia (); } set { m_inertia = value; } }
-		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		public void MovePosition (Vector3 p) { transform.position = p; }
-		public void MoveRotation (Quaternion r) { transform.rotation = r; }
-		public void Sleep () { m_sleeping = true; m_velocity = Vector3.zero; m_angularVelocity = Vector3.zero; }
-		public void WakeUp () { m_sleeping = false; }
-		public bool IsSleeping () { return m_sleeping; }
-		public void SetDensity (float density) { }
-		public void ResetCenterOfMass () { m_centerOfMass = null; }
-		public void ResetInertiaTensor () { m_inertia = null; }
-		public Vector3 GetPointVelocity (Vector3 worldPoint) { return m_velocity + Vector3.Cross (m_angularVelocity, worldPoint - worldCenterOfMass); }
-		public Vector3 GetRelativePointVelocity (Vector3 relativePoint) { return GetPointVelocity (transform.TransformPoint (relativePoint)); }
 
 		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
 		public void AddForce (Vector3 force, ForceMode mode)
@@ -72,12 +47,6 @@ namespace UnityEngine
 			case ForceMode.VelocityChange: m_dv += force; break;
 			}
 		}
-		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z), ForceMode.Force); }
-		public void AddForce (float x, float y, float z, ForceMode mode) { AddForce (new Vector3 (x, y, z), mode); }
-		public void AddRelativeForce (Vector3 force) { AddRelativeForce (force, ForceMode.Force); }
-		public void AddRelativeForce (Vector3 force, ForceMode mode) { AddForce (transform.TransformDirection (force), mode); }
-		public void AddRelativeForce (float x, float y, float z) { AddRelativeForce (new Vector3 (x, y, z)); }
-		public void AddRelativeForce (float x, float y, float z, ForceMode mode) { AddRelativeForce (new Vector3 (x, y, z), mode); }
 		public void AddTorque (Vector3 torque) { AddTorque (torque, ForceMode.Force); }
 		public void AddTorque (Vector3 torque, ForceMode mode)
 		{
@@ -89,20 +58,7 @@ namespace UnityEngine
 			case ForceMode.VelocityChange: m_dw += torque; break;
 			}
 		}
-		public void AddTorque (float x, float y, float z) { AddTorque (new Vector3 (x, y, z)); }
-		public void AddTorque (float x, float y, float z, ForceMode mode) { AddTorque (new Vector3 (x, y, z), mode); }
-		public void AddRelativeTorque (Vector3 torque) { AddRelativeTorque (torque, ForceMode.Force); }
-		public void AddRelativeTorque (Vector3 torque, ForceMode mode) { AddTorque (transform.TransformDirection (torque), mode); }
-		public void AddRelativeTorque (float x, float y, float z) { AddRelativeTorque (new Vector3 (x, y, z)); }
-		public void AddRelativeTorque (float x, float y, float z, ForceMode mode) { AddRelativeTorque (new Vector3 (x, y, z), mode); }
-		public void AddForceAtPosition (Vector3 force, Vector3 position) { AddForceAtPosition (force, position, ForceMode.Force); }
-		public void AddForceAtPosition (Vector3 force, Vector3 position, ForceMode mode)
-		{
-			AddForce (force, mode);
-			AddTorque (Vector3.Cross (position - worldCenterOfMass, force), mode);
-		}
 		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce (explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
-		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce (explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
 		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
 		{
 			Vector3 c = worldCenterOfMass;
@@ -113,10 +69,6 @@ namespace UnityEngine
 			float falloff = explosionRadius > 0 ? 1f - dist / explosionRadius : 1f;
 			Vector3 dir = d.sqrMagnitude > 1e-12f ? d.normalized : Vector3.up;
 			AddForce (dir * explosionForce * falloff, mode);
-		}
-		public bool SweepTest (Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Physics.Closest (new Ray (worldCenterOfMass, direction), distance, Physics.DefaultRaycastLayers, out hitInfo, new HashSet<Collider> (OwnColliders ()));
 		}
 
 		List<Collider> OwnColliders ()
@@ -223,7 +175,6 @@ namespace UnityEngine
 				if (!ignore.Contains (kv.Key) && kv.Value.Intersects (column) && kv.Key.IsLive && kv.Key.m_enabled) cands.Add (kv.Key);
 			bool found = false;
 			RaycastHit best = new RaycastHit ();
-			List<RaycastHit> hits = new List<RaycastHit> ();
 			if (cands.Count > 0)
 				foreach (Vector3 s in samples) {
 					Ray ray = new Ray (new Vector3 (s.x, top, s.z), Vector3.down);
@@ -234,31 +185,23 @@ namespace UnityEngine
 					}
 					if (!any) continue;
 					if (!found || first.point.y > best.point.y) { best = first; found = true; }
-					hits.Add (first);
 				}
 			const float contactOffset = 0.02f;
 			if (found && b.min.y <= best.point.y + contactOffset && m_velocity.y <= 0.5f) {
 				float pen = best.point.y - b.min.y;
 				if (pen > 0) transform.position += new Vector3 (0, pen, 0);
-				Vector3 rel = m_velocity;
 				if (m_velocity.y < 0) m_velocity = new Vector3 (m_velocity.x, 0, m_velocity.z);
-				Collision col = new Collision { collider = best.collider, relativeVelocity = rel };
-				List<ContactPoint> cps = new List<ContactPoint> ();
-				foreach (RaycastHit h in hits)
-					if (h.point.y >= best.point.y - 0.1f)
-						cps.Add (new ContactPoint { point = h.point, normal = h.normal, thisCollider = own.Count > 0 ? own[0] : null, otherCollider = h.collider });
-				col.contacts = cps.ToArray ();
+				Collision col = new Collision ();
 				Collider prev = m_ground;
 				m_ground = best.collider;
 				if (prev != best.collider) {
-					if (prev != null) gameObject.SendMessage ("OnCollisionExit", new Collision { collider = prev }, SendMessageOptions.DontRequireReceiver);
+					if (prev != null) gameObject.SendMessage ("OnCollisionExit", new Collision (), SendMessageOptions.DontRequireReceiver);
 					if (IsLive) gameObject.SendMessage ("OnCollisionEnter", col, SendMessageOptions.DontRequireReceiver);
 				}
 				if (IsLive) gameObject.SendMessage ("OnCollisionStay", col, SendMessageOptions.DontRequireReceiver);
 			} else if (m_ground != null) {
-				Collider prev = m_ground;
 				m_ground = null;
-				gameObject.SendMessage ("OnCollisionExit", new Collision { collider = prev }, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage ("OnCollisionExit", new Collision (), SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}

@@ -6,9 +6,6 @@ namespace UnityEngine
 	public sealed class SplatPrototype
 	{
 		public Texture2D texture { get; set; }
-		public Texture2D normalMap { get; set; }
-		public Vector2 tileSize { get; set; } = new Vector2 (15, 15);
-		public Vector2 tileOffset { get; set; }
 	}
 
 	public sealed class TerrainData : Object
@@ -52,12 +49,6 @@ namespace UnityEngine
 				throw new ArgumentException ("X or Y base out of bounds. Setting up to " + (xBase + w) + "x" + (yBase + h) + " while map size is " + m_res + "x" + m_res);
 			for (int y = 0; y < h; y++) for (int x = 0; x < w; x++) m_heights[yBase + y, xBase + x] = Mathf.Clamp01 (heights[y, x]);
 		}
-		// height in world units above the terrain's position at heightmap sample (x, y)
-		public float GetHeight (int x, int y)
-		{
-			x = Mathf.Clamp (x, 0, m_res - 1); y = Mathf.Clamp (y, 0, m_res - 1);
-			return m_heights[y, x] * m_size.y;
-		}
 		// x and y are normalised (0..1) over the terrain
 		public float GetInterpolatedHeight (float x, float y)
 		{
@@ -68,21 +59,10 @@ namespace UnityEngine
 			float h = (h00 * (1 - tx) + h10 * tx) * (1 - ty) + (h01 * (1 - tx) + h11 * tx) * ty;
 			return h * m_size.y;
 		}
-		public Vector3 GetInterpolatedNormal (float x, float y)
-		{
-			float ex = 1f / (m_res - 1), ey = 1f / (m_res - 1);
-			float dx = (GetInterpolatedHeight (x + ex, y) - GetInterpolatedHeight (x - ex, y)) / (2 * ex * m_size.x);
-			float dz = (GetInterpolatedHeight (x, y + ey) - GetInterpolatedHeight (x, y - ey)) / (2 * ey * m_size.z);
-			return new Vector3 (-dx, 1f, -dz).normalized;
-		}
-		public float GetSteepness (float x, float y) { return Vector3.Angle (GetInterpolatedNormal (x, y), Vector3.up); }
 
 		public SplatPrototype[] splatPrototypes { get { return m_splats; } set { m_splats = value ?? new SplatPrototype[0]; m_alpha = null; } }
 		public int alphamapLayers { get { return Math.Max (1, m_splats.Length); } }
 		public int alphamapResolution { get { return m_alphaRes; } set { m_alphaRes = Math.Max (16, value); m_alpha = null; } }
-		public int alphamapWidth { get { return m_alphaRes; } }
-		public int alphamapHeight { get { return m_alphaRes; } }
-		public int baseMapResolution { get; set; } = 1024;
 		float[,,] Alpha {
 			get {
 				if (m_alpha == null || m_alpha.GetLength (2) != alphamapLayers) {
@@ -118,21 +98,6 @@ namespace UnityEngine
 	public sealed class Terrain : Behaviour
 	{
 		public TerrainData terrainData { get; set; }
-		public float heightmapPixelError { get; set; } = 5f;
-		public float basemapDistance { get; set; } = 1000f;
-		public float treeDistance { get; set; } = 5000f;
-		public float detailObjectDistance { get; set; } = 80f;
-		public bool castShadows { get; set; }
-		public static Terrain activeTerrain {
-			get {
-				foreach (Terrain t in Object.FindObjectsOfType<Terrain> ()) if (t.enabled) return t;
-				return null;
-			}
-		}
-		public static Terrain[] activeTerrains { get { return Object.FindObjectsOfType<Terrain> (); } }
-		public Vector3 GetPosition () { return transform.position; }
-		public void Flush () { }
-		public void SetNeighbors (Terrain left, Terrain top, Terrain right, Terrain bottom) { }
 		// height of the terrain under the world position, relative to the terrain's position
 		public float SampleHeight (Vector3 worldPosition)
 		{
@@ -140,13 +105,6 @@ namespace UnityEngine
 			Vector3 p = worldPosition - transform.position;
 			Vector3 s = terrainData.size;
 			return terrainData.GetInterpolatedHeight (s.x != 0 ? p.x / s.x : 0, s.z != 0 ? p.z / s.z : 0);
-		}
-		public static GameObject CreateTerrainGameObject (TerrainData assignTerrain)
-		{
-			GameObject go = new GameObject ("Terrain");
-			go.AddComponent<Terrain> ().terrainData = assignTerrain;
-			go.AddComponent<TerrainCollider> ().terrainData = assignTerrain;
-			return go;
 		}
 	}
 }

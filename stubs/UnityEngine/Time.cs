@@ -4,7 +4,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double s_time, s_fixedTime, s_unscaledTime, s_levelLoadTime;
-		internal static float s_deltaTime, s_unscaledDeltaTime;
+		internal static float s_deltaTime;
 		internal static float s_timeScale = 1f;
 		internal static float s_fixedDeltaTime = 0.02f;
 		internal static int s_frameCount;
@@ -13,24 +13,14 @@ namespace UnityEngine
 		internal static void Reset ()
 		{
 			s_time = s_fixedTime = s_unscaledTime = s_levelLoadTime = 0;
-			s_deltaTime = 0; s_unscaledDeltaTime = 0;
+			s_deltaTime = 0;
 			s_timeScale = 1f; s_fixedDeltaTime = 0.02f; s_frameCount = 0; s_inFixed = false;
-			maximumDeltaTime = 0.3333333f;
 		}
 
 		public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
 		public static float deltaTime { get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; } }
-		public static float fixedTime { get { return (float)s_fixedTime; } }
 		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value > 0.0001f ? value : 0.0001f; } }
-		public static float unscaledTime { get { return (float)s_unscaledTime; } }
-		public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value < 0 ? 0 : value; } }
-		public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
-		public static int frameCount { get { return s_frameCount; } }
-		public static int renderedFrameCount { get { return s_frameCount; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static int captureFramerate { get; set; }
 	}
 }

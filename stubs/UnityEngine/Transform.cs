@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Transform: position, rotation and scale in Unity's left-handed Y-up frame (degrees),
 // local values relative to the parent; children are ordered and enumerable.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,7 +20,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = Quaternion.Normalize (value); } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler (value); } }
 
 		public Vector3 position {
 			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint (m_localPosition); }
@@ -44,17 +42,8 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation (Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
 
-		public Matrix4x4 localToWorldMatrix {
-			get {
-				Matrix4x4 m = Matrix4x4.TRS (m_localPosition, m_localRotation, m_localScale);
-				return m_parent == null ? m : m_parent.localToWorldMatrix * m;
-			}
-		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
 		// hierarchy
 		public Transform parent { get { return m_parent; } set { SetParent (value, true); } }
-		public void SetParent (Transform p) { SetParent (p, true); }
 		public void SetParent (Transform p, bool worldPositionStays)
 		{
 			if ((object)p != null && p.m_destroyed) p = null;
@@ -79,24 +68,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild (int index) { return m_children[index]; }
-		public int GetSiblingIndex () { return m_parent == null ? 0 : m_parent.m_children.IndexOf (this); }
-		public void SetSiblingIndex (int i)
-		{
-			if (m_parent == null) return;
-			m_parent.m_children.Remove (this);
-			m_parent.m_children.Insert (Math.Max (0, Math.Min (i, m_parent.m_children.Count)), this);
-		}
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void DetachChildren ()
-		{
-			foreach (Transform c in m_children.ToArray ()) c.parent = null;
-		}
-		public bool IsChildOf (Transform p)
-		{
-			for (Transform t = this; t != null; t = t.m_parent) if (t == p) return true;
-			return false;
-		}
 		public Transform Find (string name)
 		{
 			Transform t = this;
@@ -109,9 +80,7 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild (string name) { return Find (name); }
 		public IEnumerator GetEnumerator () { return m_children.ToArray ().GetEnumerator (); }
-		[Obsolete] public int GetChildCount () { return m_children.Count; }
 
 		// conversions
 		public Vector3 TransformPoint (Vector3 p)
@@ -119,20 +88,13 @@ namespace UnityEngine
 			Vector3 q = m_localPosition + m_localRotation * Vector3.Scale (m_localScale, p);
 			return m_parent == null ? q : m_parent.TransformPoint (q);
 		}
-		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 q = m_parent == null ? p : m_parent.InverseTransformPoint (p);
 			q = Quaternion.Inverse (m_localRotation) * (q - m_localPosition);
 			return new Vector3 (m_localScale.x != 0 ? q.x / m_localScale.x : 0, m_localScale.y != 0 ? q.y / m_localScale.y : 0, m_localScale.z != 0 ? q.z / m_localScale.z : 0);
 		}
-		public Vector3 InverseTransformPoint (float x, float y, float z) { return InverseTransformPoint (new Vector3 (x, y, z)); }
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 TransformDirection (float x, float y, float z) { return TransformDirection (new Vector3 (x, y, z)); }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
-		public Vector3 InverseTransformDirection (float x, float y, float z) { return InverseTransformDirection (new Vector3 (x, y, z)); }
-		public Vector3 TransformVector (Vector3 v) { return TransformPoint (v) - TransformPoint (Vector3.zero); }
-		public Vector3 InverseTransformVector (Vector3 v) { return InverseTransformPoint (v) - InverseTransformPoint (Vector3.zero); }
 
 		// movement
 		public void Translate (Vector3 t) { Translate (t, Space.Self); }
@@ -141,16 +103,7 @@ namespace UnityEngine
 			if (relativeTo == Space.World) position += t;
 			else position += TransformDirection (t);
 		}
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-		public void Translate (float x, float y, float z, Space relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
-		public void Translate (Vector3 t, Transform relativeTo)
-		{
-			if (relativeTo != null) position += relativeTo.TransformDirection (t);
-			else position += t;
-		}
-		public void Translate (float x, float y, float z, Transform relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
 
-		public void Rotate (Vector3 eulerAngles) { Rotate (eulerAngles, Space.Self); }
 		public void Rotate (Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler (eulerAngles);
@@ -158,24 +111,15 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z), Space.Self); }
-		public void Rotate (float x, float y, float z, Space relativeTo) { Rotate (new Vector3 (x, y, z), relativeTo); }
-		public void Rotate (Vector3 axis, float angle) { Rotate (axis, angle, Space.Self); }
 		public void Rotate (Vector3 axis, float angle, Space relativeTo)
 		{
 			Quaternion q = Quaternion.AngleAxis (angle, axis);
 			if (relativeTo == Space.Self) localRotation = m_localRotation * q;
 			else rotation = q * rotation;
 		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		public void RotateAround (Vector3 axis, float angle) { Rotate (axis, angle, Space.World); }
 
 		public void LookAt (Transform target) { if (target != null) LookAt (target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { if (target != null) LookAt (target.position, worldUp); }
 		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp)
 		{
