@@ -21,7 +21,7 @@ public class MapButton : MonoBehaviour
 }
 
 /// A game-mode button of the level select: hands its mode to LevelSelectManager (SetGameMode, and
-/// ActivateButton lights its sprite) and to the Account, whose mode a single-player match reads.
+/// ActivateButton lights its sprite).
 public class GameModeButton : MonoBehaviour
 {
 	public LevelSelectManager levelSelect;
@@ -32,9 +32,6 @@ public class GameModeButton : MonoBehaviour
 	{
 		levelSelect.SetGameMode (gameMode);
 		levelSelect.ActivateButton (GetComponent<UISlicedSprite> ());
-		Account account = (Account)FindObjectOfType (typeof(Account));
-		if (account != null)
-			account.gameMode = gameMode;
 		if (label != null)
 			label.text = gameMode;
 	}

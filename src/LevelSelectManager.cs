@@ -51,6 +51,7 @@ public class LevelSelectManager : MonoBehaviour {
             { 
                 SoundManager.GetSoundManager().Play2DSound("Menu_Confirm", 1, 1, false, false);     
                 swt_singleplayer.SetScreen();
+                acc.gameMode = gameMode;
                 Application.LoadLevel(mapName);
             }
         }
