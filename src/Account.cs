@@ -174,9 +174,6 @@ public class Account : MonoBehaviour {
 	/// cost: the sum of the price list for the levels bought.
 	/// </summary>
 	public bool BuyUpgrade (string tankName, string type, string level, string cost) {
-		if (singlePlayer) {
-			return false;
-		}
 		JsonData body = Body();
 		body["tank"] = tankName;
 		body["type"] = type;
@@ -189,9 +186,6 @@ public class Account : MonoBehaviour {
 	/// Reports that killer, driving killerTank, destroyed this user's victimTank in room.
 	/// </summary>
 	public void Kill (string killer, string killerTank, string victimTank, string room) {
-		if (singlePlayer) {
-			return;
-		}
 		JsonData body = Body();
 		body["killer"] = killer;
 		body["killerTank"] = killerTank;
@@ -252,9 +246,6 @@ public class Account : MonoBehaviour {
 	}
 
 	bool Post (string path, string field, string value) {
-		if (singlePlayer) {
-			return false;
-		}
 		JsonData body = Body();
 		body[field] = value;
 		return Answer(Request(path, body.ToJson()));
