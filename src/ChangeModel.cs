@@ -187,15 +187,21 @@ public class ChangeModel : MonoBehaviour {
 	}
 
 	void CheckTankState() {
-		// The buttons follow the previewed tank's LockInformation: buy for a tank for sale, upgrade for an owned one, online only.
-		if (objName == null || !lockingManager.lockInfos.ContainsKey(objName)) return;
+		// The buttons follow the previewed tank's LockInformation: buy for a tank for sale, upgrade
+		// for an owned one, online only.
+		if (objName == null || !lockingManager.lockInfos.ContainsKey(objName)) {
+			return;
+		}
 		LockInformation info = lockingManager.lockInfos[objName];
 		Account acc = (Account) FindObjectOfType(typeof(Account));
 		bool online = acc != null && !acc.GetSinglePlayer();
 		buyButton.SetActive(online && info.locked && info.buy);
 		upgradeButton.SetActive(online && !info.locked);
-		if (info.locked && info.buy && online) SetTankMaterialsToGrayScale();
-		else if (info.locked) SetTankMaterialsToBlack();
+		if (info.locked && info.buy && online) {
+			SetTankMaterialsToGrayScale();
+		} else if (info.locked) {
+			SetTankMaterialsToBlack();
+		}
 	}
 
 	void OnEnable() {

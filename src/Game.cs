@@ -1328,7 +1328,15 @@ public class Game : Bs {
 		if(win){
 			return;
 		}
-		winText.text = team == 1 ? "[b22222]Red[-] Team Wins" : team == 0 ? "[4682b4]Blue[-] Team Wins" : "Draw";
+		if(team == 1){
+			winText.text = "[b22222]Red[-] Team Wins";
+		}
+		else if(team == 0){
+			winText.text = "[4682b4]Blue[-] Team Wins";
+		}
+		else{
+			winText.text = "Draw";
+		}
 		EndRound();
 	}
 

@@ -124,13 +124,16 @@ public class LockingManager : MonoBehaviour
 		Account acc = (Account)FindObjectOfType(typeof(Account));
 		if(acc != null)
 		{
-			// The previewed tank is the one ChangeModel saved under "ModelName"; only a tank for sale that the player can pay for is bought.
+			// The previewed tank is the one ChangeModel saved under "ModelName"; only a tank for sale
+			// that the player can pay for is bought.
 			foreach(KeyValuePair<string,LockInformation> pair in lockInfos)
 			{
 				int money = acc.GetPlayerMoney();
-				if(tModelNames[pair.Key] == PlayerPrefs.GetString("ModelName") && pair.Value.locked && pair.Value.buy && money - pair.Value.price >= 0 && acc.BuyTank(tModelNames[pair.Key]))
+				bool canBuy = pair.Value.locked && pair.Value.buy && money - pair.Value.price >= 0;
+				if(tModelNames[pair.Key] == PlayerPrefs.GetString("ModelName") && canBuy && acc.BuyTank(tModelNames[pair.Key]))
 				{
-					pair.Value.BuyTank(money); // unlocks it, takes its price, saves its state
+					// The server takes the money; this unlocks the tank and saves its state.
+					pair.Value.BuyTank(money);
 					acc.GetMoney();
 					return true;
 				}
