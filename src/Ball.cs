@@ -267,14 +267,20 @@ void Update () {
     }
 
     /// <summary>
-    /// Picks the effect from the last known playerHit; a miss or terrain hit leaves it false.
+    /// Picks the effect from the last known playerHit; a miss or terrain hit leaves it false and
+    /// digs a crater in the map's terrain there.
     /// </summary>
     void OnDestroy()
     {
         if (playerHit)
             SafeInstantiate(impactExplosion, transform.position, transform.rotation);
         else
+        {
             SafeInstantiate(terrainExplosion, transform.position, transform.rotation);
+            LevelEditor levelEditor = (LevelEditor)FindObjectOfType(typeof(LevelEditor));
+            if (levelEditor != null)
+                levelEditor.Bum(transform.position);
+        }
     }
 	
 	/// <summary>

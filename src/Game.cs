@@ -1365,11 +1365,15 @@ public class Game : Bs {
 			account.rewardScreen = false;
 		}
 		StartCoroutine(AddMethod(5f, () => {
-			// Offline, the bots' records are freed so that every tank spawns again next round.
+			// Every tank's record is freed so that every tank spawns again next round: the bots'
+			// offline, the lobby players' online.
 			for(int i = 0; i < botDummys.Count; i++){
 				botDummys[i].spawning = false;
 				botDummys[i].spawnPoint = Vector3.zero;
 				botDummys[i].spectatorCamera = -1;
+			}
+			for(int i = 0; i < lobbyPlayers.Count; i++){
+				lobbyPlayers[i].SetSpawnPoint(Vector3.zero, Quaternion.identity);
 			}
 			ResetScene();
 		}));

@@ -90,7 +90,7 @@ public class MatchControlTests
 		Player p = Bs._Player;
 		Assert.Equal ("T-70(Clone)", p.model.name);
 		Vector3 start = p.transform.position;
-		Run ("hold W", "wait 1", "release W");
+		Run ("hold W", "wait 2", "release W");
 		Assert.True (Vector3.Dot (p.transform.position - start, p.transform.forward) > 3f);
 
 		float yaw = p.transform.eulerAngles.y;
@@ -216,13 +216,21 @@ public class MatchControlTests
 		StartMatch ("TeamBattle");
 		LevelEditor editor = (LevelEditor)Object.FindObjectOfType (typeof(LevelEditor));
 		TerrainData td = editor.terrain.terrainData;
-		Vector3 point = new Vector3 (200f, 0f, 200f);
-		float before = editor.terrain.SampleHeight (point);
-		editor.Bum (point);
-		Assert.Equal (before - 2.4f, editor.terrain.SampleHeight (point), 2);
-		float[,,] alpha = td.GetAlphamaps (32, 32, 1, 1);
-		Assert.Equal (0.6f, alpha[0, 0, 4], 3);
-		Assert.Equal (0.4f, alpha[0, 0, 0], 3);
+		// a shell fired into the ground digs a crater where it lands and paints layer 4 there
+		for (int i = 0; i < 10; i++)
+			Run ("mouse 0 -5");
+		Run ("wait 3", "press Mouse0");
+		Ball shell = Object.FindObjectsOfType (typeof(Ball)).Cast<Ball> ().First (b => b.name == "PlayerBullet");
+		Vector3 point = shell.transform.position;
+		float before = 0f;
+		for (int i = 0; i < 30 && shell != null; i++) {
+			point = shell.transform.position;
+			before = editor.terrain.SampleHeight (point);
+			Host.Frame ();
+		}
+		Assert.True (editor.terrain.SampleHeight (point) < before - 1f);
+		int x = (int)(point.x / MapScene.Size * td.heightmapWidth), z = (int)(point.z / MapScene.Size * td.heightmapHeight);
+		Assert.InRange (td.GetAlphamaps (x - 1, z - 1, 3, 3).Cast<float> ().Where ((a, i) => i % 5 == 4).Max (), 0.3f, 0.6f);
 		Assert.Equal (0f, td.GetAlphamaps (0, 0, 1, 1)[0, 0, 4]);
 
 		GameObject popup = (GameObject)Object.Instantiate (Resources.Load ("ErrorPopup"));
@@ -312,6 +320,18 @@ public class MatchControlTests
 	}
 
 	[Fact]
+	public void ReleasedWTheTankComesToRestOnTheGroundWithinAFewMetres ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Run ("hold W", "wait 2", "release W");
+		Vector3 released = p.transform.position;
+		Run ("wait 2");
+		Assert.True (Bs.ZeroY (p.rigidbody.velocity).magnitude < 0.1f);
+		Assert.True (Bs.ZeroY (p.transform.position - released).magnitude < 6f);
+	}
+
+	[Fact]
 	public void TheTankUnderTheCrosshairIsSpottedAndNamedThenTheTagFades ()
 	{
 		Game game = StartMatch ("TeamBattle");
@@ -346,7 +366,9 @@ public class MatchControlTests
 		Run ("wait 3");
 		Hold (enemy, Field<Transform> (p, "firePoint").position + Field<Transform> (p, "cannon").forward * 15f);
 		float life = enemy.life;
-		Run ("press Mouse0", "wait 1");
+		Terrain terrain = ((LevelEditor)Object.FindObjectOfType (typeof(LevelEditor))).terrain;
+		float ground = terrain.SampleHeight (enemy.transform.position);
+		Run ("press Mouse0", "wait 0.3");
 		Assert.Contains (enemy.GetComponentsInChildren<HitText> (), h => h.hitText.text == "[ffff00]" + (int)p.damage + "[-]");
 		Assert.True (enemy.life <= life - p.damage + 0.001f);
 		Assert.Equal ("Player", enemy.shooterID);

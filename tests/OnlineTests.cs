@@ -271,6 +271,19 @@ public class OnlineTests : IDisposable
 		Run ("press Keypad0", "wait 3");
 		Assert.NotNull (OwnTank ());
 		Assert.True (OwnTank ().red);
+
+		// alone, red wins each round; the own tank spawns again each round, and after five the
+		// match leaves the room for the menu
+		Game game = Find<Game> ();
+		for (int round = 1; round <= 5; round++) {
+			Assert.NotNull (OwnTank ());
+			for (int s = 0; s < 30 && !game.win; s++)
+				Run ("wait 1");
+			Assert.Equal ("[b22222]Red[-] Team Wins", game.winText.text);
+			Run ("wait 8");
+		}
+		Assert.Equal ("MainMenu", Application.loadedLevelName);
+		Assert.Null (PhotonNetwork.room);
 		Assert.Empty (errors);
 	}
 

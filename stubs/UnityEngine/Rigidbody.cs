@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody: each fixed step integrates forces, torque, drag and gravity, moves the
-// transform and rests the body on the collider or terrain below it (OnCollisionStay while it rests).
+// transform and rests the body on the collider or terrain below it (OnCollisionStay while it rests), where
+// friction takes its sliding speed.
 using System;
 using System.Collections.Generic;
 
@@ -191,6 +192,10 @@ namespace UnityEngine
 				float pen = best.point.y - b.min.y;
 				if (pen > 0) transform.position += new Vector3 (0, pen, 0);
 				if (m_velocity.y < 0) m_velocity = new Vector3 (m_velocity.x, 0, m_velocity.z);
+				// friction of Unity's default material (0.6) takes the sliding speed of a resting body
+				Vector3 slide = new Vector3 (m_velocity.x, 0, m_velocity.z);
+				float loss = 0.6f * Physics.gravity.magnitude * dt;
+				m_velocity -= slide.magnitude > loss ? slide.normalized * loss : slide;
 				Collision col = new Collision ();
 				Collider prev = m_ground;
 				m_ground = best.collider;
