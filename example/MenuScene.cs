@@ -187,7 +187,7 @@ public static class MenuScene
 		gm.upgradeManager = um;
 
 		// ---- tank locker
-		BuildLocker (locker, garage, upgrades, cashHandler);
+		BuildLocker (locker, garage, upgrades, cashHandler, gm);
 
 		// ---- level select, loading screen and the lobby
 		BuildLevelSelect (levelselect, garage, loading, lobbyScreen);
@@ -399,7 +399,8 @@ public static class MenuScene
 
 	// ==================================================================== tank locker
 
-	static void BuildLocker (GameObject locker, GameObject garage, GameObject upgrades, CashHandler cashHandler)
+	static void BuildLocker (GameObject locker, GameObject garage, GameObject upgrades, CashHandler cashHandler,
+		GarageManager gm)
 	{
 		Label (locker, "LockerTitle", "Tank Locker", new Vector3 (0f, 280f, 0f));
 
@@ -407,6 +408,7 @@ public static class MenuScene
 		GameObject lockingObject = Obj ("LockingManager", locker);
 		LockingManager lockingManager = lockingObject.AddComponent<LockingManager> ();
 		lockingManager.stInfo = stInfo;
+		lockingManager.garageManager = gm;
 		TokensHandler tokens = Obj ("TokensHandler", locker).AddComponent<TokensHandler> ();
 		tokens.stInfo = stInfo;
 		tokens.lockingManager = lockingManager;

@@ -212,6 +212,10 @@ public class GarageManager : MonoBehaviour
                 if (yourTanks[j].TankName == tankInfos[i].Tank.TankName)
                 {
                     tankInfos[i].Tank = yourTanks[j];
+                    tankInfos[i].UpgradeCount = yourTanks[j].ArmorUpgrade
+                        + yourTanks[j].DamageUpgrade + yourTanks[j].SpeedUpgrade
+                        + yourTanks[j].FireRateUpgrade + yourTanks[j].MobilityUpgrade;
+                    tankInfos[i].UpdateLabels();
                     if (selected.Tank.TankName == yourTanks[j].TankName)
                     {
                         selected = tankInfos[i];
@@ -226,7 +230,7 @@ public class GarageManager : MonoBehaviour
 
     /// <summary>
     /// Safe to call repeatedly: references are looked up only when missing, and the online list is
-    /// built only once until singleplayer resets tanksInitialized.
+    /// built only once until singleplayer or a locker purchase resets tanksInitialized.
     /// </summary>
     public void Initialize()
     {

@@ -15,6 +15,7 @@ public class LockingManager : MonoBehaviour
 
 	public LockInformation[] t_lockInfos;
 	public GameObject target;
+	public GarageManager garageManager;
 
 	void Awake()
 	{
@@ -132,9 +133,11 @@ public class LockingManager : MonoBehaviour
 				bool canBuy = pair.Value.locked && pair.Value.buy && money - pair.Value.price >= 0;
 				if(tModelNames[pair.Key] == PlayerPrefs.GetString("ModelName") && canBuy && acc.BuyTank(tModelNames[pair.Key]))
 				{
-					// The server takes the money; this unlocks the tank and saves its state.
+					// The server takes the money; this unlocks the tank and saves its state, and the
+					// garage rebuilds its online list with the tank owned when it shows again.
 					pair.Value.BuyTank(money);
 					acc.GetMoney();
+					garageManager.tanksInitialized = false;
 					return true;
 				}
 			}

@@ -351,4 +351,38 @@ public class OnlineTests : IDisposable
 		Assert.Null (GameObject.Find ("ChatSystem"));
 		Assert.Null (Find<ChatSender> ());
 	}
+
+	// ---- the garage after the locker and the upgrades (issue 12)
+
+	[Fact]
+	public void ATankBoughtInTheLockerShowsOwnedAndPlayableInTheGarageWithOneIcon ()
+	{
+		Account account = SignIn ();
+		GameServer.OwnedTank m15 = ServerUser (account).Tanks.Single (t => t.Id == 6);
+		m15.Levels["armor"] = m15.Levels["speed"] = m15.Levels["damage"] = 5;	// Panzer III goes for sale
+		Run ("click GarageButton", "wait 0.5", "click LockerButton", "click T2_Medium_Tank", "click BuyButton_Locker",
+			"press Escape", "wait 0.5");
+		Assert.Contains ("Panzer III:owned", IconOrder ());
+		Assert.Single (((TankInfo[])UnityEngine.Object.FindObjectsOfType (typeof(TankInfo))).Where (t => t.name == "Panzer III"));
+		Run ("click Panzer III", "click PlayButton");
+		Assert.NotNull (GameObject.Find ("StartMatchButton"));
+	}
+
+	[Fact]
+	public void TheGarageIconCountsAConfirmedUpgrade ()
+	{
+		SignIn ();
+		Run ("click GarageButton", "wait 0.5", "click UpgradeButton", "click Speed2", "click ConfirmUpgradesButton", "press Escape");
+		Assert.Equal ("2 / 25", Find<GarageManager> ().TankInfos.Single (t => t.name == "MKVI").upgradeLabel.text);
+	}
+
+	[Fact]
+	public void TheMobilityAfterConfirmingIsTheUpgradeScreensPreview ()
+	{
+		SignIn ();
+		Run ("click GarageButton", "wait 0.5", "click UpgradeButton", "click Mobility5");
+		Assert.Equal ("11.86 / 20.68", Text ("UpgradeStatsMobility"));	// 78 / 10 * 2 * 0.6 + 5 levels of 0.5
+		Run ("click ConfirmUpgradesButton", "press Escape");
+		Assert.Equal ("  11.86 / 20.68", Text ("StatsMobility"));
+	}
 }

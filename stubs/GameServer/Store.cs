@@ -253,9 +253,12 @@ namespace GameServer
 			d["fireRate"] = Round(t.FireRate - c.FireRate * fire);
 			d["fireSpeed"] = Round(t.FireSpeed);
 			d["fireRange"] = Round(t.FireRange);
-			// Mobility upgrades turn the tank and its turret faster.
+			// Mobility upgrades turn the tank and its turret faster. The tank's turning rises so that
+			// the garage's mobility, power / weight * 2 * tankRotationSpeed, gains the class's mobility
+			// increment a level, as TankUpgradeStats previews it.
 			d["turretRotationSpeed"] = Round(t.TurretRotationSpeed + c.TurretRotationSpeed * mobility);
-			d["tankRotationSpeed"] = Round(t.TankRotationSpeed + c.TankRotationSpeed * mobility);
+			d["tankRotationSpeed"] = Round(t.TankRotationSpeed
+				+ c.Mobility * mobility * t.Weight / (2 * t.Power));
 			d["armorUpgrade"] = armor;
 			d["speedUpgrade"] = speed;
 			d["damageUpgrade"] = damage;
