@@ -520,15 +520,12 @@ public static class MenuScene
 		LevelSelectManager ls = startMatch.AddComponent<LevelSelectManager> ();
 		ls.mapName = MapScene.HillSide;
 		ls.gameMode = "DeathMatch";
-		UILabel mapLabel = Label (levelselect, "SelectedMapLabel", ls.mapName, new Vector3 (0f, 200f, 0f));
-		UILabel modeLabel = Label (levelselect, "SelectedModeLabel", ls.gameMode, new Vector3 (0f, 170f, 0f));
 
 		for (int i = 0; i < MapScene.Maps.Length; i++) {
 			GameObject mapButton = Button ("Map_" + MapScene.Maps[i], levelselect, MapScene.Maps[i], new Vector3 (-300f + 300f * i, 50f, 0f));
 			MapButton mb = mapButton.AddComponent<MapButton> ();
 			mb.levelSelect = ls;
 			mb.mapName = MapScene.Maps[i];
-			mb.label = mapLabel;
 		}
 		string[] modes = { "DeathMatch", "TeamBattle" };
 		for (int i = 0; i < modes.Length; i++) {
@@ -540,7 +537,6 @@ public static class MenuScene
 			GameModeButton gb = modeButton.AddComponent<GameModeButton> ();
 			gb.levelSelect = ls;
 			gb.gameMode = modes[i];
-			gb.label = modeLabel;
 		}
 
 		ls.swt_singleplayer = Trigger (Obj ("ToLoadingTrigger", levelselect), loading, levelselect);
