@@ -187,7 +187,7 @@ public static class MenuScene
 		gm.upgradeManager = um;
 
 		// ---- tank locker
-		BuildLocker (locker, garage, upgrades, cashHandler);
+		BuildLocker (locker, garage, upgrades, cashHandler, gm);
 
 		// ---- level select, loading screen and the lobby
 		BuildLevelSelect (levelselect, garage, loading, lobbyScreen);
@@ -399,7 +399,8 @@ public static class MenuScene
 
 	// ==================================================================== tank locker
 
-	static void BuildLocker (GameObject locker, GameObject garage, GameObject upgrades, CashHandler cashHandler)
+	static void BuildLocker (GameObject locker, GameObject garage, GameObject upgrades, CashHandler cashHandler,
+		GarageManager gm)
 	{
 		Label (locker, "LockerTitle", "Tank Locker", new Vector3 (0f, 280f, 0f));
 
@@ -407,6 +408,7 @@ public static class MenuScene
 		GameObject lockingObject = Obj ("LockingManager", locker);
 		LockingManager lockingManager = lockingObject.AddComponent<LockingManager> ();
 		lockingManager.stInfo = stInfo;
+		lockingManager.garageManager = gm;
 		TokensHandler tokens = Obj ("TokensHandler", locker).AddComponent<TokensHandler> ();
 		tokens.stInfo = stInfo;
 		tokens.lockingManager = lockingManager;
@@ -518,15 +520,12 @@ public static class MenuScene
 		LevelSelectManager ls = startMatch.AddComponent<LevelSelectManager> ();
 		ls.mapName = MapScene.HillSide;
 		ls.gameMode = "DeathMatch";
-		UILabel mapLabel = Label (levelselect, "SelectedMapLabel", ls.mapName, new Vector3 (0f, 200f, 0f));
-		UILabel modeLabel = Label (levelselect, "SelectedModeLabel", ls.gameMode, new Vector3 (0f, 170f, 0f));
 
 		for (int i = 0; i < MapScene.Maps.Length; i++) {
 			GameObject mapButton = Button ("Map_" + MapScene.Maps[i], levelselect, MapScene.Maps[i], new Vector3 (-300f + 300f * i, 50f, 0f));
 			MapButton mb = mapButton.AddComponent<MapButton> ();
 			mb.levelSelect = ls;
 			mb.mapName = MapScene.Maps[i];
-			mb.label = mapLabel;
 		}
 		string[] modes = { "DeathMatch", "TeamBattle" };
 		for (int i = 0; i < modes.Length; i++) {
@@ -538,7 +537,6 @@ public static class MenuScene
 			GameModeButton gb = modeButton.AddComponent<GameModeButton> ();
 			gb.levelSelect = ls;
 			gb.gameMode = modes[i];
-			gb.label = modeLabel;
 		}
 
 		ls.swt_singleplayer = Trigger (Obj ("ToLoadingTrigger", levelselect), loading, levelselect);
