@@ -14,8 +14,10 @@
 // ExitScript, so Escape goes back. Art is a blank placeholder: one atlas of named sprites, empty
 // textures, materials and sound clips. The names to click, slide and check:
 //   top bar      ShopButton (online, once the garage has shown)
+//   every screen ExitButton (quits the game)
 //   mainmenu     GarageButton, OptionsButton, ScoresButton, CreditsButton
-//   garage       the icons (named after their tanks: MKVI, T-70 ...), skinButton0, skinButton1,
+//   garage       the icons (named after their tanks: single player T-70, Panzer IV, IS-1; online
+//                MKVI, T-70 ...), skinButton0, skinButton1,
 //                PlayButton, UpgradeButton / BuyButton (online), LockerButton, ArrowLeft,
 //                ArrowRight, BackButton_Garage
 //   upgrades     Armor1..5, Speed1..5, FireDamage1..5, ReloadSpeed1..5, Mobility1..5,
@@ -45,8 +47,7 @@ public static class MenuScene
 
 	/// The tanks the single-player garage offers (model names, as Resources holds them).
 	public static readonly string[] SingleplayerTanks = {
-		"MKVI", "LT vz 34", "T-70", "Marmon-Herrington CTLS", "Mk VIII",
-		"M15_42", "Panzer III", "Panzer IV", "M4 Sherman", "Panther", "T-29",
+		"T-70", "Panzer IV", "IS-1",
 	};
 
 	// the tank locker: classes as LockInformation names them, prices as the game server lists them
@@ -120,6 +121,7 @@ public static class MenuScene
 		menu.overlayBG = Sprite (overlay, "overlay");
 		menu.overlayBG.enabled = false;
 		menu.exitButton = Button ("ExitButton", uiRoot, "Exit", new Vector3 (600f, 330f, 0f));
+		menu.exitButton.AddComponent<QuitOnClick> ();
 
 		// the top bar: money and diamonds (CashHandler finds them by name) and the shop button
 		GameObject topBar = Obj ("TopBar", uiRoot, new Vector3 (0f, 330f, 0f));

@@ -1,5 +1,6 @@
 // The start: it does Unity's part and no more. It registers the scenes and prefabs that the scripts
-// expect (built in code), loads scene 0 and runs frames while it reads the commands of the README.
+// expect (built in code), loads scene 0 and runs frames while it reads the commands of the README,
+// until a script calls Application.Quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -161,7 +162,7 @@ public static class Program
 		TextReader reader = script != null ? new StreamReader (script) : Console.In;
 		Example.Start (online);
 		string line;
-		while ((line = reader.ReadLine ()) != null) {
+		while (!Host.quitRequested && (line = reader.ReadLine ()) != null) {
 			try {
 				Example.Command (line);
 			} catch (Exception e) when (e is ArgumentException || e is FormatException) {

@@ -1354,7 +1354,7 @@ public class Game : Bs {
 
 	/// <summary>
 	/// Shows the result for 5 s and counts the round, then ResetScene starts the next round or,
-	/// at the end of the match, goes back to the menu, which then opens the garage.
+	/// at the end of the match, goes back to the menu, which then opens the rewards screen.
 	/// </summary>
 	private void EndRound(){
 		win = true;
@@ -1362,7 +1362,7 @@ public class Game : Bs {
 		roundsPlayed++;
 		if((deathMatch || roundsPlayed >= 5) && account != null){
 			account.comingFromGame = true;
-			account.rewardScreen = false;
+			account.rewardScreen = true;
 		}
 		StartCoroutine(AddMethod(5f, () => {
 			// Offline, the bots' records are freed so that every tank spawns again next round.

@@ -144,6 +144,7 @@ public class MenuManager : MonoBehaviour
 			
 			if(account.GetRewardScreen())
 			{
+				account.rewardScreen = false;
 				CashHandler CH = (CashHandler) FindObjectOfType(typeof(CashHandler));
 				swt_rewards.SetScreen();
 				SwitchState();

@@ -254,9 +254,8 @@ public class OptionsManager : ScreenManager
     {
         bool i = false;
 
-        // Applies graphicsQuality, which is still zero at this point unless the quality slider has
-        // already fired.
-        QualitySettings.SetQualityLevel(graphicsQuality, false);
+        // Applies the saved quality level, the one the quality slider shows.
+        QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("GFXQuality", 3), false);
 
         i = PlayerPrefs.GetInt("RotationState", 1) == 1 ? true : false;
         rotationState.isChecked = i;

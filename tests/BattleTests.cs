@@ -109,6 +109,7 @@ public class BattleTests
 			Cmd ("wait 5.5");
 		}
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
+		Cmd ("click ContinueButton_Rewards");
 		Assert.NotNull (GameObject.Find ("GarageTitle"));
 	}
 
@@ -130,7 +131,7 @@ public class BattleTests
 
 		Cmd ("wait 5.5");
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
-		Assert.NotNull (GameObject.Find ("GarageTitle"));
+		Assert.NotNull (GameObject.Find ("RewardsTitle"));
 	}
 
 	// ------------------------------------------------------------------ the rules

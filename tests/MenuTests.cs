@@ -119,14 +119,14 @@ public class MenuTests
 		Assert.Equal (MenuScene.SingleplayerTanks, icons.Select (i => i.Tank.TankName).ToArray ());
 		Assert.Equal (MenuScene.SingleplayerTanks, icons.OrderBy (i => i.transform.localPosition.x).Select (i => i.name).ToArray ());
 
-		Run ("click Panther");
+		Run ("click Panzer IV");
 		Account account = Find<Account> ();
 		GarageManager gm = Find<GarageManager> ();
-		Assert.Equal ("Panther", account.selectedTank);
+		Assert.Equal ("Panzer IV", account.selectedTank);
 		Assert.Equal ("Medium Tank", account.tankType);
-		Assert.Equal ("Panther", Label ("MenuManager/garage/TankStats/StatsTankName"));
-		Assert.Equal ("  58.2 / 120", Label ("MenuManager/garage/TankStats/StatsArmor"));
-		Assert.StartsWith ("Panther", gm.tankViewInstance.name);
+		Assert.Equal ("Panzer IV", Label ("MenuManager/garage/TankStats/StatsTankName"));
+		Assert.Equal ("  51.6 / 120", Label ("MenuManager/garage/TankStats/StatsArmor"));
+		Assert.StartsWith ("Panzer IV", gm.tankViewInstance.name);
 		Assert.NotNull (gm.tankViewInstance.GetComponent<Tank> ());
 		MeshRenderer body = gm.selectedModel.GetComponentsInChildren<MeshRenderer> ().First (r => r.name == "body");
 		Assert.Same (account.skins[0], body.material);
@@ -289,6 +289,48 @@ public class MenuTests
 		Assert.True (Screen ("credits").activeSelf);
 		Assert.True (Find<CreditsManager> ().initialized);
 		Assert.StartsWith ("Credits\n", Label ("MenuManager/credits/CreditsPanel/CreditsLabel"));
+	}
+
+	[Fact]
+	public void AFinishedMatchOpensTheRewardsOnceAndALaterLoadTheGarage ()
+	{
+		Example.Start (null);
+		Run ("click GarageButton", "wait 0.5", "click PlayButton", "click Mode_DeathMatch",
+			"click StartMatchButton", "press Keypad9", "wait 5.5");	// Game's Keypad9 ends the round
+		Assert.True (Screen ("rewards").activeSelf);
+		Run ("load MainMenu");
+		Assert.True (Screen ("garage").activeSelf);
+	}
+
+	[Fact]
+	public void ExitButtonQuitsTheGame ()
+	{
+		Example.Start (null);
+		Run ("click ExitButton");
+		Assert.True (Host.quitRequested);	// the start reads no further command
+	}
+
+	[Fact]
+	public void OpeningOptionsAppliesTheSavedQualityLevel ()
+	{
+		Example.Start (null);
+		PlayerPrefs.SetInt ("GFXQuality", 4);
+		Run ("click OptionsButton", "wait 0.5");
+		Assert.Equal ("4", Label ("MenuManager/options/graphics/QualityLabel"));
+		Assert.Equal (4, QualitySettings.GetQualityLevel ());
+	}
+
+	[Fact]
+	public void TheSinglePlayerGarageOffersTheMatchTanksAndIS1SpawnsAsAHeavyTank ()
+	{
+		Example.Start (null);
+		Run ("click GarageButton", "wait 0.5");
+		string[] icons = Find<GarageManager> ().TankInfos.Select (i => i.name).ToArray ();
+		Assert.Equal (new[] { "T-70", "Panzer IV", "IS-1" }, icons);
+		Run ("click IS-1", "click PlayButton", "click StartMatchButton", "wait 5");
+		GameObject model = Find<Player> ().model;
+		Assert.StartsWith ("IS-1", model.name);
+		Assert.Equal ("Heavy Tank", model.GetComponent<Tank> ().ClassType);
 	}
 
 	// ------------------------------------------------------------------ the rules

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application (scene loading through the scenes registered with Host.RegisterScene,
-// the log callback, platform), Screen, QualitySettings, LayerMask and Resources.
+// the log callback, platform, Quit), Screen, QualitySettings, LayerMask and Resources.
 using System;
 
 namespace UnityEngine
@@ -14,12 +14,17 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback (string condition, string stackTrace, LogType type);
 		internal static LogCallback s_logCallback;
+		internal static bool quit;
 
 		internal static void Reset ()
 		{
 			s_logCallback = null;
 			platform = RuntimePlatform.WindowsPlayer;
+			quit = false;
 		}
+
+		// the host stops once the frame that quits has run (Host.quitRequested)
+		public static void Quit () { quit = true; }
 
 		public static void RegisterLogCallback (LogCallback handler) { s_logCallback = handler; }
 

@@ -51,6 +51,9 @@ namespace UnityEngine
 		// end-of-frame Destroy, pending level loads; this frame's input edges are then cleared
 		public static void Frame () { Engine.Frame (); }
 
+		// true once a script has called Application.Quit: the host runs no further command
+		public static bool quitRequested { get { return Application.quit; } }
+
 		// frames until that much game time has passed
 		public static void Wait (float seconds)
 		{
