@@ -556,7 +556,6 @@ public static class MenuScene
 		Label (lobbyScreen, "LobbyTitle", "Lobby", new Vector3 (0f, 280f, 0f));
 		GameObject lobbyObject = Obj ("Lobby", lobbyScreen);
 		MultiplayerLobby lobby = lobbyObject.AddComponent<MultiplayerLobby> ();
-		lobby.infoLabel = Label (lobbyScreen, "LobbyInfo", "", new Vector3 (0f, 230f, 0f));
 
 		PlayerLobbySlot[] slots = new PlayerLobbySlot[8];
 		for (int i = 0; i < slots.Length; i++) {

@@ -9,7 +9,6 @@ public class CreditsManager : ScreenManager
 {
 	public UILabel creditsLabel;
 	public string[] credits = new string[0];
-	public bool initialized = false;
 
 	public override void Initialize ()
 	{
@@ -17,6 +16,5 @@ public class CreditsManager : ScreenManager
 		{
 			creditsLabel.text = string.Join("\n", credits);
 		}
-		initialized = true;
 	}
 }

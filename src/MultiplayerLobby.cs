@@ -22,8 +22,6 @@ public class MultiplayerLobby : MonoBehaviour {
 	public PlayerLobbySlot[] slots;
 	// shown to the master client only
 	public GameObject startButton;
-	// optional: map, mode and player count of the room
-	public UILabel infoLabel;
 
 	public string mapName = string.Empty;
 	public string gameMode = string.Empty;
@@ -202,15 +200,6 @@ public class MultiplayerLobby : MonoBehaviour {
 			bool canStart = PhotonNetwork.room != null && PhotonNetwork.isMasterClient;
 			if (startButton.activeSelf != canStart) {
 				startButton.SetActive(canStart);
-			}
-		}
-
-		if (infoLabel != null) {
-			if (PhotonNetwork.room != null) {
-				infoLabel.text = mapName + " - " + gameMode + " (" + PhotonNetwork.room.playerCount + "/" + PhotonNetwork.room.maxPlayers + ")";
-			}
-			else {
-				infoLabel.text = "Connecting...";
 			}
 		}
 	}

@@ -95,12 +95,17 @@ public class BattleTests
 		Assert.Contains ("destroyed", feed);
 		Assert.Matches (@"\[(b22222|4682b4)\]", feed);
 
+		int[][] counts = { new[] { 3, 1 }, new[] { 1, 3 }, new[] { 2, 2 } };	// red wins, blue wins, a draw
 		for (int round = 1; round <= 5; round++) {
 			if (round > 1) {
 				// everybody spawns again (one killed at the round's end waits out its timer)
 				for (int s = 0; s < 10 && Tanks (g).Count < 12; s++)
 					Cmd ("wait 1");
 				Assert.Equal (12, Tanks (g).Count);
+			}
+			if (round <= counts.Length) {
+				g.RedWinCount = counts[round - 1][0];
+				g.BlueWinCount = counts[round - 1][1];
 			}
 			int red = g.RedWinCount, blue = g.BlueWinCount;
 			RunClockOut (g);
@@ -172,25 +177,6 @@ public class BattleTests
 		Assert.Equal (damage * 1.5f, fire (target, "turret", Vector3.up), 3);
 		Assert.Equal (damage, fire (target, "body", target.transform.forward), 3);
 		Assert.Equal (0f, fire (mate, "body", mate.transform.forward), 3);
-	}
-
-	/// At time-out the team with more kills wins (Win 1 red, 0 blue) and equal kills draw (2).
-	[Fact]
-	public void TeamRoundGoesToTheTeamWithMoreKillsOrIsADraw ()
-	{
-		Game g = Load ("TeamBattle");
-		int[][] counts = { new[] { 3, 1 }, new[] { 1, 3 }, new[] { 2, 2 } };
-		string[] texts = { "[b22222]Red[-] Team Wins", "[4682b4]Blue[-] Team Wins", "Draw" };
-		for (int i = 0; i < counts.Length; i++) {
-			Cmd ("wait 2.5");
-			g.RedWinCount = counts[i][0];
-			g.BlueWinCount = counts[i][1];
-			RunClockOut (g);
-			Assert.Equal (texts[i], g.winText.text);
-			Assert.True (g.winText.enabled);
-			Cmd ("wait 5.5");
-			Assert.False (g.win);
-		}
 	}
 
 	/// DMWin names the most kills, then among equal kills the fewest deaths, then the latest kill

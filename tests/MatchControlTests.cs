@@ -137,18 +137,28 @@ public class MatchControlTests
 		Assert.True (hud.GetEdit ());
 		Assert.False (hud.GetMenuSystemActive ());
 		Assert.True (GameObject.Find ("confirm") != null);
-		Run ("press N", "press N", "press N", "press M", "click confirm");
+		Run ("press N", "press N", "press N", "press M");
+		// moved buttons are saved too, but not the pause button
+		Transform radar = ((Radar)Object.FindObjectOfType (typeof(Radar))).transform;
+		radar.localPosition = new Vector3 (900f, 500f, 0f);
+		hud.cameraView.transform.parent.localPosition = new Vector3 (700f, 300f, 0f);
+		hud.pauseButton.transform.parent.localPosition = new Vector3 (500f, 500f, 0f);
+		Run ("click confirm");
 		Assert.False (hud.GetEdit ());
 		Transform sniper = hud.sniper.transform.parent;
 		Assert.Equal (1.02f, sniper.localScale.x, 3);
 		Vector3 saved = sniper.localPosition;
 
 		Run ("load TB_HillSide02");
-		Transform next = Bs._Hud.sniper.transform.parent;
+		hud = Bs._Hud;
+		Transform next = hud.sniper.transform.parent;
 		Assert.NotSame (sniper, next);
 		Assert.Equal (1.02f, next.localScale.x, 3);
 		Assert.Equal (1.02f, next.localScale.y, 3);
 		Assert.Equal (saved, next.localPosition);
+		Assert.Equal (new Vector3 (900f, 500f, 0f), ((Radar)Object.FindObjectOfType (typeof(Radar))).transform.localPosition);
+		Assert.Equal (new Vector3 (700f, 300f, 0f), hud.cameraView.transform.parent.localPosition);
+		Assert.Equal (new Vector3 (40f, 680f, 0f), hud.pauseButton.transform.parent.localPosition);
 	}
 
 	[Fact]
@@ -408,26 +418,5 @@ public class MatchControlTests
 		Assert.True (marker.gameObject.activeSelf);
 		Assert.Equal ("RadarBlueEnemy", marker.GetComponent<UISlicedSprite> ().spriteName);
 		AssertAt (30f, 0f, marker.transform);
-	}
-
-	[Fact]
-	public void ConfirmSavesEveryMovedButtonButNotConfirmOrPauseAndHudButtonRestoresThem ()
-	{
-		StartMatch ("TeamBattle");
-		Run ("press Tab", "click EditHUD");
-		Hud hud = Bs._Hud;
-		Transform radar = ((Radar)Object.FindObjectOfType (typeof(Radar))).transform;
-		Transform cameraView = hud.cameraView.transform.parent;
-		Transform pause = hud.pauseButton.transform.parent;
-		radar.localPosition = new Vector3 (900f, 500f, 0f);
-		cameraView.localPosition = new Vector3 (700f, 300f, 0f);
-		pause.localPosition = new Vector3 (500f, 500f, 0f);
-		Run ("click confirm");
-
-		Run ("load TB_HillSide02");
-		hud = Bs._Hud;
-		Assert.Equal (new Vector3 (900f, 500f, 0f), ((Radar)Object.FindObjectOfType (typeof(Radar))).transform.localPosition);
-		Assert.Equal (new Vector3 (700f, 300f, 0f), hud.cameraView.transform.parent.localPosition);
-		Assert.Equal (new Vector3 (40f, 680f, 0f), hud.pauseButton.transform.parent.localPosition);
 	}
 }

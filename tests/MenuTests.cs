@@ -77,7 +77,10 @@ public class MenuTests
 
 		Run ("press Escape");
 		Assert.True (Screen ("mainmenu").activeSelf);
-		Run ("click CreditsButton", "wait 0.5", "click LicenceButton", "press Escape");
+		Run ("click CreditsButton", "wait 0.5", "click LicenceButton");
+		Assert.NotNull (GameObject.Find ("LicencePanel"));
+		Assert.Null (GameObject.Find ("CreditsPanel"));
+		Run ("press Escape");
 		Assert.True (Screen ("credits").activeSelf);	// a sub-panel is open: Escape stays
 		Run ("click CloseLicenceButton", "press Escape", "wait 0.5");
 		Assert.True (Screen ("mainmenu").activeSelf);
@@ -151,41 +154,6 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LockerSellsAnOfferedTankThePlayerCanPayForAndKeepsItAfterAReload ()
-	{
-		Example.Start (NewUser ());
-		// the server sells a tier-2 tank once its tier-1 tank has 15 upgrade levels
-		Run ("click GarageButton", "wait 0.5", "click MKVI", "click UpgradeButton",
-			"click Armor3", "click Speed3", "click FireDamage3", "click ReloadSpeed3", "click Mobility3",
-			"click ConfirmUpgradesButton", "press Escape", "click LockerButton", "click T2_Light_Tank");
-		Assert.Equal ("3680", Label ("TopBar/PlayerCoins/CashLabel"));
-		Assert.Equal ("1000", Label ("MenuManager/locker/TankLocker/T2_Light_Tank/T2_Light_Tank_Buy"));
-		Assert.NotNull (GameObject.Find ("BuyButton_Locker"));
-
-		Run ("click BuyButton_Locker");
-		LockingManager lm = Find<LockingManager> ();
-		Assert.False (lm.lockInfos["T2_Light_Tank"].locked);
-		Assert.Equal ("2680", Label ("TopBar/PlayerCoins/CashLabel"));
-		Assert.Equal (0, PlayerPrefs.GetInt ("T2_Light_TankLocked"));
-		Assert.NotNull (GameObject.Find ("UpgradeButton_Locker"));
-
-		// what is left cannot pay the medium tank's 1500
-		Account account = Find<Account> ();
-		foreach (string type in new[] { "armor", "speed", "damage" })
-			Assert.True (account.BuyUpgrade ("M15_42", type, "5", "755"));
-		Assert.Equal (415, account.GetPlayerMoney ());
-		Run ("click T2_Medium_Tank", "click BuyButton_Locker");
-		Assert.True (lm.lockInfos["T2_Medium_Tank"].locked);
-		Assert.Equal (415, account.GetPlayerMoney ());
-
-		Run ("load MainMenu", "wait 0.5", "click GarageButton", "wait 0.5", "click LockerButton");
-		lm = Find<LockingManager> ();
-		Assert.False (lm.lockInfos["T2_Light_Tank"].locked);
-		Assert.False (lm.lockInfos["T2_Light_Tank"].buy);
-		Assert.True (lm.lockInfos["T2_Medium_Tank"].buy);
-	}
-
-	[Fact]
 	public void LevelSelectLoadsTheChosenMapWithTheChosenMode ()
 	{
 		Example.Start (null);
@@ -209,7 +177,8 @@ public class MenuTests
 		Run ("click GarageButton", "wait 0.5", "click PlayButton", "click Mode_TeamBattle", "click Map_TB_DesertSquare01",
 			"click StartMatchButton");
 		Assert.True (Screen ("multiplayer").activeSelf);
-		Assert.Equal ("TB_DesertSquare01 - TeamBattle (1/12)", Label ("MenuManager/multiplayer/LobbyInfo"));
+		Assert.Equal ("TB_DesertSquare01", PhotonNetwork.room.customProperties["map"]);
+		Assert.Equal ("TeamBattle", PhotonNetwork.room.customProperties["mode"]);
 	}
 
 	[Fact]
@@ -238,11 +207,13 @@ public class MenuTests
 		Assert.True (sm.mute);
 		Assert.Equal (0, PlayerPrefs.GetInt ("SoundsEnabled"));
 
-		Run ("press Escape", "click GarageButton", "wait 0.5", "click PlayButton", "click StartMatchButton", "wait 2");
+		Run ("press Escape", "click GarageButton", "wait 0.5", "click PlayButton", "click StartMatchButton", "wait 3");
 		Assert.True (Find<Hud> ().invertX);
 		Player player = Find<Player> ();
 		Assert.NotNull (player);
 		Assert.Equal (1.6f, player.sensitivityX, 3);
+		Assert.NotEmpty (player.GetComponents<AudioSource> ());	// muted: the engine sounds are silent
+		Assert.All (player.GetComponents<AudioSource> (), s => Assert.True (s.mute && s.volume == 0f));
 	}
 
 	[Fact]
@@ -287,7 +258,6 @@ public class MenuTests
 		Example.Start (null);
 		Run ("click CreditsButton", "wait 0.5");
 		Assert.True (Screen ("credits").activeSelf);
-		Assert.True (Find<CreditsManager> ().initialized);
 		Assert.StartsWith ("Credits\n", Label ("MenuManager/credits/CreditsPanel/CreditsLabel"));
 	}
 

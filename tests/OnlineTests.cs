@@ -147,6 +147,12 @@ public class OnlineTests : IDisposable
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
 		Assert.Null (PhotonNetwork.room);
 		Assert.Null (Find<LobbyPlayer> ());
+
+		// a match after a match brings in a fresh lobby player and spawns again
+		Run ("click ContinueButton_Rewards", "click PlayButton", "click Mode_DeathMatch", "click Map_TB_HillSide02",
+			"click StartMatchButton", "wait 1", "click StartGameButton", "wait 4");
+		Assert.Single ((LobbyPlayer[])UnityEngine.Object.FindObjectsOfType (typeof(LobbyPlayer)));
+		Assert.NotNull (OwnTank ());
 		Assert.Empty (errors);
 	}
 
@@ -252,9 +258,32 @@ public class OnlineTests : IDisposable
 
 		Run ("press Escape", "click M15_42", "click UpgradeButton");
 		Run (levelsOneToThree);
-		Run ("click ConfirmUpgradesButton", "press Escape", "click LockerButton", "click T2_Medium_Tank", "click BuyButton_Locker");
+		Run ("click ConfirmUpgradesButton", "press Escape", "click LockerButton", "click T2_Medium_Tank");
+		Assert.Equal ("1500", Text ("T2_Medium_Tank_Buy"));
+		Run ("click BuyButton_Locker");
 		Assert.Equal (5000 - 1935 - 1500, ServerUser (account).Money);
 		Assert.Contains (ServerUser (account).Tanks, t => t.Id == 7);
+		Assert.Equal ("1565", Text ("CashLabel"));
+		Assert.NotNull (GameObject.Find ("UpgradeButton_Locker"));
+
+		// the garage shows it owned and playable, with one icon
+		Run ("press Escape", "wait 0.5");
+		Assert.Contains ("Panzer III:owned", IconOrder ());
+		Assert.Single (((TankInfo[])UnityEngine.Object.FindObjectsOfType (typeof(TankInfo))).Where (t => t.name == "Panzer III"));
+		Run ("click Panzer III", "click PlayButton");
+		Assert.NotNull (GameObject.Find ("StartMatchButton"));
+
+		// after a reload it stays owned; a tank for sale that the money cannot pay stays locked
+		GameServer.OwnedTank mkvi = ServerUser (account).Tanks.Single (t => t.Id == 1);
+		mkvi.Levels["armor"] = mkvi.Levels["speed"] = mkvi.Levels["damage"] = 5;
+		ServerUser (account).Money = 300;
+		Run ("load MainMenu", "wait 0.5", "click GarageButton", "wait 0.5", "click LockerButton", "click T2_Light_Tank");
+		LockingManager lm = Find<LockingManager> ();
+		Assert.False (lm.lockInfos["T2_Medium_Tank"].locked);
+		Assert.True (lm.lockInfos["T2_Light_Tank"].buy);
+		Run ("click BuyButton_Locker");
+		Assert.True (lm.lockInfos["T2_Light_Tank"].locked);
+		Assert.Equal (300, ServerUser (account).Money);
 	}
 
 	// ---- the match's rules
@@ -310,20 +339,6 @@ public class OnlineTests : IDisposable
 		Assert.Equal (1, ServerUser (account).Deaths);
 	}
 
-	[Fact]
-	public void AMatchAfterAMatchBringsInAFreshLobbyPlayerAndSpawnsAgain ()
-	{
-		SignIn ();
-		StartMatch ("DeathMatch");
-		Run ("wait 16");
-		Assert.Equal ("MainMenu", Application.loadedLevelName);
-
-		Run ("click PlayButton", "click Mode_DeathMatch", "click Map_TB_HillSide02", "click StartMatchButton", "wait 1",
-			"click StartGameButton", "wait 4");
-		Assert.Single ((LobbyPlayer[])UnityEngine.Object.FindObjectsOfType (typeof(LobbyPlayer)));
-		Assert.NotNull (OwnTank ());
-	}
-
 	// ---- chat routing by team
 
 	[Fact]
@@ -366,20 +381,6 @@ public class OnlineTests : IDisposable
 	}
 
 	// ---- the garage after the locker and the upgrades (issue 12)
-
-	[Fact]
-	public void ATankBoughtInTheLockerShowsOwnedAndPlayableInTheGarageWithOneIcon ()
-	{
-		Account account = SignIn ();
-		GameServer.OwnedTank m15 = ServerUser (account).Tanks.Single (t => t.Id == 6);
-		m15.Levels["armor"] = m15.Levels["speed"] = m15.Levels["damage"] = 5;	// Panzer III goes for sale
-		Run ("click GarageButton", "wait 0.5", "click LockerButton", "click T2_Medium_Tank", "click BuyButton_Locker",
-			"press Escape", "wait 0.5");
-		Assert.Contains ("Panzer III:owned", IconOrder ());
-		Assert.Single (((TankInfo[])UnityEngine.Object.FindObjectsOfType (typeof(TankInfo))).Where (t => t.name == "Panzer III"));
-		Run ("click Panzer III", "click PlayButton");
-		Assert.NotNull (GameObject.Find ("StartMatchButton"));
-	}
 
 	[Fact]
 	public void TheGarageIconCountsAConfirmedUpgrade ()

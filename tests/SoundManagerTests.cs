@@ -1,65 +1,42 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// The menu scene's SoundManager: mute, and the engine sounds a tank fades out and in (Shared.cs).
+/// The engine sounds a tank plays through SoundManager as it drives (Shared.UpdateAudio).
 public class SoundManagerTests
 {
-	static SoundManager Manager ()
+	static AudioSource Engine (Player p, string clip)
+	{
+		return p.GetComponents<AudioSource> ().Single (s => s.clip != null && s.clip.name == clip);
+	}
+
+	/// Idle while the tank stands, running once it drives, the other sound fading out and stopping;
+	/// a tank that drives off again while the running sound fades keeps it playing at full volume.
+	[Fact]
+	public void ADrivingTankSwapsItsEngineSoundsAndDrivingOffDuringTheFadeKeepsTheSound ()
 	{
 		Example.Start (null);
-		foreach (string clip in new[] { "Menu_Confirm", "MenuMusic", "LT_EngRunning01" })
-			Host.RegisterResource (clip, new AudioClip (clip, 2f));
-		return SoundManager.GetSoundManager ();
-	}
+		foreach (string line in new[] { "click GarageButton", "wait 0.5", "click T-70", "click PlayButton",
+			"click StartMatchButton", "wait 3", "hold W", "wait 1.5" })
+			Example.Command (line);
+		Player p = Bs._Player;
+		AudioSource running = Engine (p, "LT_EngRunning01");
+		float full = running.volume;
+		Assert.True (running.isPlaying);
+		Assert.False (Engine (p, "LT_EngStationary01").isPlaying);
 
-	[Fact]
-	public void AMutedManagerPlaysNothingAudible ()
-	{
-		SoundManager sm = Manager ();
-		sm.PlayMusic ("MenuMusic", 1f, 1f);
-		AudioSource engine = sm.PlayClip ("LT_EngRunning01", new GameObject ("Tank").transform, true, 1f, 1f);
+		Example.Command ("release W");
+		for (int i = 0; i < 90 && running.volume == full; i++)
+			Host.Frame ();
+		Assert.True (running.volume < full);
+		Example.Command ("hold W");
+		Host.Wait (1f);
+		Assert.True (running.isPlaying);
+		Assert.Equal (full, running.volume);
 
-		sm.SetMute (true);	// the options' mute box, through OptionsManager.ToggleSounds
-		AudioSource click = sm.Play2DSound ("Menu_Confirm", 1f, 1f, false, false);
-		AudioSource music = sm.GetComponent<AudioSource> ();
-
-		foreach (AudioSource s in new[] { music, engine, click }) {
-			Assert.True (s.mute);
-			Assert.Equal (0f, s.volume);
-		}
-	}
-
-	[Fact]
-	public void FadeOutStopsTheSourcePlayClipStartedForThatObject ()
-	{
-		SoundManager sm = Manager ();
-		AudioSource source = sm.PlayClip ("LT_EngRunning01", new GameObject ("Tank").transform, true, 1f, 1f);
-		float full = source.volume;
-
-		sm.FadeOut ("Tank LT_EngRunning01");
-		Host.Wait (sm.fadeOutTime / 2f);
-		Assert.True (source.isPlaying);
-		Assert.True (source.volume < full);
-		Host.Wait (sm.fadeOutTime);
-
-		Assert.False (source.isPlaying);
-	}
-
-	[Fact]
-	public void PlayClipDuringAFadeKeepsTheSourcePlaying ()
-	{
-		SoundManager sm = Manager ();
-		Transform tank = new GameObject ("Tank").transform;
-		AudioSource source = sm.PlayClip ("LT_EngRunning01", tank, true, 1f, 1f);
-		float full = source.volume;
-
-		// the tank stops and drives off again before the fade ends
-		sm.FadeOut ("Tank LT_EngRunning01");
-		Host.Wait (sm.fadeOutTime / 2f);
-		sm.PlayClip ("LT_EngRunning01", tank, true, 1f, 1f, true, false);
-		Host.Wait (sm.fadeOutTime);
-
-		Assert.True (source.isPlaying);
-		Assert.Equal (full, source.volume);
+		Example.Command ("release W");
+		Host.Wait (3f);
+		Assert.False (running.isPlaying);
+		Assert.True (Engine (p, "LT_EngStationary01").isPlaying);
 	}
 }
