@@ -1,26 +1,11 @@
 // Stand-in for NGUI's UITweener: the base of the tweens. An enabled tween runs in game time, one
 // step each Update, from its start (factor 0) to its end (factor 1) over duration seconds, or back
-// when played in reverse. A Once tween that reaches its end disables itself and sends
-// callWhenFinished (with the tween) to eventReceiver.
+// when played in reverse. A tween that reaches its end disables itself and sends callWhenFinished
+// (with the tween) to eventReceiver.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour {
 
-	public enum Method {
-		Linear,
-		EaseIn,
-		EaseOut,
-		EaseInOut,
-	}
-
-	public enum Style {
-		Once,
-		Loop,
-		PingPong,
-	}
-
-	public Method method = Method.Linear;
-	public Style style = Style.Once;
 	public float duration = 1f;
 	/// <summary>A number the scripts group tweens by (MenuManager: 1 = in, 2 = out).</summary>
 	public int tweenGroup = 0;
@@ -46,15 +31,7 @@ public abstract class UITweener : MonoBehaviour {
 		float step = (duration > 0f) ? Time.deltaTime / duration : 1f;
 		mFactor += mForward ? step : -step;
 
-		if (style == Style.Loop) {
-			if (mFactor > 1f) mFactor -= (float)System.Math.Floor(mFactor);
-			else if (mFactor < 0f) mFactor += (float)System.Math.Ceiling(-mFactor);
-		} else if (style == Style.PingPong) {
-			if (mFactor > 1f) { mFactor = 2f - mFactor; mForward = false; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mForward = true; }
-		}
-
-		if (style == Style.Once && (mFactor >= 1f || mFactor <= 0f)) {
+		if (mFactor >= 1f || mFactor <= 0f) {
 			mFactor = (mFactor >= 1f) ? 1f : 0f;
 			Sample(mFactor, true);
 			enabled = false;
@@ -66,14 +43,11 @@ public abstract class UITweener : MonoBehaviour {
 		}
 	}
 
-	/// <summary>Applies the tween at that factor (0 start, 1 end), shaped by method.</summary>
+	/// <summary>Applies the tween at that factor (0 start, 1 end).</summary>
 	public void Sample (float factor, bool isFinished) {
 		float f = factor;
 		if (f < 0f) f = 0f;
 		else if (f > 1f) f = 1f;
-		if (method == Method.EaseIn) f = f * f;
-		else if (method == Method.EaseOut) f = 1f - (1f - f) * (1f - f);
-		else if (method == Method.EaseInOut) f = f * f * (3f - 2f * f);
 		OnUpdate(f, isFinished);
 	}
 

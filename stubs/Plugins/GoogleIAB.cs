@@ -10,19 +10,18 @@ public static class GoogleIAB
 	/// The shop's products and what each pack brings (the store's description, which the game reads as
 	/// the amount of coins or diamonds). The first commit holds no figures: these are plain round values.
 	static readonly string[,] Products = {
-		// id, title, description (amount), price
-		{ "coins1", "1,000 Coins", "1000", "$0.99" },
-		{ "coins2", "2,500 Coins", "2500", "$1.99" },
-		{ "coins3", "6,000 Coins", "6000", "$4.99" },
-		{ "coins4", "15,000 Coins", "15000", "$9.99" },
-		{ "diamonds1", "10 Diamonds", "10", "$0.99" },
-		{ "diamonds2", "25 Diamonds", "25", "$1.99" },
-		{ "diamonds3", "60 Diamonds", "60", "$4.99" },
-		{ "diamonds4", "150 Diamonds", "150", "$9.99" },
+		// id, description (amount)
+		{ "coins1", "1000" },
+		{ "coins2", "2500" },
+		{ "coins3", "6000" },
+		{ "coins4", "15000" },
+		{ "diamonds1", "10" },
+		{ "diamonds2", "25" },
+		{ "diamonds3", "60" },
+		{ "diamonds4", "150" },
 	};
 
 	static bool initialized;
-	static int lastOrder;
 	/// Purchases that a test completed and that are not consumed yet.
 	static readonly List<GooglePurchase> owned = new List<GooglePurchase> ();
 
@@ -87,8 +86,7 @@ public static class GoogleIAB
 	{
 		if (Find (sku) == null)
 			return false;
-		lastOrder++;
-		GooglePurchase purchase = new GooglePurchase (sku, "test-order-" + lastOrder);
+		GooglePurchase purchase = new GooglePurchase (sku);
 		owned.Add (purchase);
 		GoogleIABManager.PurchaseSucceeded (purchase);
 		return true;
@@ -98,7 +96,6 @@ public static class GoogleIAB
 	public static void ResetForHost ()
 	{
 		initialized = false;
-		lastOrder = 0;
 		owned.Clear ();
 	}
 
@@ -106,7 +103,7 @@ public static class GoogleIAB
 	{
 		for (int i = 0; i < Products.GetLength (0); i++)
 			if (Products [i, 0] == sku)
-				return new GoogleSkuInfo (Products [i, 0], Products [i, 1], Products [i, 2], Products [i, 3]);
+				return new GoogleSkuInfo (Products [i, 0], Products [i, 1]);
 		return null;
 	}
 }

@@ -3,16 +3,9 @@
 public class GooglePurchase
 {
 	public string productId { get; private set; }
-	public string orderId { get; private set; }
 
-	public GooglePurchase (string productId, string orderId)
+	public GooglePurchase (string productId)
 	{
 		this.productId = productId;
-		this.orderId = orderId;
-	}
-
-	public override string ToString ()
-	{
-		return string.Format ("<GooglePurchase> productId: {0}, orderId: {1}", productId, orderId);
 	}
 }

@@ -3,20 +3,11 @@
 public class GoogleSkuInfo
 {
 	public string productId { get; private set; }
-	public string title { get; private set; }
 	public string description { get; private set; }
-	public string price { get; private set; }
 
-	public GoogleSkuInfo (string productId, string title, string description, string price)
+	public GoogleSkuInfo (string productId, string description)
 	{
 		this.productId = productId;
-		this.title = title;
 		this.description = description;
-		this.price = price;
-	}
-
-	public override string ToString ()
-	{
-		return string.Format ("<GoogleSkuInfo> productId: {0}, title: {1}, description: {2}, price: {3}", productId, title, description, price);
 	}
 }

@@ -659,7 +659,7 @@ namespace UnityEngine
 				Time.s_frameCount++;
 				float dt = Host.FrameTime;
 				Time.s_unscaledTime += dt;
-				float sdt = dt * Time.s_timeScale;
+				float sdt = dt;
 				Time.s_time += sdt;
 				Time.s_deltaTime = sdt;
 				Input.BeginFrame ();

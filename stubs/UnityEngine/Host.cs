@@ -58,11 +58,6 @@ namespace UnityEngine
 		public static void Wait (float seconds)
 		{
 			if (Engine.inFrame) return; // not from inside a frame
-			if (Time.timeScale <= 0f) {
-				int n = (int)Math.Ceiling (seconds / FrameTime - 1e-4);
-				for (int i = 0; i < n; i++) Frame ();
-				return;
-			}
 			double end = Time.s_time + seconds - 1e-6;
 			while (Time.s_time < end) Frame ();
 		}
@@ -72,7 +67,6 @@ namespace UnityEngine
 		public static void HoldKey (KeyCode key) { Input.Hold (key); }
 		public static void ReleaseKey (KeyCode key) { Input.Release (key); }
 		public static void SetMouseAxes (float dx, float dy) { Input.SetMouseAxes (dx, dy); }
-		public static Vector3 mousePosition { get { return Input.mousePosition; } set { Input.mousePosition = value; } }
 
 		// Runs a script call as Unity does: an exception is logged and swallowed, and the frame goes on.
 		public static void SafeCall (Action a)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input: keys, mouse and axes fed by the host (Host.PressKey / HoldKey / ReleaseKey /
-// SetMouseAxes / mousePosition); no touches on this machine.
+// SetMouseAxes); no touches on this machine.
 using System;
 using System.Collections.Generic;
 
@@ -32,7 +32,6 @@ namespace UnityEngine
 		{
 			pressQueue.Clear (); held.Clear (); releaseQueue.Clear (); down.Clear (); up.Clear (); current.Clear ();
 			pendingMouseX = pendingMouseY = mouseX = mouseY = 0;
-			mousePosition = Vector3.zero;
 			s_touches = new Touch[0];
 		}
 
@@ -66,7 +65,6 @@ namespace UnityEngine
 			mouseX = mouseY = 0;
 		}
 
-		public static Vector3 mousePosition { get; set; }
 		public static bool GetKey (KeyCode key) { return current.Contains (key); }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
 		public static bool GetMouseButton (int button) { return GetKey (KeyCode.Mouse0 + button); }
@@ -77,15 +75,6 @@ namespace UnityEngine
 			switch (axisName) {
 			case "Mouse X": return mouseX;
 			case "Mouse Y": return mouseY;
-			case "Mouse ScrollWheel": return 0f;
-			case "Horizontal": return (GetKey (KeyCode.D) || GetKey (KeyCode.RightArrow) ? 1f : 0f) - (GetKey (KeyCode.A) || GetKey (KeyCode.LeftArrow) ? 1f : 0f);
-			case "Vertical": return (GetKey (KeyCode.W) || GetKey (KeyCode.UpArrow) ? 1f : 0f) - (GetKey (KeyCode.S) || GetKey (KeyCode.DownArrow) ? 1f : 0f);
-			case "Fire1": return GetKey (KeyCode.Mouse0) || GetKey (KeyCode.LeftControl) ? 1f : 0f;
-			case "Fire2": return GetKey (KeyCode.Mouse1) || GetKey (KeyCode.LeftAlt) ? 1f : 0f;
-			case "Fire3": return GetKey (KeyCode.Mouse2) || GetKey (KeyCode.LeftShift) ? 1f : 0f;
-			case "Jump": return GetKey (KeyCode.Space) ? 1f : 0f;
-			case "Submit": return GetKey (KeyCode.Return) ? 1f : 0f;
-			case "Cancel": return GetKey (KeyCode.Escape) ? 1f : 0f;
 			}
 			throw new ArgumentException ("Input Axis " + axisName + " is not setup.");
 		}

@@ -6,13 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum RigidbodyConstraints
-	{
-		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
-		FreezeRotationZ = 64
-	}
-
 	public class Rigidbody : Component
 	{
 		Vector3 m_velocity, m_angularVelocity;
@@ -30,9 +23,6 @@ namespace UnityEngine
 		public float angularDrag { get; set; } = 0.05f;
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public RigidbodyConstraints constraints { get; set; }
-		public bool detectCollisions { get; set; } = true;
-		public float maxAngularVelocity { get; set; } = 7f;
 		public Vector3 centerOfMass { get { return m_centerOfMass ?? Vector3.zero; } set { m_centerOfMass = value; } }
 		public Vector3 worldCenterOfMass { get { return transform.TransformPoint (centerOfMass); } }
 		public Vector3 inertiaTensor { get { return m_inertia ?? ComputeInertia (); } set { m_inertia = value; } }
@@ -117,15 +107,9 @@ namespace UnityEngine
 			Vector3 dwl = new Vector3 (tl.x / inertia.x, tl.y / inertia.y, tl.z / inertia.z);
 			Vector3 w = m_angularVelocity + rot * dwl + m_angAccel * dt + m_dw;
 			w *= 1f / (1f + angularDrag * dt);
-			if (w.magnitude > maxAngularVelocity) w = w.normalized * maxAngularVelocity;
+			// Unity's default cap on the spin (maxAngularVelocity, 7 rad/s)
+			if (w.magnitude > 7f) w = w.normalized * 7f;
 			ClearAccumulators ();
-			RigidbodyConstraints cn = constraints;
-			if ((cn & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0;
-			if ((cn & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0;
-			if ((cn & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
-			if ((cn & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
-			if ((cn & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
-			if ((cn & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
 			m_velocity = v;
 			m_angularVelocity = w;
 			if (m_sleeping) return;
@@ -151,7 +135,6 @@ namespace UnityEngine
 		// Puts the body on top of whatever is below it and sends OnCollisionStay while it rests there.
 		void Rest (float dt)
 		{
-			if (!detectCollisions) return;
 			List<Collider> own = OwnColliders ();
 			Bounds b;
 			if (own.Count > 0) {

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		internal static double s_time, s_fixedTime, s_unscaledTime, s_levelLoadTime;
 		internal static float s_deltaTime;
-		internal static float s_timeScale = 1f;
 		internal static float s_fixedDeltaTime = 0.02f;
 		internal static int s_frameCount;
 		internal static bool s_inFixed;
@@ -14,13 +13,12 @@ namespace UnityEngine
 		{
 			s_time = s_fixedTime = s_unscaledTime = s_levelLoadTime = 0;
 			s_deltaTime = 0;
-			s_timeScale = 1f; s_fixedDeltaTime = 0.02f; s_frameCount = 0; s_inFixed = false;
+			s_fixedDeltaTime = 0.02f; s_frameCount = 0; s_inFixed = false;
 		}
 
 		public static float time { get { return (float)(s_inFixed ? s_fixedTime : s_time); } }
 		public static float deltaTime { get { return s_inFixed ? s_fixedDeltaTime : s_deltaTime; } }
 		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value > 0.0001f ? value : 0.0001f; } }
-		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value < 0 ? 0 : value; } }
 		public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoadTime); } }
 	}
 }
