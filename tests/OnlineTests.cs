@@ -269,7 +269,7 @@ public class OnlineTests : IDisposable
 		// the garage shows it owned and playable, with one icon
 		Run ("press Escape", "wait 0.5");
 		Assert.Contains ("Panzer III:owned", IconOrder ());
-		Assert.Single (((TankInfo[])UnityEngine.Object.FindObjectsOfType (typeof(TankInfo))).Where (t => t.name == "Panzer III"));
+		Assert.Single ((TankInfo[])UnityEngine.Object.FindObjectsOfType (typeof(TankInfo)), t => t.name == "Panzer III");
 		Run ("click Panzer III", "click PlayButton");
 		Assert.NotNull (GameObject.Find ("StartMatchButton"));
 

@@ -658,7 +658,6 @@ namespace UnityEngine
 			try {
 				Time.s_frameCount++;
 				float dt = Host.FrameTime;
-				Time.s_unscaledTime += dt;
 				float sdt = dt;
 				Time.s_time += sdt;
 				Time.s_deltaTime = sdt;

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double s_time, s_fixedTime, s_unscaledTime, s_levelLoadTime;
+		internal static double s_time, s_fixedTime, s_levelLoadTime;
 		internal static float s_deltaTime;
 		internal static float s_fixedDeltaTime = 0.02f;
 		internal static int s_frameCount;
@@ -11,7 +11,7 @@ namespace UnityEngine
 
 		internal static void Reset ()
 		{
-			s_time = s_fixedTime = s_unscaledTime = s_levelLoadTime = 0;
+			s_time = s_fixedTime = s_levelLoadTime = 0;
 			s_deltaTime = 0;
 			s_fixedDeltaTime = 0.02f; s_frameCount = 0; s_inFixed = false;
 		}
