@@ -147,6 +147,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
 		Assert.Null (PhotonNetwork.room);
 		Assert.Null (Find<LobbyPlayer> ());
+		Assert.NotNull (GameObject.Find ("RewardsTitle"));
 
 		// a match after a match brings in a fresh lobby player and spawns again
 		Run ("click ContinueButton_Rewards", "click PlayButton", "click Mode_DeathMatch", "click Map_TB_HillSide02",

@@ -692,6 +692,8 @@ namespace UnityEngine
 				Debug.LogError ("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			// as in Unity, of the levels asked for in one frame the last is the one loaded
+			if (!additive) pendingLoads.Clear ();
 			pendingLoads.Enqueue (new KeyValuePair<int, bool> (index, additive));
 			if (!inFrame && !loading) DrainLoads ();
 		}
