@@ -267,8 +267,8 @@ void Update () {
     }
 
     /// <summary>
-    /// Picks the effect from the last known playerHit; a miss or terrain hit leaves it false and
-    /// digs a crater in the map's terrain there.
+    /// Picks the effect from the last known playerHit; a miss or terrain hit leaves it false. A shell
+    /// that went into the ground digs a crater in the map's terrain there.
     /// </summary>
     void OnDestroy()
     {
@@ -278,8 +278,9 @@ void Update () {
         {
             SafeInstantiate(terrainExplosion, transform.position, transform.rotation);
             LevelEditor levelEditor = (LevelEditor)FindObjectOfType(typeof(LevelEditor));
-            if (levelEditor != null)
-                levelEditor.Bum(transform.position);
+            Terrain terrain = levelEditor != null ? levelEditor.terrain : null;
+            if (terrain != null && position.y <= terrain.transform.position.y + terrain.SampleHeight(position))
+                levelEditor.Bum(position);
         }
     }
 	
