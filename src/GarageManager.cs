@@ -212,9 +212,7 @@ public class GarageManager : MonoBehaviour
                 if (yourTanks[j].TankName == tankInfos[i].Tank.TankName)
                 {
                     tankInfos[i].Tank = yourTanks[j];
-                    tankInfos[i].UpgradeCount = yourTanks[j].ArmorUpgrade
-                        + yourTanks[j].DamageUpgrade + yourTanks[j].SpeedUpgrade
-                        + yourTanks[j].FireRateUpgrade + yourTanks[j].MobilityUpgrade;
+                    tankInfos[i].UpgradeCount = yourTanks[j].Upgrade;
                     tankInfos[i].UpdateLabels();
                     if (selected.Tank.TankName == yourTanks[j].TankName)
                     {

@@ -658,9 +658,8 @@ namespace UnityEngine
 			try {
 				Time.s_frameCount++;
 				float dt = Host.FrameTime;
-				float sdt = dt;
-				Time.s_time += sdt;
-				Time.s_deltaTime = sdt;
+				Time.s_time += dt;
+				Time.s_deltaTime = dt;
 				Input.BeginFrame ();
 				RunStarts ();
 				while (Time.s_fixedTime + Time.s_fixedDeltaTime <= Time.s_time + 1e-7) {
@@ -672,7 +671,7 @@ namespace UnityEngine
 						RunCoroutines (2);
 					} finally { Time.s_inFixed = false; }
 				}
-				Time.s_deltaTime = sdt;
+				Time.s_deltaTime = dt;
 				CallAll ("Update", true);
 				RunCoroutines (0);
 				CallAll ("LateUpdate", false);
