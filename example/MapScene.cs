@@ -8,9 +8,11 @@
 // NGUI root scaled 2/720 at the origin, seen by the orthographic "HudCamera" (orthographicSize 1),
 // so its children are placed in pixels; the buttons sit under "BottomLeft", whose origin is the
 // screen's bottom-left corner (HUDButton and Hud place them in pixels from there). A closed shell of
-// level colliders far around the map (ground, four walls, ceiling) gives every aiming ray a hit.
-// The terrain is 400 x 60 x 400 m with a 65 x 65 heightmap and a 64 x 64 alphamap of five layers
-// (LevelEditor.Bum indexes both by the heightmap's size and paints layer 4).
+// level colliders round the map (ground, four walls, ceiling) gives every aiming ray a hit; its
+// walls stand 8 m inside the terrain's edge, so no tank or shell reaches the terrain's last metres.
+// The terrain is 400 x 60 x 400 m with Unity's default resolutions, a 513 x 513 heightmap and a
+// 512 x 512 alphamap of five layers (LevelEditor.Bum indexes both by the heightmap's size and
+// paints layer 4).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,8 +28,8 @@ public static class MapScene
 	public const float Size = 400f;
 	public const float Height = 60f;
 	public const float BaseHeight = 15f;
-	public const int HeightmapResolution = 65;
-	public const int AlphamapResolution = 64;
+	public const int HeightmapResolution = 513;
+	public const int AlphamapResolution = 512;
 	public const int AlphaLayers = 5;
 
 	const float ScreenW = 1280f, ScreenH = 720f;
@@ -168,14 +170,14 @@ public static class MapScene
 		return terrain;
 	}
 
-	/// A closed shell of level colliders around the map, far enough out that the tanks never reach
-	/// it: every aiming ray (3000 long) ends on something. The ground under it lies below the
-	/// lowest terrain point, so it only catches what leaves the terrain.
+	/// A closed shell of level colliders round the map, its walls 8 m inside the terrain's edge:
+	/// every aiming ray (3000 long) ends on something, and LevelEditor.Bum's block of cells round a
+	/// shell's end stays on the terrain. The ground under it lies below the lowest terrain point.
 	static void Bounds ()
 	{
 		GameObject bounds = Prefabs.Obj ("Bounds", null);
 		float c = Size / 2f;
-		float reach = 1200f, span = 2 * reach + 20f;
+		float reach = c - 8f, span = 2 * reach + 20f;
 		Prefabs.Box (Prefabs.Obj ("Ground", bounds), new Vector3 (c, BaseHeight - 4f - 50f, c), new Vector3 (span, 100f, span));
 		Prefabs.Box (Prefabs.Obj ("Ceiling", bounds), new Vector3 (c, 1000f, c), new Vector3 (span, 10f, span));
 		Prefabs.Box (Prefabs.Obj ("WallWest", bounds), new Vector3 (c - reach, 500f, c), new Vector3 (10f, 1200f, span));

@@ -231,15 +231,14 @@ public class MatchControlTests
 			Run ("mouse 0 -5");
 		Run ("wait 3", "press Mouse0");
 		Ball shell = Object.FindObjectsOfType (typeof(Ball)).Cast<Ball> ().First (b => b.name == "PlayerBullet");
-		Vector3 point = shell.transform.position;
-		float before = 0f;
-		for (int i = 0; i < 30 && shell != null; i++) {
-			point = shell.transform.position;
-			before = editor.terrain.SampleHeight (point);
+		int n = td.heightmapWidth;
+		float[,] before = td.GetHeights (0, 0, n, n);
+		for (int i = 0; i < 30 && shell != null; i++)
 			Host.Frame ();
-		}
-		Assert.True (editor.terrain.SampleHeight (point) < before - 1f);
-		int x = (int)(point.x / MapScene.Size * td.heightmapWidth), z = (int)(point.z / MapScene.Size * td.heightmapHeight);
+		float[,] after = td.GetHeights (0, 0, n, n);
+		int dug = Enumerable.Range (0, n * n).OrderBy (c => after[c / n, c % n] - before[c / n, c % n]).First ();
+		int x = dug % n, z = dug / n;
+		Assert.True ((before[z, x] - after[z, x]) * MapScene.Height > 1f);
 		Assert.InRange (td.GetAlphamaps (x - 1, z - 1, 3, 3).Cast<float> ().Where ((a, i) => i % 5 == 4).Max (), 0.3f, 0.6f);
 		Assert.Equal (0f, td.GetAlphamaps (0, 0, 1, 1)[0, 0, 4]);
 
