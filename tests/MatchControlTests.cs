@@ -329,6 +329,24 @@ public class MatchControlTests
 	}
 
 	[Fact]
+	public void HeldWTowardsTheWestWallTheTankStopsOnTheGroundInFrontOfIt ()
+	{
+		StartMatch ("TeamBattle");
+		Player p = Bs._Player;
+		Terrain terrain = (Terrain)Object.FindObjectOfType (typeof(Terrain));
+		Vector3 start = new Vector3 (25f, 0f, p.transform.position.z);
+		p.transform.rotation = Quaternion.Euler (0f, -90f, 0f);
+		p.transform.position = start + Vector3.up * (terrain.SampleHeight (start) + 1f);
+		Run ("hold W", "wait 4");
+		Vector3 at = p.transform.position;
+		float face = GameObject.Find ("WallWest").GetComponent<Collider> ().bounds.max.x;
+		Assert.InRange (at.x, face, face + 5f);
+		Assert.InRange (at.y - terrain.SampleHeight (at), -0.5f, 0.5f);
+		Assert.True (Bs.ZeroY (p.rigidbody.velocity).magnitude < 0.1f);
+		Run ("release W");
+	}
+
+	[Fact]
 	public void ReleasedWTheTankComesToRestOnTheGroundWithinAFewMetres ()
 	{
 		StartMatch ("TeamBattle");

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Physics, RaycastHit and Collision: raycasts against the box and terrain
 // colliders of active objects (honouring layer masks), and the plain rigidbody step (forces, torque, drag,
-// gravity, resting on the ground with OnCollisionStay). No other collision response.
+// gravity, stopping at the level's walls, resting on the ground with OnCollisionStay). No other collision
+// response: rigidbodies pass through each other.
 using System;
 using System.Collections.Generic;
 

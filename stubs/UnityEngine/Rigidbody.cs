@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody: each fixed step integrates forces, torque, drag and gravity, moves the
-// transform and rests the body on the collider or terrain below it (OnCollisionStay while it rests), where
-// friction takes its sliding speed.
+// transform, stops it at the level's walls (solid boxes with no rigidbody) and rests the body on the collider or
+// terrain below it (OnCollisionStay while it rests), where friction takes its sliding speed.
 using System;
 using System.Collections.Generic;
 
@@ -143,6 +143,28 @@ namespace UnityEngine
 			} else b = new Bounds (transform.position, Vector3.zero);
 			HashSet<Collider> ignore = new HashSet<Collider> (own);
 			foreach (Collider c in GetComponentsInChildren<Collider> (true)) ignore.Add (c);
+			const float contactOffset = 0.02f;
+			// a level box (solid, with no rigidbody) that rises above the body's bottom is a wall: the body goes
+			// back out of it on its shallowest side, and loses the speed that goes into it
+			if (own.Count > 0)
+				foreach (KeyValuePair<Collider, Bounds> kv in Physics.stepColliders) {
+					Bounds w = kv.Value;
+					if (!(kv.Key is BoxCollider) || ignore.Contains (kv.Key) || kv.Key.attachedRigidbody != null || !kv.Key.IsLive
+						|| !kv.Key.m_enabled || w.max.y <= b.min.y + contactOffset || !w.Intersects (b)) continue;
+					int axis = 0;
+					float depth = float.MaxValue;
+					for (int i = 0; i < 3; i++) {
+						float d = Math.Min (b.max[i] - w.min[i], w.max[i] - b.min[i]);
+						if (d < depth) { depth = d; axis = i; }
+					}
+					if (axis == 1) continue; // shallowest up or down: ground (see below) or ceiling, not a wall
+					float side = b.center[axis] < w.center[axis] ? -1f : 1f;
+					Vector3 push = Vector3.zero;
+					push[axis] = side * depth;
+					transform.position += push;
+					b.center += push;
+					if (m_velocity[axis] * side < 0) m_velocity[axis] = 0;
+				}
 			float reach = b.size.y + 0.05f + Math.Max (0f, -m_velocity.y * dt);
 			float top = b.max.y + 0.01f;
 			Vector3 ext = b.extents * 0.9f;
@@ -170,7 +192,6 @@ namespace UnityEngine
 					if (!any) continue;
 					if (!found || first.point.y > best.point.y) { best = first; found = true; }
 				}
-			const float contactOffset = 0.02f;
 			if (found && b.min.y <= best.point.y + contactOffset && m_velocity.y <= 0.5f) {
 				float pen = best.point.y - b.min.y;
 				if (pen > 0) transform.position += new Vector3 (0, pen, 0);
