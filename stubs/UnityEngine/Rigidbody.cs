@@ -149,7 +149,7 @@ namespace UnityEngine
 			if (own.Count > 0)
 				foreach (KeyValuePair<Collider, Bounds> kv in Physics.stepColliders) {
 					Bounds w = kv.Value;
-					if (!(kv.Key is BoxCollider) || ignore.Contains (kv.Key) || kv.Key.attachedRigidbody != null || !kv.Key.IsLive
+					if (!(kv.Key is BoxCollider) || kv.Key.attachedRigidbody != null || !kv.Key.IsLive
 						|| !kv.Key.m_enabled || w.max.y <= b.min.y + contactOffset || !w.Intersects (b)) continue;
 					int axis = 0;
 					float depth = float.MaxValue;
