@@ -11,8 +11,8 @@
 // level colliders round the map (ground, four walls, ceiling) gives every aiming ray a hit; its
 // walls stand 8 m inside the terrain's edge, so no tank or shell reaches the terrain's last metres.
 // The terrain is 400 x 60 x 400 m with Unity's default resolutions, a 513 x 513 heightmap and a
-// 512 x 512 alphamap of five layers (LevelEditor.Bum indexes both by the heightmap's size and
-// paints layer 4).
+// 512 x 512 alphamap of five layers (LevelEditor.Bum indexes each by its own size and paints
+// layer 4).
 using System.Collections.Generic;
 using UnityEngine;
 

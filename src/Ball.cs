@@ -164,7 +164,7 @@ void Update () {
                                         otherShared.Damage(damage/3f);
                                         if(otherShared as Bot != null)
                                         { 
-                                            otherShared.ShowHitText( damage/3f, 0, otherShared.life < 0);
+                                            otherShared.ShowHitText( damage/3f, 1, otherShared.life < 0);
                                         }
                                     }
                                     else

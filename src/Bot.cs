@@ -380,6 +380,7 @@ public class Bot : Shared, IComparer<Bs> {
             if (losTimer >= baseTimer && enemy != null)
             {
                 losTimer -= baseTimer;
+                enemyOnSight = false;
                 if (Physics.Linecast(position + Vector3.up, targetPos + Vector3.up, out hit1))
                 {
                     Collider[] cols = enemy.GetComponentsInChildren<Collider>();
@@ -627,7 +628,7 @@ public class Bot : Shared, IComparer<Bs> {
             // Fires only up to five times fireRange, and only with a clear level line 3 units up.
             if (Time.time - this.lastTimeShoot > this.fireRate && (enemy.position - position).magnitude <= fireRange*5f)
             {
-                if (!Physics.Raycast(position + Vector3.up * 3, enemy.position - position + Vector3.up * 3, Mathf.Max(1, (enemy.position - position).magnitude - 2), LevelMask))
+                if (!Physics.Raycast(position + Vector3.up * 3, enemy.position - position, Mathf.Max(1, (enemy.position - position).magnitude - 2), LevelMask))
                 {
                     Shoot();
                     PlayerSpotted(this.GetBotID(), true);
@@ -669,7 +670,7 @@ public class Bot : Shared, IComparer<Bs> {
         List<Node> path = new List<Node>();
         List<Vector3> path2 = new List<Vector3>();
         //Calculate the F value from the start node
-        start.CalculateF(end.position.x, end.position.y);
+        start.CalculateF(end.position.x, end.position.z);
 
         //Add the start to the open list
         open.Add(start);
@@ -718,12 +719,12 @@ public class Bot : Shared, IComparer<Bs> {
                     continue;
                 int gg;
                 float distance;
-                // The step cost is distance from the bot's own position to n, not from current, on
-                // x and y, scaled by 10 and truncated.
-                float distance_x = n.position.x - position.x;
-                float distance_y = n.position.y - position.y;
+                // The step cost is the distance from current to n on the ground (x and z), scaled
+                // by 10 and truncated.
+                float distance_x = n.position.x - current.position.x;
+                float distance_z = n.position.z - current.position.z;
 
-                distance = Mathf.Sqrt(distance_x * distance_x + distance_y * distance_y);
+                distance = Mathf.Sqrt(distance_x * distance_x + distance_z * distance_z);
                 distance *= 10;
                 gg = (int)distance;
                 int newGforAdjacent = current.GetG() + gg;
@@ -748,7 +749,7 @@ public class Bot : Shared, IComparer<Bs> {
                     //Save the parent of this node and save the values of G and F
                     n.parentNode = current;
                     n.SetG(newGforAdjacent);
-                    n.CalculateF(end.position.x, end.position.y);
+                    n.CalculateF(end.position.x, end.position.z);
                 }
             }
         }

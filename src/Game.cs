@@ -1260,10 +1260,10 @@ public class Game : Bs {
 			if(PhotonNetwork.connected && PhotonNetwork.isMasterClient){
 				int index = 0;
 				int currentMaxKills = 0;
-				int currentMaxDeaths = 0;
+				int currentMaxDeaths = lobbyPlayers[0].GetDeaths();
 				
-				// currentMaxDeaths starts at 0 while index 0 is not yet compared, so zero-kill
-				// players only replace index 0 on a later kill time.
+				// currentMaxDeaths starts at index 0's deaths, so a zero-kill player with fewer
+				// deaths replaces index 0.
 				for(int i = lobbyPlayers.Count - 1; i >= 0; i--){
 					if(lobbyPlayers[i].GetKills() > currentMaxKills){
 						currentMaxKills = lobbyPlayers[i].GetKills();
@@ -1291,7 +1291,7 @@ public class Game : Bs {
 			else{
 				int index = 0;
 				int currentMaxKills = 0;
-				int currentMaxDeaths = 0;
+				int currentMaxDeaths = botDummys[0].GetDeaths();
 				
 				for(int i = botDummys.Count - 1; i >= 0; i--){
 					if(botDummys[i].GetKills() > currentMaxKills){
@@ -1387,16 +1387,15 @@ public class Game : Bs {
 			
 			for(int i = 0; i < dmSpawns.Length; i++){
 				if(dmSpawns[i].GetComponent<Spawn>().SpawnResetTimer <= 0){
-					blueSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
+					redSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
 				}
 				else{
-					redSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
+					blueSpawns.Add(dmSpawns[i].GetComponent<Spawn>());
 				}
 			}
 			// A new master cannot trust the old lists, so they are rebuilt from the scene. Spawns
-			// with no cooldown left are available, and the rest count as cooling. This rebuild
-			// puts cooled spawns in blueSpawns and cooling ones in redSpawns, the reverse of how
-			// Update and the spawn code treat the two lists.
+			// with no cooldown left are available (redSpawns), and the rest count as cooling
+			// (blueSpawns), as Update and the spawn code treat the two lists.
 			lobbyPlayers.Sort((x, y) => y.GetSpawnTimer().CompareTo(x.GetSpawnTimer()));
             blueSpawns.Sort((x, y) => x.SpawnResetTimer.CompareTo(y.SpawnResetTimer));
 		}
@@ -1566,10 +1565,10 @@ public class Game : Bs {
 		
 		if(teamBattle){
 			// The lobby list refreshes every 3 s, or at once when the room count and list count
-			// differ. Adding 3 instead of assigning it keeps the cadence even after a late frame.
+			// differ.
 			if(lobbyPlayerUpdateTimer <= 0 || (PhotonNetwork.connected && PhotonNetwork.room.playerCount != lobbyPlayers.Count)){
 				UpdateLobbyPlayers();
-				lobbyPlayerUpdateTimer += 3;
+				lobbyPlayerUpdateTimer = 3;
 				needToUpdateScores = true;
 			}
 			// Online, only the master assigns spawn points, and only once the match has started
@@ -1597,7 +1596,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, redSpawns.Count);
 									}
 									counter++;
-									if(redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
+									if(redSpawns.Count != 0 && redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(redSpawns.Count != 0);
@@ -1612,7 +1611,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, blueSpawns.Count);
 									}
 									counter++;
-									if(blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
+									if(blueSpawns.Count != 0 && blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(blueSpawns.Count != 0);
@@ -1627,7 +1626,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, redSpawns.Count);
 									}
 									counter++;
-									if(redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
+									if(redSpawns.Count != 0 && redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(redSpawns.Count != 0);
@@ -1642,7 +1641,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, blueSpawns.Count);
 									}
 									counter++;
-									if(blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
+									if(blueSpawns.Count != 0 && blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(blueSpawns.Count != 0);
@@ -1682,14 +1681,14 @@ public class Game : Bs {
 							// Rejected spawns are returned to the list they were taken from. The
 							// condition mirrors the branch chosen above, and spawnRed decides the
 							// list for players without a team.
-							if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == true) || spawnRed == true){
+							if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == true) || (lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == true)){
 								
 								for(int c = enemySpawns.Count - 1; c >= 0; c--){
 									redSpawns.Add(enemySpawns[c]);
 									enemySpawns.RemoveAt(c);
 								}
 							}
-							else if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == false) || spawnRed == false){
+							else if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == false) || (lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == false)){
 								for(int c = enemySpawns.Count - 1; c >= 0; c--){
 									blueSpawns.Add(enemySpawns[c]);
 									enemySpawns.RemoveAt(c);
@@ -1719,7 +1718,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, redSpawns.Count);
 									}
 									counter++;
-									if(redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
+									if(redSpawns.Count != 0 && redSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(redSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(redSpawns.Count != 0);
@@ -1734,7 +1733,7 @@ public class Game : Bs {
 										ranSpawn = UnityEngine.Random.Range(0, blueSpawns.Count);
 									}
 									counter++;
-									if(blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
+									if(blueSpawns.Count != 0 && blueSpawns[ranSpawn].spawnerId == -1 && IsEnemyFreeSpot(blueSpawns[ranSpawn], ranSpawn)){
 										break;
 									}
 								} while(blueSpawns.Count != 0);
@@ -1783,7 +1782,7 @@ public class Game : Bs {
 		else if(deathMatch){
 			if(lobbyPlayerUpdateTimer <= 0 || (PhotonNetwork.connected && PhotonNetwork.room.playerCount != lobbyPlayers.Count)){
 				UpdateLobbyPlayers();
-				lobbyPlayerUpdateTimer += 3;
+				lobbyPlayerUpdateTimer = 3;
 				needToUpdateScores = true;
 			}
             if (PhotonNetwork.connected && lobbyPlayers != null && lobbyPlayers.Count >= minPlayers && PhotonNetwork.isMasterClient

@@ -40,8 +40,7 @@ public class HUDButton : MonoBehaviour
 			defaultSprite= GetComponentInChildren<UISlicedSprite>();
 		}
 		
-		// The anchor math uses the monitor resolution, but the upperRight case uses the window
-		// width instead.
+		// The anchor math uses the monitor resolution.
 		int Height = Screen.currentResolution.height;
 		int Width = Screen.currentResolution.width;
 		
@@ -53,7 +52,7 @@ public class HUDButton : MonoBehaviour
 		}
 		else if (upperRight)
 		{
-			pos = new Vector3((Screen.width - (defaultSprite.transform.localScale.x / 2)), (Height - (defaultSprite.transform.localScale.y / 2)), transform.position.z);
+			pos = new Vector3((Width - (defaultSprite.transform.localScale.x / 2)), (Height - (defaultSprite.transform.localScale.y / 2)), transform.position.z);
 		}
 		else if (bottomLeft)
 		{

@@ -256,7 +256,7 @@ public class Hud : Bs {
 			}
 
 			if (h == null) {
-				hitIndicatorList.RemoveAt(i);
+				hitIndicatorList.RemoveAt(i--);
 			}
 		}
 	}

@@ -14,6 +14,7 @@ public class InstantiateChat : Photon.MonoBehaviour {
 			Account account = (Account) FindObjectOfType(typeof(Account));
 			if (account.GetSinglePlayer()) {
 				gameObject.SetActive(false);
+				return;
 			}
 
             if (PhotonNetwork.isMasterClient)

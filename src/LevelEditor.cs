@@ -21,8 +21,10 @@ public class LevelEditor : Bs {
 			
 			int cx = (int)(hit.textureCoord.x * td.heightmapWidth);
 			int cy = (int)(hit.textureCoord.y * td.heightmapHeight);
+			int ax = (int)(hit.textureCoord.x * td.alphamapWidth);
+			int ay = (int)(hit.textureCoord.y * td.alphamapHeight);
 			float[,] h = td.GetHeights(cx - sz / 2, cy - sz / 2, sz, sz);
-			float[,,] a = td.GetAlphamaps(cx - sz / 2, cy - sz / 2, sz, sz);
+			float[,,] a = td.GetAlphamaps(ax - sz / 2, ay - sz / 2, sz, sz);
             for(int i = 0; i<sz; i++ ){
                 for (int j = 0; j < sz; j++) {
                     float shift = Mathf.Max(0, 0.6f - Vector2.Distance(new Vector2(i, j), new Vector2(sz, sz) / 2) / sz);
@@ -33,7 +35,7 @@ public class LevelEditor : Bs {
                 }
 			}
 			td.SetHeights(cx - sz / 2, cy - sz / 2, h);
-			td.SetAlphamaps(cx - sz / 2, cy - sz / 2, a);
+			td.SetAlphamaps(ax - sz / 2, ay - sz / 2, a);
 			FixDirty(td);
 		}
 	}

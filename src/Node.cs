@@ -29,13 +29,13 @@ public class Node : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// F is G plus the straight distance from this node to the point (x, y), in the same units
-	/// as G: tenths, truncated.
+	/// F is G plus the straight ground distance from this node to the point (x, z), in the same
+	/// units as G: tenths, truncated.
 	/// </summary>
-	public void CalculateF(float x, float y) {
+	public void CalculateF(float x, float z) {
 		float dx = x - position.x;
-		float dy = y - position.y;
-		f = g + (int)(Mathf.Sqrt(dx * dx + dy * dy) * 10);
+		float dz = z - position.z;
+		f = g + (int)(Mathf.Sqrt(dx * dx + dz * dz) * 10);
 	}
 
 	public void Reset() {

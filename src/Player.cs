@@ -392,6 +392,8 @@ public class Player : Shared {
 			stream.SendNext(red);
 			stream.SendNext(camera.transform.rotation);
 			stream.SendNext(camera.transform.position);
+			stream.SendNext(firePoint.transform.position);
+			stream.SendNext(firePoint.transform.rotation);
 			Vector3 clientPos = this.transform.position;
 			stream.Serialize(ref clientPos);
 		} else if (stream.isReading && !Application.isLoadingLevel && !photonView.isMine) {
@@ -409,6 +411,8 @@ public class Player : Shared {
 			red = (bool) stream.ReceiveNext();
 			correctCamRot = (Quaternion) stream.ReceiveNext();
 			correctCamPos = (Vector3) stream.ReceiveNext();
+			correctFirePointPos = (Vector3) stream.ReceiveNext();
+			correctFirePointRot = (Quaternion) stream.ReceiveNext();
 			Vector3 serverPos = Vector3.zero;
 			stream.Serialize(ref serverPos);
 
@@ -666,14 +670,15 @@ public class Player : Shared {
 			}
 		}
 
-		targetId = targetHits[closestTarget].collider.transform.root.GetComponent<Shared>();
+		if (targetHits.Length > 0)
+			targetId = targetHits[closestTarget].collider.transform.root.GetComponent<Shared>();
 
 		if (targetId != null && targetId != this) {
 			// When connected, the spot RPC goes out only if the target is not already spotted,
 			// which avoids an RPC every frame.
 			if (PhotonNetwork.connected && !targetId.spotted) {
 				photonView.RPC("PlayerSpotted", PhotonTargets.All, targetId.photonView.viewID, true);
-			} else {
+			} else if (!PhotonNetwork.connected) {
 				PlayerSpotted(targetId.GetBotID(), true);
 			}
 

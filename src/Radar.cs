@@ -173,12 +173,12 @@ public class Radar : MonoBehaviour {
 
 			if (lastPlayerCount < radarID.Count) {
 
-				for (int i = game.players.Count - 1; i >= 0; i--) {
+				foreach (string radarName in new List<string>(radarID.Keys)) {
 
-					if (!radarID.ContainsKey(game.players[i].name)){
+					if (!deadPlayerNames.Contains(radarName) && !game.players.Exists(p => p != null && p.name == radarName)){
 						
-						Destroy(radarID[game.players[i].name].gameObject);
-						radarID.Remove(game.players[i].name);
+						Destroy(radarID[radarName].gameObject);
+						radarID.Remove(radarName);
 					}
 				}
 			}
@@ -387,7 +387,7 @@ public class Radar : MonoBehaviour {
 				Destroy(radarID[deadPlayerNames[deathMaintainer]].gameObject);
 				radarID.Remove(deadPlayerNames[deathMaintainer]);
 				
-				deadPlayerNames.RemoveAt(deathMaintainer);
+				deadPlayerNames.RemoveAt(deathMaintainer--);
 			}
 		}
 		

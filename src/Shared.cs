@@ -546,7 +546,6 @@ public class Shared : Bs
 					
 					
 					
-					isDead = true;
 				}	
 				
 				if(red && _Game.teamBattle && PhotonNetwork.isMasterClient)
@@ -558,6 +557,7 @@ public class Shared : Bs
 					_Game.RedWinCount++;
 				}	
 				
+				isDead = true;
 			}	
 		}	
 		

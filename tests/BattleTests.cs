@@ -209,7 +209,24 @@ public class BattleTests
 	[Fact]
 	public void SpawnsAreReservedAndCoolDown ()
 	{
+		// every red spawn still claimed when the next round starts: red waits with its spawns kept,
+		// blue spawns; red follows once the claims run out
 		Game g = Load ("TeamBattle");
+		Cmd ("wait 2.5");
+		g.Win (2);
+		List<Spawn> red = g.redSpawns.ToList ();
+		foreach (Spawn s in red) {
+			s.spawnerId = 99;
+			s.SpawnResetTimer = 6f;
+		}
+		Cmd ("wait 5.2");
+		Assert.Equal (red.Count, g.redSpawns.Count);
+		Assert.Subset (new HashSet<Spawn> (red), new HashSet<Spawn> (g.redSpawns));
+		Assert.All (g.botDummys, b => Assert.Equal (b.red, b.spawnPoint == Vector3.zero));
+		Cmd ("wait 1.5");
+		Assert.All (g.botDummys, b => Assert.NotEqual (Vector3.zero, b.spawnPoint));
+
+		g = Load ("TeamBattle");
 		Host.Frame ();
 		List<Spawn> claimed = g.redSpawns.Concat (g.blueSpawns).Where (s => s.spawnerId != -1).ToList ();
 		Assert.Equal (12, claimed.Count);
@@ -276,8 +293,8 @@ public class BattleTests
 		Assert.Equal (player.red ? "[b22222]Red[-] Team Wins" : "[4682b4]Blue[-] Team Wins", g.winText.text);
 	}
 
-	/// Bot's A* over the node graph: the cheaper of two ways to the end, the route listed from the
-	/// end back to the start; no route to a node nothing joins.
+	/// Bot's A* over the node graph: the cheaper of two ways to the end, measured node to node on
+	/// the ground, the route listed from the end back to the start; no route to a node nothing joins.
 	[Fact]
 	public void BotFindsTheCheaperPathOverTheNodes ()
 	{
@@ -285,28 +302,61 @@ public class BattleTests
 		Cmd ("wait 2.5");
 		Bot bot = (Bot)Tanks (g).First (t => t is Bot);
 		Vector3 o = bot.position;
-		Func<string, float, Node> node = (name, dx) => {
+		Func<string, float, float, Node> node = (name, dx, dz) => {
 			GameObject go = new GameObject (name);
-			go.transform.position = o + new Vector3 (dx, 0f, 0f);
+			go.transform.position = o + new Vector3 (dx, 0f, dz);
 			return go.AddComponent<Node> ();
 		};
-		Node start = node ("S", 0f), near = node ("Near", 20f), far = node ("Far", 60f), end = node ("E", 40f), lone = node ("Lone", 10f);
-		foreach (Node n in new[] { near, far }) {
-			start.connectedNodes.Add (n);
-			n.connectedNodes.Add (start);
-			n.connectedNodes.Add (end);
-			end.connectedNodes.Add (n);
-		}
-
 		MethodInfo findPath = typeof(Bot).GetMethod ("FindPath", BindingFlags.NonPublic | BindingFlags.Instance);
-		object[] args = { start, end, null };
-		Assert.True ((bool)findPath.Invoke (bot, args));
-		Assert.Equal (new[] { end.position, near.position, start.position }, (List<Vector3>)args[2]);
-
-		foreach (Node n in new[] { start, near, far, end })
+		Func<Node, Node, Node, Node, Node[]> twoWays = (start, near, far, end) => {
+			foreach (Node n in new[] { near, far }) {
+				start.connectedNodes.Add (n);
+				n.connectedNodes.Add (start);
+				n.connectedNodes.Add (end);
+				end.connectedNodes.Add (n);
+			}
+			object[] found = { start, end, null };
+			Assert.True ((bool)findPath.Invoke (bot, found));
+			Assert.Equal (new[] { end.position, near.position, start.position }, (List<Vector3>)found[2]);
+			return new[] { start, near, far, end };
+		};
+		Node s = node ("S", 0f, 0f);
+		foreach (Node n in twoWays (s, node ("Near", 20f, 0f), node ("Far", 60f, 0f), node ("E", 40f, 0f)))
 			n.Reset ();
-		args = new object[] { start, lone, null };
+		// the short way leaves the bot's line; the long one runs along z, straight away from it
+		foreach (Node n in twoWays (node ("S2", 0f, 0f), node ("Near2", 10f, 20f), node ("Far2", 0f, 60f), node ("E2", 0f, 40f)))
+			n.Reset ();
+		object[] args = { s, node ("Lone", 10f, 0f), null };
 		Assert.False ((bool)findPath.Invoke (bot, args));
 		Assert.Null (args[2]);
+	}
+
+	/// A bot keeps its enemy in sight while the line between them is clear, and loses it once a
+	/// wall stands between them.
+	[Fact]
+	public void ABotLosesSightOfItsEnemyBehindAWall ()
+	{
+		Game g = Load ("TeamBattle");
+		Cmd ("wait 2.5");
+		Bot bot = (Bot)Tanks (g).First (t => t is Bot);
+		Shared enemy = Tanks (g).First (t => t.red != bot.red);
+		enemy.enabled = false;
+		enemy.rigidbody.isKinematic = true;
+		enemy.transform.position = bot.position + new Vector3 (20f, 0f, 0f);
+		FieldInfo onSight = typeof(Bot).GetField ("enemyOnSight", BindingFlags.NonPublic | BindingFlags.Instance);
+		FieldInfo los = typeof(Bot).GetField ("losTimer", BindingFlags.NonPublic | BindingFlags.Instance);
+		bot.enemy = enemy;
+		typeof(Bot).GetField ("targetPos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (bot, enemy.position);
+		onSight.SetValue (bot, true);
+		los.SetValue (bot, 10f);
+		Host.Frame ();
+		Assert.True ((bool)onSight.GetValue (bot));
+
+		GameObject wall = new GameObject ("Wall");
+		wall.transform.position = (bot.position + enemy.position) / 2f;
+		wall.AddComponent<BoxCollider> ().size = new Vector3 (1f, 20f, 20f);
+		los.SetValue (bot, 10f);
+		Host.Frame ();
+		Assert.False ((bool)onSight.GetValue (bot));
 	}
 }

@@ -201,6 +201,16 @@ public class MatchControlTests
 		Run ("wait 2.5");
 		Transform points = radar.transform.GetChild (0);
 		Assert.Equal (12, points.childCount);
+		// a tank that leaves the list loses its marker once another joins
+		Shared gone = game.players.Last (s => s != Bs._Player);
+		string goneName = gone.name;
+		game.players.Remove (gone);
+		Run ("wait 0.1");
+		gone.name = "Newcomer";
+		game.players.Add (gone);
+		Run ("wait 0.1");
+		Assert.Throws<System.Collections.Generic.KeyNotFoundException> (() => RadarMarker (radar, goneName));
+		Assert.NotNull (RadarMarker (radar, "Newcomer"));
 		Shared mate = Mate (game);
 		HoldAround (mate, 90f, 40f);
 		Run ("wait 0.1");

@@ -63,6 +63,8 @@ namespace UnityEngine
 		public SplatPrototype[] splatPrototypes { get { return m_splats; } set { m_splats = value ?? new SplatPrototype[0]; m_alpha = null; } }
 		public int alphamapLayers { get { return Math.Max (1, m_splats.Length); } }
 		public int alphamapResolution { get { return m_alphaRes; } set { m_alphaRes = Math.Max (16, value); m_alpha = null; } }
+		public int alphamapWidth { get { return m_alphaRes; } }
+		public int alphamapHeight { get { return m_alphaRes; } }
 		float[,,] Alpha {
 			get {
 				if (m_alpha == null || m_alpha.GetLength (2) != alphamapLayers) {
