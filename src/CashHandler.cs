@@ -12,16 +12,17 @@ public class CashHandler : MonoBehaviour {
 	private Account			account;
 	
 	/// <summary>
-	/// Labels are looked up by name and filled in on the next Update, which skips single player and
-	/// hides the panels there.
+	/// Labels are looked up by name (one absent or inactive is skipped) and filled in on the next
+	/// Update, which skips single player and hides the panels there.
 	/// </summary>
 	public void UpdateCash() {
 		Account currentAccount = (Account) FindObjectOfType(typeof(Account));
 		if (currentAccount != null) {
-			playerDiamonds = GameObject.Find("PlayerDiamonds").gameObject;
-			playerCoins = GameObject.Find("PlayerCoins").gameObject;
-			cashLabel = GameObject.Find("CashLabel").GetComponent<UILabel>();
-			diamondLabel = GameObject.Find("DiamondLabel").GetComponent<UILabel>();
+			playerDiamonds = GameObject.Find("PlayerDiamonds");
+			playerCoins = GameObject.Find("PlayerCoins");
+			GameObject cash = GameObject.Find("CashLabel"), diamond = GameObject.Find("DiamondLabel");
+			cashLabel = cash != null ? cash.GetComponent<UILabel>() : null;
+			diamondLabel = diamond != null ? diamond.GetComponent<UILabel>() : null;
 			updateMoney = true;
 
 			if (!currentAccount.GetSinglePlayer()) {
@@ -58,8 +59,8 @@ public class CashHandler : MonoBehaviour {
 				account = (Account) FindObjectOfType(typeof(Account));
 			}
 			if (account != null && !account.GetSinglePlayer()) {
-				if (playerDiamonds != null) { diamonds = account.GetPlayerDiamonds(); diamondLabel.text = diamonds.ToString();}
-				if (playerCoins != null) { money = account.GetPlayerMoney(); cashLabel.text = money.ToString(); }
+				if (playerDiamonds != null && diamondLabel != null) { diamonds = account.GetPlayerDiamonds(); diamondLabel.text = diamonds.ToString();}
+				if (playerCoins != null && cashLabel != null) { money = account.GetPlayerMoney(); cashLabel.text = money.ToString(); }
 				// The flag stays set until a multiplayer Account is found, so the refresh retries
 				// each frame.
 				updateMoney = false;

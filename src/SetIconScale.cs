@@ -34,14 +34,14 @@ public class SetIconScale : MonoBehaviour
 		
 		if (target.x < width)
 		{
-			// For target 50 and sprite 100, the ratio is 0.5 and the scale is 25.
+			// For target 50 and sprite 100, the ratio is 0.5 and the scale is 50.
 			runtimeRatio = target.x/width; // how small must have to set the scaling for the target size
-			mTrans.localScale = new Vector3(target.x*runtimeRatio, mTrans.localScale.y, 1);
+			mTrans.localScale = new Vector3(width*runtimeRatio, mTrans.localScale.y, 1);
 		}
 		else if (target.x > width)
 		{
 			runtimeRatio = width/target.x; // how big must have to set the scaling for the target size
-			mTrans.localScale = new Vector3(target.x*runtimeRatio, mTrans.localScale.y, 1);
+			mTrans.localScale = new Vector3(width/runtimeRatio, mTrans.localScale.y, 1);
 		}
 	}
 }

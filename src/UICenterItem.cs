@@ -92,8 +92,9 @@ public class UICenterItem : MonoBehaviour {
 		if(account != null) {
 			if(account.GetSinglePlayer()) {
 				index = 1;
+				mTrans = transform;
 				sPanel = GetComponent<SpringPanel>();
-				sPanel.enabled = false;
+				if (sPanel != null) sPanel.enabled = false;
 				// Snaps back to the first item each time the panel is shown in single player.
 				SpringPanel.Begin(mDrag.gameObject, new Vector3(startX, mTrans.localPosition.y, 0.0f), 16.0f);
 				arrowLeft.enabled = false;
@@ -160,7 +161,7 @@ public class UICenterItem : MonoBehaviour {
 		tempX -= startX;
 		tempX = -tempX;
 		// Half-width margins make the boundary the middle between items; with sizeX 200, offset
-		// 250 gives index 2.
+		// 250 gives index 1.
 		float halfSizeX = sizeX / 2.0f;
 		
 		for (int i = 0; i < itemCount; i++)
@@ -182,7 +183,7 @@ public class UICenterItem : MonoBehaviour {
 				break;
 			}
 			
-			if (tempX < i * sizeX - halfSizeX) {
+			if (tempX < i * sizeX + halfSizeX) {
 				index = i;
 				break;
 			}

@@ -211,8 +211,8 @@ public class UIRelativeOffSetChild : MonoBehaviour
 		}
 		else
 		{
-			pos.x = Mathf.RoundToInt(pos.x);
-			pos.y = Mathf.RoundToInt(pos.y);
+			pos.x = Mathf.RoundToInt(pos.x - cx);
+			pos.y = Mathf.RoundToInt(pos.y - cy);
 			if (transform.localPosition != pos) transform.localPosition = pos; 
 		}
 		

@@ -140,7 +140,7 @@ public class UpgradeManager : MonoBehaviour
         bool found_new = false;
 
         // Moves start to the first unconfirmed level so already owned upgrades are neither charged
-        // nor toggled; if every level up to the click is owned, start stays at the row start.
+        // nor toggled; if every level up to the click is owned, start moves past the click.
         for (int i = start; i <= origin_end; i++)
         {
             if (!upgradeInfos[i].Confirmed)
@@ -151,6 +151,7 @@ public class UpgradeManager : MonoBehaviour
                 break;
             }
         }
+        if (!found_new) start = origin_end + 1;
         #endregion
 
         #region SELECTED
@@ -197,7 +198,7 @@ public class UpgradeManager : MonoBehaviour
                     upgradeInfos[i].UpdateState();
                 }
             }
-            else if( currentMoney - (upgradeInfos[i].Cost + totalCost) > 0)
+            else if( currentMoney - (upgradeInfos[i].Cost + totalCost) >= 0)
             {
                 if (!upgradeInfos[i].Selected)
                 {

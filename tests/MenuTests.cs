@@ -384,6 +384,11 @@ public class MenuTests
 		Assert.Equal (Color.grey, locked.GetComponent<UIButton> ().defaultColor);
 		Assert.Equal (Color.white, owned.GetComponent<UIButton> ().defaultColor);
 		Assert.Null (GameObject.Find ("BuyButton_Locker"));
+		SetIconScale icon = owned.tankIcon.GetComponent<SetIconScale> ();	// the sprite's inner width is 112
+		icon.Initialize (new Vector2 (56f, 64f));
+		Assert.Equal (56f, icon.transform.localScale.x);
+		icon.Initialize (new Vector2 (224f, 64f));
+		Assert.Equal (224f, icon.transform.localScale.x);
 
 		Assert.Equal (-1, offered.BuyTank (999));
 		Assert.True (offered.locked);
@@ -399,6 +404,29 @@ public class MenuTests
 		Assert.Equal ("Medium_unlocked", offered.tankSprite.spriteName);
 		Assert.True (offered.buyInfo.activeSelf);
 		Assert.Equal ("1500", offered.buyInfo.GetComponent<UILabel> ().text);
+	}
+
+	/// An icon row first shown in single player before any spring ran springs to its start; an
+	/// offset in local position counts from the screen's centre.
+	[Fact]
+	public void AnIconRowStartsWithoutASpringAndALocalOffsetCountsFromTheCentre ()
+	{
+		Example.Start (null);
+		GameObject row = new GameObject ("TestIconRow");
+		row.SetActive (false);
+		UICenterItem center = row.AddComponent<UICenterItem> ();
+		center.mDrag = row.AddComponent<UIDraggablePanel> ();
+		center.arrowLeft = center.arrowRight = row.AddComponent<BoxCollider> ();
+		row.SetActive (true);
+		Assert.NotNull (row.GetComponent<SpringPanel> ());
+
+		GameObject offset = new GameObject ("TestOffset");
+		offset.layer = LayerMask.NameToLayer ("NGUI");
+		UIRelativeOffSetChild child = offset.AddComponent<UIRelativeOffSetChild> ();
+		child.useLocalPosition = true;
+		child.relativeOffset = new Vector2 (0.25f, 0f);
+		child.Initialize ();
+		Assert.Equal (new Vector3 (320f, 0f, 0f), offset.transform.localPosition);
 	}
 
 	/// Each option starts from its saved value (defaults where none is saved), the inverted mute box

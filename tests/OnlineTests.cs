@@ -93,6 +93,10 @@ public class OnlineTests : IDisposable
 		Assert.Equal (new[] { "MKVI:owned", "M15_42:owned", "LT vz 34:locked" }, IconOrder ().Take (3));
 		Assert.Equal ("5000", Text ("CashLabel"));
 		Assert.Equal ("10", Text ("DiamondLabel"));
+		UICenterItem row = Find<UICenterItem> ();
+		row.mTrans.localPosition = new Vector3 (row.startX - 2 * row.sizeX, row.mTrans.localPosition.y, 0f);	// the row dropped on its third icon
+		row.CheckIndex ();
+		Assert.Equal (2, row.index);
 
 		// 15 upgrades on M15_42 (levels 1-3 of each row, 1935): KV-1 and Panzer III become buyable
 		Run ("click M15_42", "click UpgradeButton");
@@ -119,6 +123,7 @@ public class OnlineTests : IDisposable
 		Assert.Equal ("5000\n264\n4736", Text ("UpgradeMoneyInfo"));
 		Assert.Equal ("34 / 120", Text ("UpgradeStatsArmor"));	// 28 + 3 levels of the light class's 2
 
+		GameObject.Find ("PlayerDiamonds").SetActive (false);	// no diamonds display: the cash still refreshes
 		Run ("click ConfirmUpgradesButton");
 		Assert.Equal (4736, ServerUser (account).Money);
 		Assert.Equal ("4736", Text ("CashLabel"));
@@ -188,6 +193,8 @@ public class OnlineTests : IDisposable
 	{
 		SignIn ();
 		Run ("click GarageButton", "wait 0.5", "click UpgradeButton", "click Armor1", "click ConfirmUpgradesButton");
+		Find<UpgradeManager> ().SelectedUpgrade (GameObject.Find ("Armor1"));	// an owned level: nothing to select
+		Assert.Equal ("4925\n0\n4925", Text ("UpgradeMoneyInfo"));
 
 		Run ("click Armor4");	// levels 2-4, level 1 owned
 		Assert.Equal ("4925\n311\n4614", Text ("UpgradeMoneyInfo"));
