@@ -95,9 +95,9 @@ public class ChangeModel : MonoBehaviour {
 		CheckTankState();
 	}
 
-	public void ChangeViewModel(string objName) {
+	public void ChangeViewModel(string _objName) {
 		// Instantiated objects carry a "(Clone)" suffix, which would not match a dictionary key.
-		objName = objName.Replace("(Clone)", string.Empty);
+		objName = _objName.Replace("(Clone)", string.Empty);
 		specificTypeName = lockingManager.tModelNames[objName];
 		
 		GameObject model = (GameObject) Resources.Load(specificTypeName);

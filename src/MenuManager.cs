@@ -135,7 +135,7 @@ public class MenuManager : MonoBehaviour
 				exitButton.SetActive(false);
 				Mobile = true;
 			#endif
-			exitButton.SetActive (true);
+			exitButton.SetActive (!Mobile);
 			
 			if (!Mobile)
 			{
@@ -440,7 +440,7 @@ public class MenuManager : MonoBehaviour
 	
 	void Update ()
 	{
-		exitButton.SetActive(true);
+		exitButton.SetActive(!Mobile);
 	}
 	#endregion
 }

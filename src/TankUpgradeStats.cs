@@ -79,8 +79,8 @@ public class TankUpgradeStats : MonoBehaviour
 	{	
 		// get current increment values
 		Account account = (Account)FindObjectOfType(typeof(Account));
-		// Picks the increments whose runtime type equals the tank's ClassType. If none matches,
-		// incrementValues stays null and the math below throws.
+		// Picks the increments whose class name (UpgradeIncrements' own GetType) equals the tank's
+		// ClassType. If none matches, incrementValues stays null and the math below throws.
 		List<UpgradeIncrements> upInc = account.GetTankUpgradeIncrements();
 		
 		UpgradeIncrements incrementValues = null;
