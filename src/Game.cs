@@ -1664,14 +1664,14 @@ public class Game : Bs {
 								blueSpawns[ranSpawn].spawnerId = lobbyPlayers[i].photonView.viewID;
 								spawned = true;
 							}
-							else if(spawnRed == true && redSpawns.Count != 0) {
+							else if(lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == true && redSpawns.Count != 0) {
 								lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, spawnRed);
 								lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, redSpawns[ranSpawn].transform.position, redSpawns[ranSpawn].transform.rotation);
 								redSpawns[ranSpawn].SpawnResetTimer = 2f;
 								redSpawns[ranSpawn].spawnerId = lobbyPlayers[i].photonView.viewID;
 								spawned = true;
 							}
-							else if(spawnRed == false && blueSpawns.Count != 0){
+							else if(lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == false && blueSpawns.Count != 0){
 								lobbyPlayers[i].photonView.RPC("SetTeam", PhotonTargets.All, spawnRed);
 								lobbyPlayers[i].photonView.RPC("SetSpawnPoint", PhotonTargets.All, blueSpawns[ranSpawn].transform.position, blueSpawns[ranSpawn].transform.rotation);
 								blueSpawns[ranSpawn].SpawnResetTimer = 2f;

@@ -324,6 +324,31 @@ public class OnlineTests : IDisposable
 		Assert.Empty (errors);
 	}
 
+	/// A player on blue whose every spawn is claimed waits, the blue spawns kept on blue's list,
+	/// and spawns on blue once the claims run out.
+	[Fact]
+	public void ABluePlayerWaitsWhileEveryBlueSpawnIsClaimedThenSpawnsBlue ()
+	{
+		SignIn ();
+		Run ("click GarageButton", "wait 0.5", "click PlayButton", "click Mode_TeamBattle", "click Map_TB_HillSide02",
+			"click StartMatchButton", "wait 1", "click StartGameButton", "wait 1");
+		Game game = Find<Game> ();
+		Find<LobbyPlayer> ().photonView.RPC ("SetTeam", PhotonTargets.All, false);
+		List<Spawn> blue = game.blueSpawns.ToList ();
+		foreach (Spawn s in blue) {
+			s.spawnerId = 99;
+			s.SpawnResetTimer = 1f;
+		}
+		Run ("press Keypad0", "wait 0.1");
+		Assert.Null (OwnTank ());
+		Assert.Equal (blue.Count, game.blueSpawns.Count);
+		Assert.All (game.blueSpawns.Concat (game.redSpawns), s => Assert.Contains (s, s.red ? game.redSpawns : game.blueSpawns));
+
+		Run ("wait 3");
+		Assert.False (OwnTank ().red);
+		Assert.Empty (errors);
+	}
+
 	[Fact]
 	public void AFatalHitCountsTheDeathOnTheLobbyPlayerAndReportsTheKillToTheServer ()
 	{
