@@ -211,39 +211,39 @@ public class Game : Bs {
 		winCheck = true;
 		redTeam = true;
 		
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("spawn");
+		GameObject[] teamSpawns = GameObject.FindGameObjectsWithTag("spawn");
 		dmSpawns = GameObject.FindGameObjectsWithTag("DeathMatchSpawn");
 		
 		// The master replaces each scene spawn with a networked scene object. The red flag is
 		// copied over before the local one is destroyed. Other clients destroy their local copies
 		// instead, so only the master's networked spawns remain.
 		if(PhotonNetwork.connected && PhotonNetwork.isMasterClient){
-			GameObject[] tempTank = new GameObject[temp.Length];
-			GameObject[] tempDm = new GameObject[dmSpawns.Length];
+			GameObject[] netTeamSpawns = new GameObject[teamSpawns.Length];
+			GameObject[] netDmSpawns = new GameObject[dmSpawns.Length];
 			if(teamBattle){
-				for(int i = 0; i < temp.Length; i++){
-					tempTank[i] = PhotonNetwork.InstantiateSceneObject("spawn2", temp[i].transform.position, temp[i].transform.rotation, 0, null);
-					tempTank[i].GetComponent<Spawn>().red = temp[i].GetComponent<Spawn>().red;
-					Destroy(temp[i]);
+				for(int i = 0; i < teamSpawns.Length; i++){
+					netTeamSpawns[i] = PhotonNetwork.InstantiateSceneObject("spawn2", teamSpawns[i].transform.position, teamSpawns[i].transform.rotation, 0, null);
+					netTeamSpawns[i].GetComponent<Spawn>().red = teamSpawns[i].GetComponent<Spawn>().red;
+					Destroy(teamSpawns[i]);
 				}
-				temp = tempTank;
+				teamSpawns = netTeamSpawns;
 			}
 			else if(deathMatch){
 				for(int i = 0; i < dmSpawns.Length; i++){
-					tempDm[i] = PhotonNetwork.InstantiateSceneObject("DeathMatchSpawn2", dmSpawns[i].transform.position, dmSpawns[i].transform.rotation, 0, null);
+					netDmSpawns[i] = PhotonNetwork.InstantiateSceneObject("DeathMatchSpawn2", dmSpawns[i].transform.position, dmSpawns[i].transform.rotation, 0, null);
 					Destroy(dmSpawns[i]);
 				}
-				dmSpawns = tempDm;
+				dmSpawns = netDmSpawns;
 			}
 			
 			
 			if(teamBattle){
-				for(int i = temp.Length - 1; i >= 0; i--){
-					if(temp[i].GetComponent<Spawn>().red){
-						redSpawns.Add(temp[i].GetComponent<Spawn>());
+				for(int i = teamSpawns.Length - 1; i >= 0; i--){
+					if(teamSpawns[i].GetComponent<Spawn>().red){
+						redSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 					else{
-						blueSpawns.Add(temp[i].GetComponent<Spawn>());
+						blueSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 				}
 			}
@@ -253,24 +253,24 @@ public class Game : Bs {
 				}
 			}
 			// Spawn markers stay in the scene but are never drawn. The same index covers the
-			// networked copy because tempTank matches temp in length.
-			for(int i = temp.Length - 1; i >= 0; i--){
-				temp[i].renderer.enabled = false;
+			// networked copy because netTeamSpawns matches teamSpawns in length.
+			for(int i = teamSpawns.Length - 1; i >= 0; i--){
+				teamSpawns[i].renderer.enabled = false;
 				if(teamBattle){
-					tempTank[i].renderer.enabled = false;
+					netTeamSpawns[i].renderer.enabled = false;
 				}
 			}
 			for(int i = dmSpawns.Length - 1; i >= 0; i--){
 				dmSpawns[i].renderer.enabled = false;
 				if(deathMatch){
-					tempDm[i].renderer.enabled = false;
+					netDmSpawns[i].renderer.enabled = false;
 				}
 			}
 		}
 		else if(PhotonNetwork.connected && !PhotonNetwork.isMasterClient){
-			for(int i = 0; i < temp.Length; i++){
-				temp[i].renderer.enabled = false;
-				Destroy(temp[i]);
+			for(int i = 0; i < teamSpawns.Length; i++){
+				teamSpawns[i].renderer.enabled = false;
+				Destroy(teamSpawns[i]);
 			}
 			for(int i = 0; i < dmSpawns.Length; i++){
 				dmSpawns[i].renderer.enabled = false;
@@ -285,12 +285,12 @@ public class Game : Bs {
 			int playerOrder = UnityEngine.Random.Range(0, 2);
 			String tempName = null;
 			if(teamBattle){
-				for(int i = temp.Length - 1; i >= 0; i--){
-					if(temp[i].GetComponent<Spawn>().red){
-						redSpawns.Add(temp[i].GetComponent<Spawn>());
+				for(int i = teamSpawns.Length - 1; i >= 0; i--){
+					if(teamSpawns[i].GetComponent<Spawn>().red){
+						redSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 					else{
-						blueSpawns.Add(temp[i].GetComponent<Spawn>());
+						blueSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 				}
 				
@@ -423,8 +423,8 @@ public class Game : Bs {
 					}
 				}
 			}
-			for(int i = temp.Length - 1; i >= 0; i--){
-				temp[i].renderer.enabled = false;
+			for(int i = teamSpawns.Length - 1; i >= 0; i--){
+				teamSpawns[i].renderer.enabled = false;
 			}
 			for(int i = dmSpawns.Length - 1; i >= 0; i--){
 				dmSpawns[i].renderer.enabled = false;
@@ -1400,15 +1400,15 @@ public class Game : Bs {
             blueSpawns.Sort((x, y) => x.SpawnResetTimer.CompareTo(y.SpawnResetTimer));
 		}
 		else if(PhotonNetwork.isMasterClient && teamBattle){
-			GameObject[] temp = GameObject.FindGameObjectsWithTag("spawn");
+			GameObject[] teamSpawns = GameObject.FindGameObjectsWithTag("spawn");
 			redSpawns.Clear();
 			blueSpawns.Clear();
-			for(int i = 0; i < temp.Length; i++){
-				if(!temp[i].GetComponent<Spawn>().red){
-					blueSpawns.Add(temp[i].GetComponent<Spawn>());
+			for(int i = 0; i < teamSpawns.Length; i++){
+				if(!teamSpawns[i].GetComponent<Spawn>().red){
+					blueSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 				}
 				else{
-					redSpawns.Add(temp[i].GetComponent<Spawn>());
+					redSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 				}
 			}
 		}
@@ -2033,18 +2033,18 @@ public class Game : Bs {
 				blueSpawns.Clear();
 				redSpawns.Clear();
 				
-				GameObject[] temp = GameObject.FindGameObjectsWithTag ("spawn");
+				GameObject[] teamSpawns = GameObject.FindGameObjectsWithTag ("spawn");
 		
-				for (int i = temp.Length - 1; i >= 0; i--) {
-					if(temp[i].GetComponent<Spawn>().red){
-						redSpawns.Add(temp[i].GetComponent<Spawn>());
+				for (int i = teamSpawns.Length - 1; i >= 0; i--) {
+					if(teamSpawns[i].GetComponent<Spawn>().red){
+						redSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 					else{
-						blueSpawns.Add(temp[i].GetComponent<Spawn>());
+						blueSpawns.Add(teamSpawns[i].GetComponent<Spawn>());
 					}
 				}
-				for (int i = temp.Length - 1; i >= 0; i--) {
-					temp[i].renderer.enabled = false;
+				for (int i = teamSpawns.Length - 1; i >= 0; i--) {
+					teamSpawns[i].renderer.enabled = false;
 				}
 				if(PhotonNetwork.connected) {					
 					Player[] tempPlayers = (Player[])FindObjectsOfType(typeof(Player));
