@@ -283,7 +283,7 @@ public class Game : Bs {
 			// A value of 0 puts the human first on red and 1 puts them first on blue, so the side
 			// is chosen at random each match.
 			int playerOrder = UnityEngine.Random.Range(0, 2);
-			String tempName = null;
+			String botName = null;
 			if(teamBattle){
 				for(int i = teamSpawns.Length - 1; i >= 0; i--){
 					if(teamSpawns[i].GetComponent<Spawn>().red){
@@ -297,9 +297,9 @@ public class Game : Bs {
 				int tankModel = 0;
 				
 				for(int i = 0; i < redTeamCount; i++){
-					BotDummy tempNewSpawn = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
-					tempNewSpawn.red = true;
-					tempNewSpawn.singlePlayerId = i;
+					BotDummy dummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
+					dummy.red = true;
+					dummy.singlePlayerId = i;
 					if(playerOrder == 0 && i == 0){
 						// Finds the account's tank in botModelNames. If it is not there, the
 						// account is reset to "T-70" and tankModel stays 0, which is the same
@@ -313,29 +313,29 @@ public class Game : Bs {
 								account.SetTankName("T-70");
 							}
 						}
-						tempNewSpawn.isPlayer = true;
-						tempNewSpawn.name = "Player";
+						dummy.isPlayer = true;
+						dummy.name = "Player";
 					}
 					// tankModel starts at the human's model on that team and then cycles through
 					// the three models, so bots after the human continue the rotation from that
 					// model.
-					tempNewSpawn.modelName = botModelNames[tankModel];
-					tempNewSpawn.teamSet = true;
-					tempNewSpawn.spawning = false;
-					if(tempNewSpawn.isPlayer == false){
-						int tempNameIndex = 0;
+					dummy.modelName = botModelNames[tankModel];
+					dummy.teamSet = true;
+					dummy.spawning = false;
+					if(dummy.isPlayer == false){
+						int nameIndex = 0;
 						// Each drawn name is nulled in the pool below, so no two bots share a
 						// name. The retry loop needs at least one name left, which means no more
 						// than 20 bots may draw from the pool.
-						while(tempName == null){
-							tempNameIndex = UnityEngine.Random.Range(0, names.Length);
-							tempName = names[tempNameIndex];
+						while(botName == null){
+							nameIndex = UnityEngine.Random.Range(0, names.Length);
+							botName = names[nameIndex];
 						}
-						tempNewSpawn.name = tempName;
-						names[tempNameIndex] = null;
-						tempName = null;
+						dummy.name = botName;
+						names[nameIndex] = null;
+						botName = null;
 					}
-					botDummys.Add(tempNewSpawn);
+					botDummys.Add(dummy);
 					// Wraps after index 2, matching the three entries in botModelNames.
 					tankModel++;
 					if(tankModel > 2){
@@ -344,9 +344,9 @@ public class Game : Bs {
 				}
 				tankModel = 0;
 				for(int i = 0; i < blueTeamCount; i++){
-					BotDummy tempNewSpawn = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
-					tempNewSpawn.red = false;
-					tempNewSpawn.singlePlayerId = i;
+					BotDummy dummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
+					dummy.red = false;
+					dummy.singlePlayerId = i;
 					if(playerOrder == 1 && i == 0){
 						for(int t = 0; t < botModelNames.Length; t++){
 							if(account.GetTankName() == botModelNames[t]){
@@ -357,23 +357,23 @@ public class Game : Bs {
 								account.SetTankName("T-70");
 							}
 						}
-						tempNewSpawn.isPlayer = true;
-						tempNewSpawn.name = "Player";
+						dummy.isPlayer = true;
+						dummy.name = "Player";
 					}
-					tempNewSpawn.modelName = botModelNames[tankModel];
-					tempNewSpawn.teamSet = true;
-					tempNewSpawn.spawning = false;
-					if(tempNewSpawn.isPlayer == false){
-						int tempNameIndex = 0;
-						while(tempName == null){
-							tempNameIndex = UnityEngine.Random.Range(0, names.Length);
-							tempName = names[tempNameIndex];
+					dummy.modelName = botModelNames[tankModel];
+					dummy.teamSet = true;
+					dummy.spawning = false;
+					if(dummy.isPlayer == false){
+						int nameIndex = 0;
+						while(botName == null){
+							nameIndex = UnityEngine.Random.Range(0, names.Length);
+							botName = names[nameIndex];
 						}
-						tempNewSpawn.name = tempName;
-						names[tempNameIndex] = null;
-						tempName = null;
+						dummy.name = botName;
+						names[nameIndex] = null;
+						botName = null;
 					}
-					botDummys.Add(tempNewSpawn);
+					botDummys.Add(dummy);
 					tankModel++;
 					if(tankModel > 2){
 						tankModel = 0;
@@ -386,9 +386,9 @@ public class Game : Bs {
 				}
 				int tankModel = 0;
 				for(int i = 0; i < playersCount; i++){
-					BotDummy tempNewSpawn = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
-					tempNewSpawn.red = true;
-					tempNewSpawn.singlePlayerId = i;
+					BotDummy dummy = (BotDummy)Instantiate(botDummyPrefab, Vector3.zero, Quaternion.identity);
+					dummy.red = true;
+					dummy.singlePlayerId = i;
 					// Deathmatch puts everyone on red, and entry 0 is always the human.
 					if(i == 0){
 						for(int t = 0; t < botModelNames.Length; t++){
@@ -400,23 +400,23 @@ public class Game : Bs {
 								account.SetTankName("T-70");
 							}
 						}
-						tempNewSpawn.isPlayer = true;
-						tempNewSpawn.name = "Player";
+						dummy.isPlayer = true;
+						dummy.name = "Player";
 					}
-					tempNewSpawn.modelName = botModelNames[tankModel];
-					tempNewSpawn.teamSet = true;
-					tempNewSpawn.spawning = false;
-					if(tempNewSpawn.isPlayer == false){
-						int tempNameIndex = 0;
-						while(tempName == null){
-							tempNameIndex = UnityEngine.Random.Range(0, names.Length);
-							tempName = names[tempNameIndex];
+					dummy.modelName = botModelNames[tankModel];
+					dummy.teamSet = true;
+					dummy.spawning = false;
+					if(dummy.isPlayer == false){
+						int nameIndex = 0;
+						while(botName == null){
+							nameIndex = UnityEngine.Random.Range(0, names.Length);
+							botName = names[nameIndex];
 						}
-						tempNewSpawn.name = tempName;
-						names[tempNameIndex] = null;
-						tempName = null;
+						dummy.name = botName;
+						names[nameIndex] = null;
+						botName = null;
 					}
-					botDummys.Add(tempNewSpawn);
+					botDummys.Add(dummy);
 					tankModel++;
 					if(tankModel > 2){
 						tankModel = 0;
