@@ -468,24 +468,24 @@ public class Game : Bs {
 		crossHair = _Hud.crossHair;
 		crossHairCenter = _Hud.crossHairCenter;
 		crossHairCircle = _Hud.crossHairCircle;
-		LobbyPlayer[] temp1 = (LobbyPlayer[])FindObjectsOfType(typeof(LobbyPlayer));
-		for(int i = temp1.Length - 1; i >= 0; i--){
-			lobbyPlayers.Add(temp1[i]);
+		LobbyPlayer[] sceneLobbyPlayers = (LobbyPlayer[])FindObjectsOfType(typeof(LobbyPlayer));
+		for(int i = sceneLobbyPlayers.Length - 1; i >= 0; i--){
+			lobbyPlayers.Add(sceneLobbyPlayers[i]);
 		}
-		GameObject[] temp3 = GameObject.FindGameObjectsWithTag("CapturePoint");
-		for(int i = temp3.Length - 1; i >= 0; i--){
-			Nodes.Add((Node)temp3[i].GetComponent<CapturePoint>());
+		GameObject[] capturePointObjects = GameObject.FindGameObjectsWithTag("CapturePoint");
+		for(int i = capturePointObjects.Length - 1; i >= 0; i--){
+			Nodes.Add(capturePointObjects[i].GetComponent<CapturePoint>());
 			if(teamBattle){
-				CapturePoints.Add(temp3[i].GetComponent<CapturePoint>());
+				CapturePoints.Add(capturePointObjects[i].GetComponent<CapturePoint>());
 			}
 			else if(deathMatch){
-				temp3[i].SetActive(false);
+				capturePointObjects[i].SetActive(false);
 			}
 		}
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("Node");
-		for(int i = temp.Length - 1; i >= 0; i--){
-			Nodes.Add(temp[i].GetComponent<Node>());
-			temp[i].SetActive(false);
+		GameObject[] nodeObjects = GameObject.FindGameObjectsWithTag("Node");
+		for(int i = nodeObjects.Length - 1; i >= 0; i--){
+			Nodes.Add(nodeObjects[i].GetComponent<Node>());
+			nodeObjects[i].SetActive(false);
 		}
 		
 		winText.enabled = false;
@@ -496,9 +496,9 @@ public class Game : Bs {
 			_Hud.redCapturePoint.color = Vector4.zero;
 			_Hud.blueCapturePoint.color = Vector4.zero;
 		}
-		Color colorz = _Hud.spawnTimeCounter.color;
-		colorz.a = 1f;
-		_Hud.spawnTimeCounter.color = colorz;
+		Color counterColor = _Hud.spawnTimeCounter.color;
+		counterColor.a = 1f;
+		_Hud.spawnTimeCounter.color = counterColor;
 
 		if(Application.loadedLevelName.Contains("TB_HillSide")){
 			SoundManager.GetSoundManager().PlayMusic("Ardo - Tank Battle One Loop", 0.2f, 1f);
@@ -1421,9 +1421,9 @@ public class Game : Bs {
 	
 	private void UpdateLobbyPlayers() {
 		lobbyPlayers.Clear();
-		LobbyPlayer[] temp1 = (LobbyPlayer[])FindObjectsOfType(typeof(LobbyPlayer));
-		for(int i = temp1.Length - 1; i >= 0; i--){
-			lobbyPlayers.Add(temp1[i]);
+		LobbyPlayer[] sceneLobbyPlayers = (LobbyPlayer[])FindObjectsOfType(typeof(LobbyPlayer));
+		for(int i = sceneLobbyPlayers.Length - 1; i >= 0; i--){
+			lobbyPlayers.Add(sceneLobbyPlayers[i]);
 		}
 		if(teamBattle){
 			// Players with a team assigned sort before those without.
@@ -1509,9 +1509,9 @@ public class Game : Bs {
 						_Hud.spawnTimeCounter.text = "Waiting for other players";
 					}
 					else if(lobbyPlayers[i].GetSpawnTimer() + additor >= 0){
-						Color colorz = _Hud.spawnTimeCounter.color;
-						colorz.a = 1f;
-						_Hud.spawnTimeCounter.color = colorz;
+						Color counterColor = _Hud.spawnTimeCounter.color;
+						counterColor.a = 1f;
+						_Hud.spawnTimeCounter.color = counterColor;
 						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (lobbyPlayers[i].GetSpawnTimer() + additor).ToString("F1") + "[-] seconds";
 						_Hud.spawnTimeCounter.transform.localPosition = new Vector3(0, _Hud.spawnTimeCounter.transform.localScale.y, _Hud.spawnTimeCounter.transform.localPosition.z);
 					}
@@ -1523,9 +1523,9 @@ public class Game : Bs {
 			// the local tank exists.
 			if(PhotonNetwork.connected && player.photonView.isMine){
 				if(_Hud.spawnTimeCounter.color.a > 0){
-					Color colorz = _Hud.spawnTimeCounter.color;
-					colorz.a = 0;
-					_Hud.spawnTimeCounter.color = colorz;
+					Color counterColor = _Hud.spawnTimeCounter.color;
+					counterColor.a = 0;
+					_Hud.spawnTimeCounter.color = counterColor;
 				}
 			}
 			
@@ -1533,9 +1533,9 @@ public class Game : Bs {
 				float additor = 2f;
 				for(int i = 0; i < botDummys.Count; i++){
 					if(botDummys[i].isPlayer && botDummys[i].spawnTimer + additor >= 0){
-						Color colorz = _Hud.spawnTimeCounter.color;
-						colorz.a = 1f;
-						_Hud.spawnTimeCounter.color = colorz;
+						Color counterColor = _Hud.spawnTimeCounter.color;
+						counterColor.a = 1f;
+						_Hud.spawnTimeCounter.color = counterColor;
 						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (botDummys[i].spawnTimer + additor).ToString("F1") + "[-] seconds";
 						_Hud.spawnTimeCounter.transform.localPosition = new Vector3(0, _Hud.spawnTimeCounter.transform.localScale.y, _Hud.spawnTimeCounter.transform.localPosition.z);
 					}
@@ -1543,9 +1543,9 @@ public class Game : Bs {
 			}
 			else if(player != null && !PhotonNetwork.connected){
 				if(_Hud.spawnTimeCounter.color.a > 0){
-					Color colorz = _Hud.spawnTimeCounter.color;
-					colorz.a = 0;
-					_Hud.spawnTimeCounter.color = colorz;
+					Color counterColor = _Hud.spawnTimeCounter.color;
+					counterColor.a = 0;
+					_Hud.spawnTimeCounter.color = counterColor;
 				}
 			}
 		}
