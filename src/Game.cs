@@ -537,9 +537,9 @@ public class Game : Bs {
 									GameObject obj = cameras[i].gameObject;
 									if (obj != cameraObject && obj != null && cameraObject != null && cameras[i].enabled && obj.GetComponent<AudioListener>() != null) {
 										if (obj != mainCamera) {
-											AudioListener list2 = cameras[i].transform.root.GetComponent<AudioListener>();
-											if (list2 != null) {
-												list2.enabled = false;
+											AudioListener listener = cameras[i].transform.root.GetComponent<AudioListener>();
+											if (listener != null) {
+												listener.enabled = false;
 											}
 										}
 										else{
@@ -588,9 +588,9 @@ public class Game : Bs {
 									_Game.mainCamera.GetComponent<AudioListener>().enabled = true;
 									if(cameraObject != mainCamera && cameraObject != null){
 										cameraObject.GetComponent<Camera>().enabled = false;
-										AudioListener list = cameraObject.transform.root.GetComponent<AudioListener>();
-										if(list != null){
-											list.enabled = false;
+										AudioListener listener = cameraObject.transform.root.GetComponent<AudioListener>();
+										if(listener != null){
+											listener.enabled = false;
 										}
 									}
 									cameraObject = mainCamera;
@@ -599,19 +599,19 @@ public class Game : Bs {
 									// Online, the view moves to the watched tank's own camera, and
 									// every other camera and listener is turned off so only one
 									// AudioListener stays active.
-									Player pref = players[lobbyPlayers[c].GetSpectatorCamera()] as Player;
-									pref.camera.enabled = true;
-									pref.GetComponent<AudioListener>().enabled = true;
+									Player watched = players[lobbyPlayers[c].GetSpectatorCamera()] as Player;
+									watched.camera.enabled = true;
+									watched.GetComponent<AudioListener>().enabled = true;
 									_Game.mainCamera.GetComponent<Camera>().enabled = false;
 									_Game.mainCamera.GetComponent<AudioListener>().enabled = false;
-									if(cameraObject != null && cameraObject != pref.camera.gameObject){
+									if(cameraObject != null && cameraObject != watched.camera.gameObject){
 										cameraObject.GetComponent<Camera>().enabled = false;
-										AudioListener list = cameraObject.transform.root.GetComponent<AudioListener>();
-										if(list != null){
-											list.enabled = false;
+										AudioListener listener = cameraObject.transform.root.GetComponent<AudioListener>();
+										if(listener != null){
+											listener.enabled = false;
 										}
 									}
-									cameraObject = pref.camera.gameObject;
+									cameraObject = watched.camera.gameObject;
 								}
 							}//End Mobile
 							else {
@@ -641,28 +641,28 @@ public class Game : Bs {
 									_Game.mainCamera.GetComponent<AudioListener>().enabled = true;
 									if(cameraObject != mainCamera && cameraObject != null){
 										cameraObject.GetComponent<Camera>().enabled = false;
-										AudioListener list = cameraObject.transform.root.GetComponent<AudioListener>();
-										if(list != null){
-											list.enabled = false;
+										AudioListener listener = cameraObject.transform.root.GetComponent<AudioListener>();
+										if(listener != null){
+											listener.enabled = false;
 										}
 									}
 									cameraObject = mainCamera;
 								}
 								else{
 									Debug.Log("SPECTATE SOMEONE: " + players[lobbyPlayers[c].GetSpectatorCamera()].name);
-									Player pref = players[lobbyPlayers[c].GetSpectatorCamera()] as Player;
-									pref.camera.enabled = true;
-									pref.GetComponent<AudioListener>().enabled = true;
+									Player watched = players[lobbyPlayers[c].GetSpectatorCamera()] as Player;
+									watched.camera.enabled = true;
+									watched.GetComponent<AudioListener>().enabled = true;
 									_Game.mainCamera.GetComponent<Camera>().enabled = false;
 									_Game.mainCamera.GetComponent<AudioListener>().enabled = false;
-									if(cameraObject != null && cameraObject != pref.camera.gameObject){
+									if(cameraObject != null && cameraObject != watched.camera.gameObject){
 										cameraObject.GetComponent<Camera>().enabled = false;
-										AudioListener list = cameraObject.transform.root.GetComponent<AudioListener>();
-										if(list != null){
-											list.enabled = false;
+										AudioListener listener = cameraObject.transform.root.GetComponent<AudioListener>();
+										if(listener != null){
+											listener.enabled = false;
 										}
 									}
-									cameraObject = pref.camera.gameObject;
+									cameraObject = watched.camera.gameObject;
 								}
 							}//End Mobile Check
 						} // End Spectator Mode On
@@ -673,16 +673,16 @@ public class Game : Bs {
 					// reserved for their viewID. Their spawn timer is raised to that spawn's
 					// remaining cooldown so they cannot spawn before it frees up.
 					if(deathMatch && PhotonNetwork.isMasterClient){
-						bool tempSpawnAlive = false;
+						bool freeSpawnExists = false;
 						for(int t = 0; t < redSpawns.Count; t++){
 							if(redSpawns[t].spawnerId == -1){
-								tempSpawnAlive = true;
+								freeSpawnExists = true;
 							}
 						}
 						// The c < Count check guards against the list changing earlier in this
 						// pass.
 						if(c < lobbyPlayers.Count && lobbyPlayers[c] != null && lobbyPlayers[c].GetSpawnPoint() == Vector3.zero){
-							if(!(redSpawns.Count > 0 && tempSpawnAlive)){
+							if(!(redSpawns.Count > 0 && freeSpawnExists)){
 								bool haveSpawn = false;
 								for(int t = 0; t < blueSpawns.Count; t++){
 									if(blueSpawns[t].spawnerId == lobbyPlayers[c].photonView.viewID){
@@ -751,28 +751,28 @@ public class Game : Bs {
 								mainCamera.transform.rotation = mainCameraRot;
 								_Game.mainCamera.GetComponent<Camera>().enabled = true;
 								_Game.mainCamera.GetComponent<AudioListener>().enabled = true;
-								AudioListener[] list3 = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
-								for(int d = 0; d < list3.Length; d++){
-									if(list3[d] != mainCamera.GetComponent<AudioListener>()){
-										list3[d].enabled = false;
+								AudioListener[] listeners = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
+								for(int d = 0; d < listeners.Length; d++){
+									if(listeners[d] != mainCamera.GetComponent<AudioListener>()){
+										listeners[d].enabled = false;
 									}
 								}
 								cameraObject = mainCamera;
 							}else{
 								_Game.mainCamera.GetComponent<AudioListener>().enabled = false;
-								Bot pref = players[botDummys[c].spectatorCamera] as Bot;
-								pref.GetComponent<AudioListener>().enabled = true;
-								AudioListener[] list3 = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
-								for(int d = 0; d < list3.Length; d++){
-									if(list3[d] != pref.GetComponent<AudioListener>()){
-										list3[d].enabled = false;
+								Bot watched = players[botDummys[c].spectatorCamera] as Bot;
+								watched.GetComponent<AudioListener>().enabled = true;
+								AudioListener[] listeners = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
+								for(int d = 0; d < listeners.Length; d++){
+									if(listeners[d] != watched.GetComponent<AudioListener>()){
+										listeners[d].enabled = false;
 									}
 								}
 								// Offline bots have no camera of their own, so the main camera is
 								// placed 11.25 units behind the turret and 1.875 units up, aimed
 								// 10 units ahead of it.
-								mainCamera.transform.position = pref.turret.position - pref.turret.forward * 11.25f + Vector3.up * 1.875f;
-								mainCamera.transform.LookAt(pref.turret.position + pref.turret.forward * 10);
+								mainCamera.transform.position = watched.turret.position - watched.turret.forward * 11.25f + Vector3.up * 1.875f;
+								mainCamera.transform.LookAt(watched.turret.position + watched.turret.forward * 10);
 								cameraObject = mainCamera;
 							}
 						} // End Mobile
@@ -802,25 +802,25 @@ public class Game : Bs {
 								mainCamera.transform.rotation = mainCameraRot;
 								_Game.mainCamera.GetComponent<Camera>().enabled = true;
 								_Game.mainCamera.GetComponent<AudioListener>().enabled = true;
-								AudioListener[] list3 = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
-								for(int d = 0; d < list3.Length; d++){
-									if(list3[d] != mainCamera.GetComponent<AudioListener>()){
-										list3[d].enabled = false;
+								AudioListener[] listeners = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
+								for(int d = 0; d < listeners.Length; d++){
+									if(listeners[d] != mainCamera.GetComponent<AudioListener>()){
+										listeners[d].enabled = false;
 									}
 								}
 								cameraObject = mainCamera;
 							}else{
 								_Game.mainCamera.GetComponent<AudioListener>().enabled = false;
-								Bot pref = players[botDummys[c].spectatorCamera] as Bot;
-								pref.GetComponent<AudioListener>().enabled = true;
-								AudioListener[] list3 = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
-								for(int d = 0; d < list3.Length; d++){
-									if(list3[d] != pref.GetComponent<AudioListener>()){
-										list3[d].enabled = false;
+								Bot watched = players[botDummys[c].spectatorCamera] as Bot;
+								watched.GetComponent<AudioListener>().enabled = true;
+								AudioListener[] listeners = (AudioListener[])FindObjectsOfType(typeof(AudioListener));
+								for(int d = 0; d < listeners.Length; d++){
+									if(listeners[d] != watched.GetComponent<AudioListener>()){
+										listeners[d].enabled = false;
 									}
 								}
-								mainCamera.transform.position = pref.turret.position - pref.turret.forward * 11.25f + Vector3.up * 1.875f;
-								mainCamera.transform.LookAt(pref.turret.position + pref.turret.forward * 10);
+								mainCamera.transform.position = watched.turret.position - watched.turret.forward * 11.25f + Vector3.up * 1.875f;
+								mainCamera.transform.LookAt(watched.turret.position + watched.turret.forward * 10);
 								cameraObject = mainCamera;
 							}
 						}
@@ -829,14 +829,14 @@ public class Game : Bs {
 					// singlePlayerId instead of the viewID and sets the timer directly, with no
 					// RPC.
 					if(deathMatch){
-						bool tempSpawnAlive = false;
+						bool freeSpawnExists = false;
 						for(int t = 0; t < redSpawns.Count; t++){
 							if(redSpawns[t].spawnerId == -1){
-								tempSpawnAlive = true;
+								freeSpawnExists = true;
 							}
 						}
 						if(c < botDummys.Count && botDummys[c] != null && botDummys[c].spawnPoint == Vector3.zero){
-							if(!(redSpawns.Count > 0 && tempSpawnAlive)){
+							if(!(redSpawns.Count > 0 && freeSpawnExists)){
 								bool haveSpawn = false;
 								for(int t = 0; t < blueSpawns.Count; t++){
 									if(blueSpawns[t].spawnerId == botDummys[c].singlePlayerId){
@@ -865,9 +865,9 @@ public class Game : Bs {
 		if(!spectatorModeOn){
 			if(cameraObject != null && cameraObject.GetComponent<Camera>() != null){
 				cameraObject.GetComponent<Camera>().enabled = false;
-				AudioListener list = cameraObject.GetComponent<AudioListener>();
-				if(list != null){
-					list.enabled = false;
+				AudioListener listener = cameraObject.GetComponent<AudioListener>();
+				if(listener != null){
+					listener.enabled = false;
 				}
 			}
 		}
@@ -877,60 +877,60 @@ public class Game : Bs {
 		// listed player owns it.
 		if(deathMatch && PhotonNetwork.isMasterClient){
 			for(int i = 0; i < blueSpawns.Count; i++){
-				bool remove = false;
+				bool keepClaim = false;
 				for(int b = 0; b < lobbyPlayers.Count; b++){
 					if(blueSpawns[i].spawnerId == lobbyPlayers[b].photonView.viewID){
 						if(lobbyPlayers[b].GetSpawnPoint() == Vector3.zero){
-							remove = true;
+							keepClaim = true;
 							break;		
 						}
 					}
 				}
-				if(remove == false){
+				if(keepClaim == false){
 					blueSpawns[i].spawnerId = -1;
 				}
 			}
 			for(int i = 0; i < redSpawns.Count; i++){
-				bool remove = false;
+				bool keepClaim = false;
 				for(int b = 0; b < lobbyPlayers.Count; b++){
 					if(redSpawns[i].spawnerId == lobbyPlayers[b].photonView.viewID){
 						if(lobbyPlayers[b].GetSpawnPoint() == Vector3.zero){
-							remove = true;
+							keepClaim = true;
 							break;		
 						}
 					}
 				}
-				if(remove == false){
+				if(keepClaim == false){
 					redSpawns[i].spawnerId = -1;
 				}
 			}
 		}
 		else if(deathMatch && !PhotonNetwork.connected){
 			for(int i = 0; i < blueSpawns.Count; i++){
-				bool remove = false;
+				bool keepClaim = false;
 				for(int b = 0; b < botDummys.Count; b++){
 					if(blueSpawns[i].spawnerId == botDummys[b].singlePlayerId){
 						if(botDummys[b].spawnPoint == Vector3.zero){
-							remove = true;
+							keepClaim = true;
 							break;		
 						}
 					}
 				}
-				if(remove == false){
+				if(keepClaim == false){
 					blueSpawns[i].spawnerId = -1;
 				}
 			}
 			for(int i = 0; i < redSpawns.Count; i++){
-				bool remove = false;
+				bool keepClaim = false;
 				for(int b = 0; b < botDummys.Count; b++){
 					if(redSpawns[i].spawnerId == botDummys[b].singlePlayerId){
 						if(botDummys[b].spawnPoint == Vector3.zero){
-							remove = true;
+							keepClaim = true;
 							break;		
 						}
 					}
 				}
-				if(remove == false){
+				if(keepClaim == false){
 					redSpawns[i].spawnerId = -1;
 				}
 			}
