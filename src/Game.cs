@@ -33,8 +33,8 @@ public class Game : Bs {
 	public UILabel winText;
 	public UILabel captureText;
 	public UILabel capturingText;
-	private float captureTimer1 = 0f, captureTimer2 = 0f;
-	private float capturingTimer1 = 0f, capturingTimer2 = 0f;
+	private float captureFadeTimer = 0f, captureShownTimer = 0f;
+	private float capturingFadeTimer = 0f, capturingShownTimer = 0f;
 	private bool captureWarning = false, capturingWarning = false, enemyBaseAttacked = false, ownBaseAttacked = false;
 	public bool win = false;
 	public bool winCheck = false;
@@ -189,7 +189,7 @@ public class Game : Bs {
 		}
 		captureWarning = capturingWarning = false;
 		ownBaseAttacked = enemyBaseAttacked = false;
-		captureTimer1 = captureTimer2 = capturingTimer1 = capturingTimer2 = 0f;
+		captureFadeTimer = captureShownTimer = capturingFadeTimer = capturingShownTimer = 0f;
 		capturePointsToWin = false;
 		
 		playerFound = false;
@@ -953,11 +953,11 @@ public class Game : Bs {
 			// for the other colour means the enemy base is being taken. The timers restart only
 			// when a warning begins, not on repeats.
 			if(captured && player.red == m_red && captureWarning == false){
-				captureTimer1 = captureTimer2 = 0f;
+				captureFadeTimer = captureShownTimer = 0f;
 				captureWarning = true;
 			}
 			else if(captured && player.red != m_red && capturingWarning == false){
-				capturingTimer1 = capturingTimer2 = 0f;
+				capturingFadeTimer = capturingShownTimer = 0f;
 				capturingWarning = true;
 			}
 			else if(!captured && player.red == m_red){
@@ -1133,20 +1133,20 @@ public class Game : Bs {
 				// The warning stays fully visible for 2 s and then fades over 3 s. For example,
 				// 1.5 s into the fade gives alpha 0.5. It only goes away once the fade ends and no
 				// new warning has arrived.
-				if(capturingTimer2 > 2){
-					float value = ((3 - capturingTimer1) / 3);
-					if(value <= 0){
-						value = 0;
+				if(capturingShownTimer > 2){
+					float alpha = ((3 - capturingFadeTimer) / 3);
+					if(alpha <= 0){
+						alpha = 0;
 					}
-					capturingText.color = new Vector4(capturingText.color.r, capturingText.color.g, capturingText.color.b, (value));
-					capturingTimer1 += Time.deltaTime;
-					if(value <= 0 && capturingWarning == false){
+					capturingText.color = new Vector4(capturingText.color.r, capturingText.color.g, capturingText.color.b, (alpha));
+					capturingFadeTimer += Time.deltaTime;
+					if(alpha <= 0 && capturingWarning == false){
 						enemyBaseAttacked = false;
 						capturingText.enabled = false;
 						capturingText.color = new Vector4(capturingText.color.r, capturingText.color.g, capturingText.color.b, 1);
 					}
 				}
-				capturingTimer2 += Time.deltaTime;
+				capturingShownTimer += Time.deltaTime;
 			}
 			//Own capture point is being attacked
 			if(ownBaseAttacked == true)
@@ -1159,20 +1159,20 @@ public class Game : Bs {
 					captureText.text = "[4682b4]Your Base Is Being Captured[-]";
 				}
 				captureText.color = new Vector4(captureText.color.r, captureText.color.g, captureText.color.b, 1);
-				if(captureTimer2 > 2){
-					float value = ((3 - captureTimer1) / 3);
-					if(value <= 0){
-						value = 0;
+				if(captureShownTimer > 2){
+					float alpha = ((3 - captureFadeTimer) / 3);
+					if(alpha <= 0){
+						alpha = 0;
 					}
-					captureText.color = new Vector4(captureText.color.r, captureText.color.g, captureText.color.b, (value));
-					captureTimer1 += Time.deltaTime;
-					if(value <= 0 && captureWarning == false){
+					captureText.color = new Vector4(captureText.color.r, captureText.color.g, captureText.color.b, (alpha));
+					captureFadeTimer += Time.deltaTime;
+					if(alpha <= 0 && captureWarning == false){
 						ownBaseAttacked = false;
 						captureText.enabled = false;
 						captureText.color = new Vector4(captureText.color.r, captureText.color.g, captureText.color.b, 1);
 					}
 				}
-				captureTimer2 += Time.deltaTime;
+				captureShownTimer += Time.deltaTime;
 			}
 		}
 		//Win condition
@@ -2084,7 +2084,7 @@ public class Game : Bs {
 
 		captureWarning = capturingWarning = false;
 		ownBaseAttacked = enemyBaseAttacked = false;
-		captureTimer1 = captureTimer2 = capturingTimer1 = capturingTimer2 = 0f;
+		captureFadeTimer = captureShownTimer = capturingFadeTimer = capturingShownTimer = 0f;
 		capturePointsToWin = false;
 		
 		playerFound = false;
