@@ -1446,13 +1446,13 @@ public class Game : Bs {
 		// The master starts the match once every lobby player has joinedGame set. The count here
 		// is of players not yet joined.
 		if(PhotonNetwork.connected && PhotonNetwork.isMasterClient && !gameStart){
-			int playersReady = 0;
+			int playersNotJoined = 0;
 			for(int i = 0; i < lobbyPlayers.Count; i++){
 				if(!lobbyPlayers[i].joinedGame){
-					playersReady++;
+					playersNotJoined++;
 				}
 			}
-			if(playersReady == 0){
+			if(playersNotJoined == 0){
 				gameStart = true;
 			}
 		}
@@ -1504,15 +1504,15 @@ public class Game : Bs {
 				if(lobbyPlayers[i] != null && lobbyPlayers[i].photonView.isMine){
 					// The 2 s added to the countdown matches the 2 s delay that SpawnPlayer and
 					// SpawnBot pass to AddMethod before creating the tank.
-					float additor = 2f;
+					float spawnDelay = 2f;
 					if(!gameStart){
 						_Hud.spawnTimeCounter.text = "Waiting for other players";
 					}
-					else if(lobbyPlayers[i].GetSpawnTimer() + additor >= 0){
+					else if(lobbyPlayers[i].GetSpawnTimer() + spawnDelay >= 0){
 						Color counterColor = _Hud.spawnTimeCounter.color;
 						counterColor.a = 1f;
 						_Hud.spawnTimeCounter.color = counterColor;
-						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (lobbyPlayers[i].GetSpawnTimer() + additor).ToString("F1") + "[-] seconds";
+						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (lobbyPlayers[i].GetSpawnTimer() + spawnDelay).ToString("F1") + "[-] seconds";
 						_Hud.spawnTimeCounter.transform.localPosition = new Vector3(0, _Hud.spawnTimeCounter.transform.localScale.y, _Hud.spawnTimeCounter.transform.localPosition.z);
 					}
 				}
@@ -1530,13 +1530,13 @@ public class Game : Bs {
 			}
 			
 			if(player == null && !PhotonNetwork.connected){
-				float additor = 2f;
+				float spawnDelay = 2f;
 				for(int i = 0; i < botDummys.Count; i++){
-					if(botDummys[i].isPlayer && botDummys[i].spawnTimer + additor >= 0){
+					if(botDummys[i].isPlayer && botDummys[i].spawnTimer + spawnDelay >= 0){
 						Color counterColor = _Hud.spawnTimeCounter.color;
 						counterColor.a = 1f;
 						_Hud.spawnTimeCounter.color = counterColor;
-						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (botDummys[i].spawnTimer + additor).ToString("F1") + "[-] seconds";
+						_Hud.spawnTimeCounter.text = "Spawning in [7cfc00]" + (botDummys[i].spawnTimer + spawnDelay).ToString("F1") + "[-] seconds";
 						_Hud.spawnTimeCounter.transform.localPosition = new Vector3(0, _Hud.spawnTimeCounter.transform.localScale.y, _Hud.spawnTimeCounter.transform.localPosition.z);
 					}
 				}
@@ -1576,7 +1576,7 @@ public class Game : Bs {
 			if((PhotonNetwork.connected && lobbyPlayers != null && lobbyPlayers.Count >= minPlayers && PhotonNetwork.isMasterClient && gameStart
 				|| !PhotonNetwork.connected && botDummys.Count != players.Count)){
 				bool spawnRed = true, spawned = false;
-				List<Spawn> enemySpawns = new List<Spawn>();
+				List<Spawn> rejectedSpawns = new List<Spawn>();
 				if(PhotonNetwork.connected){
 					for(int i = 0; i < lobbyPlayers.Count; i++){
 						if(lobbyPlayers[i].GetSpawnPoint() == Vector3.zero && lobbyPlayers[i].GetSpawnTimer() <= 0){
@@ -1584,12 +1584,12 @@ public class Game : Bs {
 							int counter = 0;
 							if(lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == true){
 								// The loop picks a random spawn of the team. Each rejected pick is
-								// moved out to enemySpawns, so the next draw cannot repeat it. The
+								// moved out to rejectedSpawns, so the next draw cannot repeat it. The
 								// loop ends on the first unclaimed, enemy-free spawn or when the
 								// list runs empty. The list is restored further down.
 								do{
 									if(counter != 0){
-										enemySpawns.Add(redSpawns[ranSpawn]);
+										rejectedSpawns.Add(redSpawns[ranSpawn]);
 										redSpawns.RemoveAt(ranSpawn);
 									}
 									if(redSpawns.Count != 0){
@@ -1604,7 +1604,7 @@ public class Game : Bs {
 							else if(lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == false){
 								do{
 									if(counter != 0){
-										enemySpawns.Add(blueSpawns[ranSpawn]);
+										rejectedSpawns.Add(blueSpawns[ranSpawn]);
 										blueSpawns.RemoveAt(ranSpawn);
 									}
 									if(blueSpawns.Count != 0){
@@ -1619,7 +1619,7 @@ public class Game : Bs {
 							else if(lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == true){
 								do{
 									if(counter != 0){
-										enemySpawns.Add(redSpawns[ranSpawn]);
+										rejectedSpawns.Add(redSpawns[ranSpawn]);
 										redSpawns.RemoveAt(ranSpawn);
 									}
 									if(redSpawns.Count != 0){
@@ -1634,7 +1634,7 @@ public class Game : Bs {
 							else if(lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == false){
 								do{
 									if(counter != 0){
-										enemySpawns.Add(blueSpawns[ranSpawn]);
+										rejectedSpawns.Add(blueSpawns[ranSpawn]);
 										blueSpawns.RemoveAt(ranSpawn);
 									}
 									if(blueSpawns.Count != 0){
@@ -1683,15 +1683,15 @@ public class Game : Bs {
 							// list for players without a team.
 							if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == true) || (lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == true)){
 								
-								for(int c = enemySpawns.Count - 1; c >= 0; c--){
-									redSpawns.Add(enemySpawns[c]);
-									enemySpawns.RemoveAt(c);
+								for(int c = rejectedSpawns.Count - 1; c >= 0; c--){
+									redSpawns.Add(rejectedSpawns[c]);
+									rejectedSpawns.RemoveAt(c);
 								}
 							}
 							else if((lobbyPlayers[i].GetTeamAssigned() == true && lobbyPlayers[i].GetTeam() == false) || (lobbyPlayers[i].GetTeamAssigned() == false && spawnRed == false)){
-								for(int c = enemySpawns.Count - 1; c >= 0; c--){
-									blueSpawns.Add(enemySpawns[c]);
-									enemySpawns.RemoveAt(c);
+								for(int c = rejectedSpawns.Count - 1; c >= 0; c--){
+									blueSpawns.Add(rejectedSpawns[c]);
+									rejectedSpawns.RemoveAt(c);
 								}
 							}
 							// Players without an assigned team alternate red, blue, red and so on
@@ -1711,7 +1711,7 @@ public class Game : Bs {
 							if(botDummys[i].teamSet && botDummys[i].red == true){
 								do{
 									if(counter != 0){
-										enemySpawns.Add(redSpawns[ranSpawn]);
+										rejectedSpawns.Add(redSpawns[ranSpawn]);
 										redSpawns.RemoveAt(ranSpawn);
 									}
 									if(redSpawns.Count != 0){
@@ -1726,7 +1726,7 @@ public class Game : Bs {
 							else if(botDummys[i].teamSet && botDummys[i].red == false){
 								do{
 									if(counter != 0){
-										enemySpawns.Add(blueSpawns[ranSpawn]);
+										rejectedSpawns.Add(blueSpawns[ranSpawn]);
 										blueSpawns.RemoveAt(ranSpawn);
 									}
 									if(blueSpawns.Count != 0){
@@ -1753,15 +1753,15 @@ public class Game : Bs {
 								spawned = true;
 							}
 							if(botDummys[i].red == true && botDummys[i].teamSet){
-								for(int c = enemySpawns.Count - 1; c >= 0; c--){
-									redSpawns.Add(enemySpawns[c]);
-									enemySpawns.RemoveAt(c);
+								for(int c = rejectedSpawns.Count - 1; c >= 0; c--){
+									redSpawns.Add(rejectedSpawns[c]);
+									rejectedSpawns.RemoveAt(c);
 								}
 							}
 							else if(botDummys[i].red == false && botDummys[i].teamSet){
-								for(int c = enemySpawns.Count - 1; c >= 0; c--){
-									blueSpawns.Add(enemySpawns[c]);
-									enemySpawns.RemoveAt(c);
+								for(int c = rejectedSpawns.Count - 1; c >= 0; c--){
+									blueSpawns.Add(rejectedSpawns[c]);
+									rejectedSpawns.RemoveAt(c);
 								}
 							}
 						} 
@@ -1790,16 +1790,16 @@ public class Game : Bs {
                 && redSpawns.Count > 0) {
 				if(PhotonNetwork.connected){
 					for (int c = 0; c < lobbyPlayers.Count; c++) {
-                        bool ownedSpawn = false;
-                        var enemySpawns = new List<Spawn>();
+                        bool useParkedSpawn = false;
+                        var parkedSpawns = new List<Spawn>();
 						if(lobbyPlayers[c].GetSpawnPoint() == Vector3.zero && redSpawns.Count > 0 && lobbyPlayers[c].GetSpawnTimer() <= 0){
 							// The scan runs from the end so the RemoveAt calls here and inside
 							// IsEnemyFreeSpot do not shift the indices still to be visited. The
 							// first choice is a spawn already reserved for this player's viewID.
-							// Free, unreserved spawns are parked in enemySpawns as fallbacks.
+							// Free, unreserved spawns are parked in parkedSpawns as fallbacks.
 							for(int i = redSpawns.Count - 1; i >= 0; i--){
 								if(IsEnemyFreeSpot(redSpawns[i], i)){
-									if(!ownedSpawn && redSpawns[i].spawnerId == lobbyPlayers[c].photonView.viewID){
+									if(!useParkedSpawn && redSpawns[i].spawnerId == lobbyPlayers[c].photonView.viewID){
 										if(!lobbyPlayers[c].GetTeamAssigned()){
 											lobbyPlayers[c].photonView.RPC("SetTeam", PhotonTargets.All, true);
 										}
@@ -1815,40 +1815,40 @@ public class Game : Bs {
 										someOneSpawned = true;
 										break;
 									}
-									else if(!ownedSpawn && redSpawns[i].spawnerId == -1){
-										enemySpawns.Add(redSpawns[i]);
+									else if(!useParkedSpawn && redSpawns[i].spawnerId == -1){
+										parkedSpawns.Add(redSpawns[i]);
 										redSpawns.RemoveAt(i);
 									}
 									// Reaching index 0 without a break means no reserved spawn was
-									// found. Despite its name, ownedSpawn then turns on the random
+									// found, so useParkedSpawn turns on the random
 									// pick from the parked spawns below.
-									if(!ownedSpawn && i == 0){
-										ownedSpawn = true;
+									if(!useParkedSpawn && i == 0){
+										useParkedSpawn = true;
 									}
 								}
 							}
 							// This is the fallback. The player gets a random free spawn, which
 							// then goes to the cooldown list for 15 s.
-							if(ownedSpawn == true && enemySpawns.Count > 0){
+							if(useParkedSpawn == true && parkedSpawns.Count > 0){
 								if(!lobbyPlayers[c].GetTeamAssigned()){
 									lobbyPlayers[c].photonView.RPC("SetTeam", PhotonTargets.All, true);
 								}
-								int ranSpawn = UnityEngine.Random.Range(0, enemySpawns.Count);
-								lobbyPlayers[c].photonView.RPC("SetSpawnPoint", PhotonTargets.All, enemySpawns[ranSpawn].transform.position, enemySpawns[ranSpawn].transform.rotation);
-								enemySpawns[ranSpawn].SpawnResetTimer = 15f;
-								enemySpawns[ranSpawn].spawnerId = -1;
+								int ranSpawn = UnityEngine.Random.Range(0, parkedSpawns.Count);
+								lobbyPlayers[c].photonView.RPC("SetSpawnPoint", PhotonTargets.All, parkedSpawns[ranSpawn].transform.position, parkedSpawns[ranSpawn].transform.rotation);
+								parkedSpawns[ranSpawn].SpawnResetTimer = 15f;
+								parkedSpawns[ranSpawn].spawnerId = -1;
 								
-								blueSpawns.Add(enemySpawns[ranSpawn]);
-								enemySpawns.RemoveAt(ranSpawn);
+								blueSpawns.Add(parkedSpawns[ranSpawn]);
+								parkedSpawns.RemoveAt(ranSpawn);
 								someOneSpawned = true;
 							}
 							// Parked spawns that were not used go back into the available list
 							// before the next player is handled. The list is rebuilt on every
 							// pass.
-							if(enemySpawns.Count > 0){
-								for(int i = enemySpawns.Count - 1; i>=0; i--){
-									redSpawns.Add(enemySpawns[i]);
-									enemySpawns.RemoveAt(i);
+							if(parkedSpawns.Count > 0){
+								for(int i = parkedSpawns.Count - 1; i>=0; i--){
+									redSpawns.Add(parkedSpawns[i]);
+									parkedSpawns.RemoveAt(i);
 								}
 							}
 						}
@@ -1856,12 +1856,12 @@ public class Game : Bs {
 				}
 				else{
 					for (int c = 0; c < botDummys.Count; c++) {
-                        bool ownedSpawn = false;
-                        var enemySpawns = new List<Spawn>();
+                        bool useParkedSpawn = false;
+                        var parkedSpawns = new List<Spawn>();
 						if(botDummys[c].spawnPoint == Vector3.zero && redSpawns.Count > 0 && botDummys[c].spawnTimer <= 0){
 							for(int i = redSpawns.Count - 1; i >= 0; i--){
 								if(IsEnemyFreeSpot(redSpawns[i], i)){
-									if(!ownedSpawn && redSpawns[i].spawnerId == botDummys[c].singlePlayerId){
+									if(!useParkedSpawn && redSpawns[i].spawnerId == botDummys[c].singlePlayerId){
 										botDummys[c].red = true;
 										botDummys[c].spawnPoint = redSpawns[i].transform.position;
 										botDummys[c].spawnRotation = redSpawns[i].transform.rotation;
@@ -1872,31 +1872,31 @@ public class Game : Bs {
 										someOneSpawned = true;
 										break;
 									}
-									else if(!ownedSpawn && redSpawns[i].spawnerId == -1){
-										enemySpawns.Add(redSpawns[i]);
+									else if(!useParkedSpawn && redSpawns[i].spawnerId == -1){
+										parkedSpawns.Add(redSpawns[i]);
 										redSpawns.RemoveAt(i);
 									}
-									if(!ownedSpawn && i == 0){
-										ownedSpawn = true;
+									if(!useParkedSpawn && i == 0){
+										useParkedSpawn = true;
 									}
 								}
 							}
-							if(ownedSpawn == true && enemySpawns.Count > 0){
+							if(useParkedSpawn == true && parkedSpawns.Count > 0){
 								botDummys[c].red = true;
-								int ranSpawn = UnityEngine.Random.Range(0, enemySpawns.Count);
-								botDummys[c].spawnPoint = enemySpawns[ranSpawn].transform.position;
-								botDummys[c].spawnRotation = enemySpawns[ranSpawn].transform.rotation;
-								enemySpawns[ranSpawn].SpawnResetTimer = 15f;
-								enemySpawns[ranSpawn].spawnerId = -1;
+								int ranSpawn = UnityEngine.Random.Range(0, parkedSpawns.Count);
+								botDummys[c].spawnPoint = parkedSpawns[ranSpawn].transform.position;
+								botDummys[c].spawnRotation = parkedSpawns[ranSpawn].transform.rotation;
+								parkedSpawns[ranSpawn].SpawnResetTimer = 15f;
+								parkedSpawns[ranSpawn].spawnerId = -1;
 								
-								blueSpawns.Add(enemySpawns[ranSpawn]);
-								enemySpawns.RemoveAt(ranSpawn);
+								blueSpawns.Add(parkedSpawns[ranSpawn]);
+								parkedSpawns.RemoveAt(ranSpawn);
 								someOneSpawned = true;
 							}
-							if(enemySpawns.Count > 0){
-								for(int i = enemySpawns.Count - 1; i>=0; i--){
-									redSpawns.Add(enemySpawns[i]);
-									enemySpawns.RemoveAt(i);
+							if(parkedSpawns.Count > 0){
+								for(int i = parkedSpawns.Count - 1; i>=0; i--){
+									redSpawns.Add(parkedSpawns[i]);
+									parkedSpawns.RemoveAt(i);
 								}
 							}
 						}
