@@ -1974,21 +1974,21 @@ public class Game : Bs {
 	/// blueSpawns and removed from redSpawns at spawnIndex. Callers must therefore pass the spawn's
 	/// real index in redSpawns, and they must expect that list to shrink during the call.
 	/// </summary>
-	bool IsEnemyFreeSpot(Spawn redSpawn, int spawnIndex){
+	bool IsEnemyFreeSpot(Spawn spawn, int spawnIndex){
 		bool isFree = true;
 		for (int c = players.Count - 1; c >= 0; c --) {
 			// The test only runs inside the players loop. With no tanks on the map, every spawn
 			// counts as free, even in team battle.
-			if ((redSpawn.transform.position - players[c].position).sqrMagnitude < 100f || (teamBattle && redSpawn.SpawnResetTimer > 0)) {
+			if ((spawn.transform.position - players[c].position).sqrMagnitude < 100f || (teamBattle && spawn.SpawnResetTimer > 0)) {
 				if(deathMatch){
-					redSpawn.spawnerId = -1;
-					redSpawn.SpawnResetTimer = 5;
-					blueSpawns.Add(redSpawn);
+					spawn.spawnerId = -1;
+					spawn.SpawnResetTimer = 5;
+					blueSpawns.Add(spawn);
 					redSpawns.RemoveAt(spawnIndex);
 				}
 				else if(teamBattle){
-					redSpawn.spawnerId = -1;
-					redSpawn.SpawnResetTimer = 2f;
+					spawn.spawnerId = -1;
+					spawn.SpawnResetTimer = 2f;
 				}
 				isFree = false;
 				break;
@@ -2128,15 +2128,15 @@ public class Game : Bs {
 								}
 							}
 							if(found == -1){
-								GameObject tempObject;
+								GameObject tankObject;
 								if(lobbyPlayers[i].GetTeam()){
-									tempObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
-									player = tempObject.GetComponent<Player>();
+									tankObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
+									player = tankObject.GetComponent<Player>();
 									player.red = true;
 								}
 								else{
-									tempObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
-									player = tempObject.GetComponent<Player>();
+									tankObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
+									player = tankObject.GetComponent<Player>();
 									player.red = false;
 								}
 								// Only the master marks the round as started. Other clients get
@@ -2163,8 +2163,8 @@ public class Game : Bs {
 								}
 							}
 							if(found == -1){
-								GameObject tempObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
-								player = tempObject.GetComponent<Player>();
+								GameObject tankObject = PhotonNetwork.Instantiate(playerPrefab.name, lobbyPlayers[i].GetSpawnPoint(), lobbyPlayers[i].GetSpawnRotation(), 0);
+								player = tankObject.GetComponent<Player>();
 								player.red = true;
 								if(PhotonNetwork.isMasterClient){
 									roundStarted = true;
@@ -2201,19 +2201,19 @@ public class Game : Bs {
 							if(botDummys[i].isPlayer){
 								playerFound = true;
 							}
-							Player tempObject = (Player)Instantiate(playerPrefab, botDummys[i].spawnPoint, botDummys[i].spawnRotation);
-							tempObject.singlePlayerID = botDummys[i].singlePlayerId;
+							Player tank = (Player)Instantiate(playerPrefab, botDummys[i].spawnPoint, botDummys[i].spawnRotation);
+							tank.singlePlayerID = botDummys[i].singlePlayerId;
 							if(!botDummys[i].isPlayer) {
-								tempObject.SetBotID(botDummys[i].singlePlayerId);
+								tank.SetBotID(botDummys[i].singlePlayerId);
 							}
-							tempObject.botName = botDummys[i].name;
-							tempObject.name = botDummys[i].name;
-							tempObject.red = botDummys[i].red;
-							players.Add(tempObject);
+							tank.botName = botDummys[i].name;
+							tank.name = botDummys[i].name;
+							tank.red = botDummys[i].red;
+							players.Add(tank);
 							if(!botDummys[i].isPlayer){
 								// Only non-human entries become bots. The human's entry keeps a
 								// plain Player and sets playerFound.
-								tempObject.ConvertToBot();
+								tank.ConvertToBot();
 							}
 							botDummys[i].spawning = true;
 							roundStarted = true;
@@ -2238,17 +2238,17 @@ public class Game : Bs {
 							if(botDummys[i].isPlayer){
 								playerFound = true;
 							}
-							Player tempObject = (Player)Instantiate(playerPrefab, botDummys[i].spawnPoint, botDummys[i].spawnRotation);
-							tempObject.singlePlayerID = botDummys[i].singlePlayerId;
+							Player tank = (Player)Instantiate(playerPrefab, botDummys[i].spawnPoint, botDummys[i].spawnRotation);
+							tank.singlePlayerID = botDummys[i].singlePlayerId;
 							if(!botDummys[i].isPlayer) {
-								tempObject.SetBotID(botDummys[i].singlePlayerId);
+								tank.SetBotID(botDummys[i].singlePlayerId);
 							}
-							tempObject.botName = botDummys[i].name;
-							tempObject.name = botDummys[i].name;
-							tempObject.red = botDummys[i].red;
-							players.Add(tempObject);
+							tank.botName = botDummys[i].name;
+							tank.name = botDummys[i].name;
+							tank.red = botDummys[i].red;
+							players.Add(tank);
 							if(!botDummys[i].isPlayer){
-								tempObject.ConvertToBot();
+								tank.ConvertToBot();
 							}
 							botDummys[i].spawning = true;
 							roundStarted = true;
