@@ -319,7 +319,7 @@ public class Bot : Shared, IComparer<Bs> {
             searchTimer += Time.fixedDeltaTime;
 
             Shared newTarget = null;
-            RaycastHit hit1;
+            RaycastHit hit;
 
             //Time to search for new enemy
             if (!enemyOnSight && enemy == null && searchTimer >= baseTimer)
@@ -345,13 +345,13 @@ public class Bot : Shared, IComparer<Bs> {
                         {
                             // Line of sight counts only if the first collider hit belongs to the
                             // candidate.
-                            if (Physics.Linecast(position + Vector3.up, _Game.players[i].position + Vector3.up, out hit1))
+                            if (Physics.Linecast(position + Vector3.up, _Game.players[i].position + Vector3.up, out hit))
                             {
                                 Collider[] cols = _Game.players[i].GetComponentsInChildren<Collider>();
 
                                 for (int j = cols.Length - 1; j >= 0; j--)
                                 {
-                                    if (cols[j] == hit1.collider)
+                                    if (cols[j] == hit.collider)
                                     {
                                         newTarget = _Game.players[i];
                                         break;
@@ -381,13 +381,13 @@ public class Bot : Shared, IComparer<Bs> {
             {
                 losTimer -= baseTimer;
                 enemyOnSight = false;
-                if (Physics.Linecast(position + Vector3.up, targetPos + Vector3.up, out hit1))
+                if (Physics.Linecast(position + Vector3.up, targetPos + Vector3.up, out hit))
                 {
                     Collider[] cols = enemy.GetComponentsInChildren<Collider>();
 
                     for (int i = cols.Length - 1; i >= 0; i--)
                     {
-                        if (cols[i] == hit1.collider)
+                        if (cols[i] == hit.collider)
                         {
                             enemyOnSight = true;
                             realStuck = false;
@@ -434,9 +434,9 @@ public class Bot : Shared, IComparer<Bs> {
 				if(velocityMagn < 2.0f)
 				{
                     // Another tank within 4 units ahead blocks driving instead of pushing into it.
-                    if (Physics.Linecast(position + Vector3.up/2, position + transform.forward * 4 + Vector3.up/2, out hit1)
-                        && hit1.collider.transform.root.GetComponent<Shared>() != null
-                        && hit1.collider.transform.root.GetComponent<Shared>() != this)
+                    if (Physics.Linecast(position + Vector3.up/2, position + transform.forward * 4 + Vector3.up/2, out hit)
+                        && hit.collider.transform.root.GetComponent<Shared>() != null
+                        && hit.collider.transform.root.GetComponent<Shared>() != this)
                     {
                         obsAhead = true;
                     }
@@ -509,9 +509,9 @@ public class Bot : Shared, IComparer<Bs> {
                 //Flip circle direction if blocked
                 if (velocityMagn < 2f)
                 {
-                    if (circleStuckTimer > 2f || (Physics.Linecast(position + Vector3.up / 2, position + transform.forward * 4 + Vector3.up/2, out hit1)
-                        && hit1.collider.transform.root.GetComponent<Shared>() != null
-                        && hit1.collider.transform.root.GetComponent<Shared>() != this))
+                    if (circleStuckTimer > 2f || (Physics.Linecast(position + Vector3.up / 2, position + transform.forward * 4 + Vector3.up/2, out hit)
+                        && hit.collider.transform.root.GetComponent<Shared>() != null
+                        && hit.collider.transform.root.GetComponent<Shared>() != this))
                     {
 	                    circleDir *= -1;
 	                    circleTimer = 0;
