@@ -288,16 +288,16 @@ public class Bot : Shared, IComparer<Bs> {
 
             UpdateShoot();
 
-            float zve = this.rigidbody.velocity.magnitude;
-            if(zve > 1f)
+            float speed = this.rigidbody.velocity.magnitude;
+            if(speed > 1f)
             {
-                leftTrack.speed = zve;
+                leftTrack.speed = speed;
                 leftTrack.GearStatus = 1;
-                rightTrack.speed = zve;
+                rightTrack.speed = speed;
                 rightTrack.GearStatus = 1;
-                leftTrackLod.speed = zve;
+                leftTrackLod.speed = speed;
                 leftTrackLod.GearStatus = 1;
-                rightTrackLod.speed = zve;
+                rightTrackLod.speed = speed;
                 rightTrackLod.GearStatus = 1;
             }
             else
