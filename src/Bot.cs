@@ -417,13 +417,13 @@ public class Bot : Shared, IComparer<Bs> {
                 roll = 360 - roll;
             }
 
-            // Average tilt as a fraction; over 55 degrees it becomes 1, so (1 - max) cuts drive
+            // Average tilt as a fraction; over 55 degrees it becomes 1, so (1 - tilt) cuts drive
             // force to zero on steep slopes.
-            float max = (roll + pitch) / 2f;
+            float tilt = (roll + pitch) / 2f;
 
-            if (max > 55f)
-                max = 100f;
-            max /= 100f;
+            if (tilt > 55f)
+                tilt = 100f;
+            tilt /= 100f;
 
             // Drives toward targetPos unless an enemy in sight is within fireRange, or the bot is
             // stuck.
@@ -458,12 +458,12 @@ public class Bot : Shared, IComparer<Bs> {
                 //Should we slingshot?
                 else if (stuckTimer > 3 && !obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * 1.5f * (1 - max));
+                    this.rigidbody.AddForce(relativeDestination * force * 1.5f * (1 - tilt));
                 }
                 //Try going straight otherwise
                 else if (!obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * (1 - max));
+                    this.rigidbody.AddForce(relativeDestination * force * (1 - tilt));
                 }
             }
             else
@@ -492,7 +492,7 @@ public class Bot : Shared, IComparer<Bs> {
                 //If we're stuck, back up a little to try again.
                 if (realStuck)
                 {
-                    this.rigidbody.AddForce(-relativeDestination * force * 2f * (1 - max));
+                    this.rigidbody.AddForce(-relativeDestination * force * 2f * (1 - tilt));
                 }
 
 
@@ -502,7 +502,7 @@ public class Bot : Shared, IComparer<Bs> {
 
                 relativeDestination *= circleDir;
 
-                this.rigidbody.AddForce(relativeDestination * force * (1 - max));
+                this.rigidbody.AddForce(relativeDestination * force * (1 - tilt));
 
 
 
