@@ -402,7 +402,7 @@ public class Bot : Shared, IComparer<Bs> {
             }
 
             // Track armour scales force from 2/3 up to full; tracks at zero leave two thirds.
-            float force = this.force * 2f / 3f + this.force / 3f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
+            float availableForce = this.force * 2f / 3f + this.force / 3f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
 
             float pitch = Mathf.Abs(transform.eulerAngles.x);
             float roll = Mathf.Abs(transform.eulerAngles.z);
@@ -458,12 +458,12 @@ public class Bot : Shared, IComparer<Bs> {
                 //Should we slingshot?
                 else if (stuckTimer > 3 && !obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * 1.5f * (1 - tilt));
+                    this.rigidbody.AddForce(relativeDestination * availableForce * 1.5f * (1 - tilt));
                 }
                 //Try going straight otherwise
                 else if (!obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * (1 - tilt));
+                    this.rigidbody.AddForce(relativeDestination * availableForce * (1 - tilt));
                 }
             }
             else
@@ -492,7 +492,7 @@ public class Bot : Shared, IComparer<Bs> {
                 //If we're stuck, back up a little to try again.
                 if (realStuck)
                 {
-                    this.rigidbody.AddForce(-relativeDestination * force * 2f * (1 - tilt));
+                    this.rigidbody.AddForce(-relativeDestination * availableForce * 2f * (1 - tilt));
                 }
 
 
@@ -502,7 +502,7 @@ public class Bot : Shared, IComparer<Bs> {
 
                 relativeDestination *= circleDir;
 
-                this.rigidbody.AddForce(relativeDestination * force * (1 - tilt));
+                this.rigidbody.AddForce(relativeDestination * availableForce * (1 - tilt));
 
 
 
@@ -537,7 +537,7 @@ public class Bot : Shared, IComparer<Bs> {
             }
 
             // Top speed drops with track armour, down to half when both tracks are at zero.
-            float maxVel = this.maxVel / 2f + this.maxVel / 2f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
+            float allowedVelocity = this.maxVel / 2f + this.maxVel / 2f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
 
 
 
@@ -545,7 +545,7 @@ public class Bot : Shared, IComparer<Bs> {
             Vector3 velVec = Vector3.Project(this.rigidbody.velocity, relativeDestination);
 
             //Bot wants to go slower
-            velVec = Vector3.Slerp(Vector3.ClampMagnitude(this.rigidbody.velocity, maxVel), velVec, 0.1f);
+            velVec = Vector3.Slerp(Vector3.ClampMagnitude(this.rigidbody.velocity, allowedVelocity), velVec, 0.1f);
 
             this.rigidbody.velocity = new Vector3(velVec.x,
                 this.rigidbody.velocity.y,
