@@ -591,15 +591,15 @@ public class Bot : Shared, IComparer<Bs> {
         {
 
             // Leads the shot by distance over a third of shell speed.
-            Vector3 targetPos = enemy.position + enemy.velocity * (enemy.position - position).magnitude / (fireSpeed / 3f);
+            Vector3 aimPoint = enemy.position + enemy.velocity * (enemy.position - position).magnitude / (fireSpeed / 3f);
 
             if (Time.time - this.lastTimeShoot > this.fireRate)
             {
                 //Add aiming randomness
-                targetPos += Random.insideUnitSphere * 2.2f * ((enemy.position - position).magnitude / fireRange);
+                aimPoint += Random.insideUnitSphere * 2.2f * ((enemy.position - position).magnitude / fireRange);
             }
 
-            float ofset = 0.0f;
+            float upwardOffset = 0.0f;
 
             //If we're shooting a more distant target, add a bit of upward offset
             if ((enemy.position - position).magnitude > fireRange)
@@ -608,21 +608,21 @@ public class Bot : Shared, IComparer<Bs> {
 
                 // Upward aim grows with the square of the extra distance, e.g. twice fireRange
                 // gives 1 * 4.3 * 0.5 = 2.15 at scale 1.
-                ofset = dist / fireRange;
+                upwardOffset = dist / fireRange;
 
                 // Scale above 1.1 is treated as 1.2.
                 if (this.transform.localScale.x <= 1.1f)
                 {
-                    ofset *= 4.3f * (ofset / 2f * this.transform.localScale.x * this.transform.localScale.x);
+                    upwardOffset *= 4.3f * (upwardOffset / 2f * this.transform.localScale.x * this.transform.localScale.x);
                 }
                 else
                 {
-                    ofset *= 4.3f * (ofset / 2f * 1.2f * 1.2f);
+                    upwardOffset *= 4.3f * (upwardOffset / 2f * 1.2f * 1.2f);
                 }
             }
 
-            turret.Rotate(0, AngleSigned(turret.forward, targetPos - turret.position, turret.up), 0);
-            cannon.LookAt(targetPos + Vector3.up * ofset);
+            turret.Rotate(0, AngleSigned(turret.forward, aimPoint - turret.position, turret.up), 0);
+            cannon.LookAt(aimPoint + Vector3.up * upwardOffset);
 
 
             // Fires only up to five times fireRange, and only with a clear level line 3 units up.
