@@ -668,7 +668,7 @@ public class Bot : Shared, IComparer<Bs> {
         List<Node> closed = new List<Node>();
 
         List<Node> path = new List<Node>();
-        List<Vector3> path2 = new List<Vector3>();
+        List<Vector3> routePositions = new List<Vector3>();
         //Calculate the F value from the start node
         start.CalculateF(end.position.x, end.position.z);
 
@@ -700,9 +700,9 @@ public class Bot : Shared, IComparer<Bs> {
                 BuildPath(current, ref path);
                 for (int i = 0; i < path.Count; i++)
                 {
-                    path2.Add(path[i].position);
+                    routePositions.Add(path[i].position);
                 }
-                route = path2;
+                route = routePositions;
                 return true;
             }
 
@@ -717,7 +717,7 @@ public class Bot : Shared, IComparer<Bs> {
                 //If this node is already on the "closed" list, ignore it
                 if (closed.Contains(n))
                     continue;
-                int gg;
+                int stepCost;
                 float distance;
                 // The step cost is the distance from current to n on the ground (x and z), scaled
                 // by 10 and truncated.
@@ -726,8 +726,8 @@ public class Bot : Shared, IComparer<Bs> {
 
                 distance = Mathf.Sqrt(distance_x * distance_x + distance_z * distance_z);
                 distance *= 10;
-                gg = (int)distance;
-                int newGforAdjacent = current.GetG() + gg;
+                stepCost = (int)distance;
+                int newGforAdjacent = current.GetG() + stepCost;
                 bool isBetterG = false;
 
                 //If this node is not on the "open" list, this is the first time that we pass on this node.
