@@ -70,7 +70,7 @@ public class Bot : Shared, IComparer<Bs> {
         losTimer = 0;
 
 		//How fast will the player be searching for enemies (Changes over)
-		baseTimer = 1+(float)(Random.Range(0f, 100f)/100f);
+		baseTimer = 1+(Random.Range(0f, 100f)/100f);
 
         pathFound = false;
 
