@@ -114,15 +114,15 @@ public class Player : Shared {
 		}
 	}
 
-	public void SelectCam(int i) {
+	public void SelectCam(int index) {
 		// The camera list is rebuilt from CamHolder's children on every call, so child order
 		// defines the camera indices.
 		cameras = CamHolder.Cast<Transform>().ToArray();
 		// A modulo wraps the index. With 4 cameras, index 5 selects camera 1.
-		curCam = i % cameras.Length;
+		curCam = index % cameras.Length;
 		
-		for (int i1 = cameras.Length - 1; i1 >= 0; i1--) {
-			cameras[i1].gameObject.SetActive(false);
+		for (int i = cameras.Length - 1; i >= 0; i--) {
+			cameras[i].gameObject.SetActive(false);
 		}
 		
 		camT = cameras[curCam];
