@@ -484,8 +484,7 @@ public class Player : Shared {
 				listeners[i].enabled = false;
 			}
 
-			AudioListener audioListener = _Game.player.GetComponent<AudioListener>();
-			audioListener.enabled = true;
+			_Game.player.GetComponent<AudioListener>().enabled = true;
 		}
 	}
 
@@ -530,9 +529,8 @@ public class Player : Shared {
 				Quaternion.Lerp(camera.transform.rotation, correctCamRot, (float) (timestamp - prevtime));
 			camera.transform.position =
 				Vector3.Lerp(camera.transform.position, correctCamPos, (float) (timestamp - prevtime));
-			Quaternion q =
+			cannon.rotation =
 				new Quaternion(correctCannonRot.x, turret.rotation.y, turret.rotation.z, correctCannonRot.w);
-			cannon.rotation = q;
 			firePoint.transform.position = correctFirePointPos;
 			firePoint.transform.rotation = correctFirePointRot;
 		}
