@@ -634,10 +634,10 @@ public class Player : Shared {
 		camT.rotation =
 			Quaternion.Euler(new Vector3(0, camRot.y, fps ? rot.eulerAngles.z - oldz : 0));
 		oldz = Mathf.LerpAngle(oldz, rot.eulerAngles.z, Time.deltaTime * 10.0f);
-		Transform camera = camT.GetChild(0);
-		Vector3 camVector = camera.rotation.eulerAngles;
+		Transform camTransform = camT.GetChild(0);
+		Vector3 camVector = camTransform.rotation.eulerAngles;
 		camVector.x = camRot.x;
-		camera.rotation = Quaternion.Euler(camVector);
+		camTransform.rotation = Quaternion.Euler(camVector);
 	}
 	
 	private void Raycasts() {
