@@ -646,10 +646,10 @@ public class Player : Shared {
 		RaycastHit[] targetHits = Physics.RaycastAll(camera.ViewportPointToRay(camera.ScreenToViewportPoint(
 			_Hud.uiCamera.WorldToScreenPoint(_Game.crossHairCenter.transform.parent
 				.position))), 3000.0f);
-		float db = 0.0f;
-		float minDist1 = 3000.0f;
-		int closestTarget = 0;
-		Shared targetId = null;
+		float maxDist = 0.0f;
+		float minDist = 3000.0f;
+		int closestIndex = 0;
+		Shared target = null;
 
 		for (int i = 0; i < targetHits.Length; i++) {
 			float dist = targetHits[i].distance;
@@ -657,27 +657,27 @@ public class Player : Shared {
 			// from blocking the third-person ray.
 			if (dist < (camera.transform.position - position).magnitude)
 				continue;
-			if (targetHits[i].distance < minDist1) {
-				minDist1 = targetHits[i].distance;
-				closestTarget = i;
+			if (targetHits[i].distance < minDist) {
+				minDist = targetHits[i].distance;
+				closestIndex = i;
 			}
 			// The turret aims at the farthest hit along the ray. Name tags use the nearest hit.
-			if (targetHits[i].distance > db) {
+			if (targetHits[i].distance > maxDist) {
 				hit = targetHits[i];
-				db = targetHits[i].distance;
+				maxDist = targetHits[i].distance;
 			}
 		}
 
 		if (targetHits.Length > 0)
-			targetId = targetHits[closestTarget].collider.transform.root.GetComponent<Shared>();
+			target = targetHits[closestIndex].collider.transform.root.GetComponent<Shared>();
 
-		if (targetId != null && targetId != this) {
+		if (target != null && target != this) {
 			// When connected, the spot RPC goes out only if the target is not already spotted,
 			// which avoids an RPC every frame.
-			if (PhotonNetwork.connected && !targetId.spotted) {
-				photonView.RPC("PlayerSpotted", PhotonTargets.All, targetId.photonView.viewID, true);
+			if (PhotonNetwork.connected && !target.spotted) {
+				photonView.RPC("PlayerSpotted", PhotonTargets.All, target.photonView.viewID, true);
 			} else if (!PhotonNetwork.connected) {
-				PlayerSpotted(targetId.GetBotID(), true);
+				PlayerSpotted(target.GetBotID(), true);
 			}
 
 			nameTagFade = false;
@@ -686,24 +686,24 @@ public class Player : Shared {
 			tankInfo.color = new Color(tankInfo.color.r, tankInfo.color.g, tankInfo.color.b, 1.0f);
 
 			if (_Game.teamBattle) {
-				nameTag.color = (targetId.red ? redColor : blueColor);
+				nameTag.color = (target.red ? redColor : blueColor);
 			} else if (_Game.deathMatch) {
 				nameTag.color = yellowColor;
 				
 			}
 
 			if (PhotonNetwork.connected) {
-				nameTag.text = targetId.photonView.owner.name;
-				tankInfo.text = targetId.classType + ": " + targetId.tankName;
+				nameTag.text = target.photonView.owner.name;
+				tankInfo.text = target.classType + ": " + target.tankName;
 			} else {
-				nameTag.text = targetId.name;
-				tankInfo.text = targetId.classType + ": " + targetId.tankName;
+				nameTag.text = target.name;
+				tankInfo.text = target.classType + ": " + target.tankName;
 			}
 
 			if (PhotonNetwork.connected) {
-				lastSpotTankId = targetId.photonView.viewID;
+				lastSpotTankId = target.photonView.viewID;
 			} else {
-				lastSpotTankId = targetId.GetBotID();
+				lastSpotTankId = target.GetBotID();
 			}
 		} else {
 			// After one second with no target, the spot is cleared once and the tag begins to
@@ -767,11 +767,11 @@ public class Player : Shared {
 
 		// Render crosshair based on tank type and distance from target
 		if (_Game != null) {
-			if (targetId != null) {
+			if (target != null) {
 				_Game.crossHairCenter.color = (canShoot
 					? (!_Game.deathMatch
-						? targetId.red != red ? Color.red : !sniper ? Color.green : Color.black
-						: targetId.red == red && targetId != this ? Color.red : !sniper ? Color.green : Color.black)
+						? target.red != red ? Color.red : !sniper ? Color.green : Color.black
+						: target.red == red && target != this ? Color.red : !sniper ? Color.green : Color.black)
 					: Color.gray * 0.5f);
 			} else {
 				_Game.crossHairCenter.color = (canShoot ? Color.green : (Color.gray * 0.5f));
