@@ -810,7 +810,7 @@ public class Player : Shared {
 			turretTempRot = turret.rotation;
 			cannonTempRot = cannon.localRotation;
 
-			Vector3 flatForeward = ZeroY(transform.forward).normalized;
+			Vector3 flatForward = ZeroY(transform.forward).normalized;
 
 			// Without fresh input, move decays toward zero.
 			move = Vector3.Lerp(move, Vector3.zero, Time.deltaTime);
@@ -821,9 +821,9 @@ public class Player : Shared {
 			// Drive force is applied only if OnCollisionStay fired within the last 0.05 s, that
 			// is, while the tank touches something.
 			if (Time.time - groundedTime < 0.05f) {
-				Vector3 xAngle = transform.eulerAngles;
-				float xRotation = Mathf.Abs(xAngle.x);
-				float zRotation = Mathf.Abs(xAngle.z);
+				Vector3 angles = transform.eulerAngles;
+				float xRotation = Mathf.Abs(angles.x);
+				float zRotation = Mathf.Abs(angles.z);
 
 				if (xRotation > 180) {
 					xRotation = 360 - xRotation;
@@ -857,11 +857,11 @@ public class Player : Shared {
 			// starting armor. With maxVel 12 and track armor at half of initialHealth, the cap is
 			// 6 + 3 = 9.
 			float allowedVelocity = (maxVel / 2.0f) + (maxVel / 2.0f) * ((leftTrackArmor + rightTrackArmor) / initialHealth);
-			Vector3 force1 = Vector3.Project(ZeroY(rigidbody.velocity), flatForeward.normalized);
+			Vector3 flatVelocity = Vector3.Project(ZeroY(rigidbody.velocity), flatForward.normalized);
 			// friq blends between the clamped velocity and the velocity projected on the hull
 			// forward. Larger values remove more sideways slide.
-			force1 = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), allowedVelocity), force1, friq);
-			rigidbody.velocity = new Vector3(force1.x, rigidbody.velocity.y, force1.z);
+			flatVelocity = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), allowedVelocity), flatVelocity, friq);
+			rigidbody.velocity = new Vector3(flatVelocity.x, rigidbody.velocity.y, flatVelocity.z);
 
 			velocity = rigidbody.velocity;
 			Stabilize();
