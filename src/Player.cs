@@ -1019,11 +1019,11 @@ public class Player : Shared {
 	/// toward world up, proportional to the gap.
 	/// </summary>
 	private void Stabilize() {
-		float x = 0.5f, y = 5;
+		float intensity = 0.5f, stabilizeSpeed = 5;
 		Vector3 axis = rigidbody.angularVelocity;
-		Vector3 projected = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * x / y, axis) * transform.up;
+		Vector3 projected = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * intensity / stabilizeSpeed, axis) * transform.up;
 		Vector3 cross = Vector3.Cross(projected, Vector3.up);
-		rigidbody.AddTorque(cross * y * y);
+		rigidbody.AddTorque(cross * stabilizeSpeed * stabilizeSpeed);
 	}
 
 	public new void OnCollisionStay(Collision collisionInfo) {
