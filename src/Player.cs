@@ -97,20 +97,20 @@ public class Player : Shared {
 		return canShoot;
 	}
 
-	public void SetSniper(bool b) {
+	public void SetSniper(bool on) {
 		if (isControllable) {
-			sniper = b;
-			if (b) {
+			sniper = on;
+			if (on) {
 				// Remember the camera in use so that leaving sniper mode can return to it.
 				oldCam = curCam;
 				_Game.crossHairCenter.transform.parent.position = new Vector3(0.5f, 0.5f, 0.0f);
 			}
 			// Index 2 is the sniper camera under CamHolder. The wrap in SelectCam keeps an
 			// out-of-range index in bounds.
-			SelectCam(b ? 2 : oldCam);
-			_Game.crossHairCenter.transform.parent.gameObject.SetActive(!b);
-			_Game.crossHair.transform.parent.gameObject.SetActive(!b);
-			_Game.crossHairCircle.transform.parent.gameObject.SetActive(!b);
+			SelectCam(on ? 2 : oldCam);
+			_Game.crossHairCenter.transform.parent.gameObject.SetActive(!on);
+			_Game.crossHair.transform.parent.gameObject.SetActive(!on);
+			_Game.crossHairCircle.transform.parent.gameObject.SetActive(!on);
 		}
 	}
 
