@@ -14,7 +14,7 @@ public class Hud : Bs {
 	private float mobileSmooth = 0.15f;
 	private Vector2 mobilemove;
 
-	private Touch[] ts = new Touch[20];
+	private Touch[] previousTouches = new Touch[20];
 
 	// gui stuffs
 	public UISlicedSprite movePad;
@@ -593,10 +593,10 @@ public class Hud : Bs {
 
 			for (int i = 0; i < touches.Length; i++) {
 				// Stores this frame's touches by fingerId modulo 20 only after UpdateMove and
-				// GetMouseMobile have run. That way ts still holds the previous frame's touch
+				// GetMouseMobile have run. That way previousTouches still holds the previous frame's touch
 				// while the delta is computed. Moving this loop above those calls would make every
 				// touch2 delta zero.
-				ts[touches[i].fingerId % 20] = touches[i];
+				previousTouches[touches[i].fingerId % 20] = touches[i];
 			}
 		}
 	}
@@ -659,9 +659,9 @@ public class Hud : Bs {
 		float baseRes = 0.5f;
 		float baseSpeed = 0.6f;
 		for (int i = 0; i < touches.Length; i++) {
-			// With touch2 on, the delta is measured against the position stored in ts for the same
+			// With touch2 on, the delta is measured against the position stored in previousTouches for the same
 			// finger. Touch.deltaPosition is not used in that case.
-			Vector2 deltaMove = touch2 ? touches[i].position - ts[touches[i].fingerId % 20].position : touches[i].deltaPosition;
+			Vector2 deltaMove = touch2 ? touches[i].position - previousTouches[touches[i].fingerId % 20].position : touches[i].deltaPosition;
 			// The look area is everything right of the first third when the pad is on the left.
 			// When the pad is on the right, it is everything left of 60% of the width. Touches on
 			// the pad side never aim.
