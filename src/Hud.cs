@@ -6,7 +6,7 @@ public class Hud : Bs {
 	public bool EnableNoiseRemover = false;
 	public float NoiseRemover;
 	public TouchPhase oldTouchPhase;
-	private float oldD;
+	private float oldDeltaMagnitude;
 
 	// enable this to get rid of those ugly jumps in direction
 	public bool touch2 = true;
@@ -666,10 +666,10 @@ public class Hud : Bs {
 			// When the pad is on the right, it is everything left of 60% of the width. Touches on
 			// the pad side never aim.
 			if ((padOnLeft ? touches[i].position.x > Screen.width / 3.0f : touches[i].position.x < Screen.width - (Screen.width / 2.5f)) && !edit) {
-				if (EnableNoiseRemover == false || deltaMove.magnitude - oldD < NoiseRemover) {
+				if (EnableNoiseRemover == false || deltaMove.magnitude - oldDeltaMagnitude < NoiseRemover) {
 					if (EnableNoiseRemover == false || oldTouchPhase == TouchPhase.Moved) {
 						if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
-							oldD = deltaMove.magnitude;
+							oldDeltaMagnitude = deltaMove.magnitude;
 							if (!EnableSmooth) {
 								// This unsmoothed path returns on the first qualifying touch.
 								// Vertical gets baseRes * 0.5, a quarter of the drag.
