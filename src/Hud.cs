@@ -771,7 +771,7 @@ public class Hud : Bs {
 					if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
 						if (dynamicPadEnabled) {
 							move = newPos - originPad;
-							Vector3 position = move;
+							Vector3 dragOffset = move;
 
 							move.z = move.y;
 							move.y = 0;
@@ -781,17 +781,17 @@ public class Hud : Bs {
 							// and horizontally by height/width to undo the screen's aspect ratio.
 							float dynamicPadRadius = (dynamicMovePad2.transform.localScale.x * dynamicMovePad2.transform.parent.localScale.x / 2.0f);
 
-							float distOrg = (position.x * position.x) + (position.y * position.y);
+							float dragDistSqr = (dragOffset.x * dragOffset.x) + (dragOffset.y * dragOffset.y);
 
 							// Only the direction of the pad drag matters, so move is always unit
 							// length or zero.
 							move = move.normalized;
 
-							if (distOrg <= (dynamicPadRadius * dynamicPadRadius)) {
-								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(position.x, position.y, 0.0f);
+							if (dragDistSqr <= (dynamicPadRadius * dynamicPadRadius)) {
+								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(dragOffset.x, dragOffset.y, 0.0f);
 							}
 							else {
-								float theta = Mathf.Atan2(position.y, position.x);
+								float theta = Mathf.Atan2(dragOffset.y, dragOffset.x);
 								Vector3 newPosition = new Vector3(Mathf.Cos(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.x) * ((float)Screen.height / (float)Screen.width),
 																  Mathf.Sin(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.y),
 																  0.0f);
@@ -831,22 +831,22 @@ public class Hud : Bs {
 					if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
 						if (dynamicPadEnabled) {
 							move = newPos - originPad;
-							Vector3 position = move;
+							Vector3 dragOffset = move;
 
 							move.z = move.y;
 							move.y = 0;
 
 							float dynamicPadRadius = (dynamicMovePad2.transform.localScale.x * dynamicMovePad2.transform.parent.localScale.x / 2.0f);
 
-							float distOrg = (position.x * position.x) + (position.y * position.y);
+							float dragDistSqr = (dragOffset.x * dragOffset.x) + (dragOffset.y * dragOffset.y);
 
 							move = move.normalized;
 
-							if (distOrg <= (dynamicPadRadius * dynamicPadRadius)) {
-								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(position.x, position.y, 0.0f);
+							if (dragDistSqr <= (dynamicPadRadius * dynamicPadRadius)) {
+								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(dragOffset.x, dragOffset.y, 0.0f);
 							}
 							else {
-								float theta = Mathf.Atan2(position.y, position.x);
+								float theta = Mathf.Atan2(dragOffset.y, dragOffset.x);
 								Vector3 newPosition = new Vector3(Mathf.Cos(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.x) * ((float)Screen.height / (float)Screen.width),
 																  Mathf.Sin(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.y),
 																  0.0f);
