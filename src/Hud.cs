@@ -286,8 +286,7 @@ public class Hud : Bs {
 			// gives cos 90 = 0 and sin 90 = 1, so the point is (0, 128).
 			float angle = GetAngle(position) * Mathf.Deg2Rad + (Mathf.PI / 2.0f);
 			float scale = 128.0f;
-			Vector2 point = new Vector2(Mathf.Cos(angle) * scale, Mathf.Sin(angle) * scale);
-			return point;
+			return new Vector2(Mathf.Cos(angle) * scale, Mathf.Sin(angle) * scale);
 		}
 		else return Vector2.zero;
 	}
@@ -732,8 +731,7 @@ public class Hud : Bs {
 		// when the touch misses the button.
 		if (phase.Length == 0 || found) {
 			touchPoint = touch.position;
-			bool ret = c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr;
-			return ret;
+			return c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr;
 		}
 		return false;
 	}
@@ -1074,9 +1072,7 @@ public class Hud : Bs {
 	}
 
 	private void OnRotationStateToggle(bool value) {
-		bool rotationState = value;
-
-		PlayerPrefs.SetInt("RotationState", rotationState ? 1 : 0);
+		PlayerPrefs.SetInt("RotationState", value ? 1 : 0);
 
 		if (_Player != null) {
 			_Player.SetRotState();
