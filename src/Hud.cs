@@ -693,10 +693,10 @@ public class Hud : Bs {
 		return new Vector2(mobilemove.x * baseSpeed, mobilemove.y * baseRes);
 	}
 
-	public bool GetTouch(UISlicedSprite c, params TouchPhase[] phase) {
+	public bool GetTouch(UISlicedSprite button, params TouchPhase[] phase) {
 		bool ret = false;
 		for (int i = 0; i < touches.Length; i++) {
-			ret = GetTouch(touches[i], c, phase);
+			ret = GetTouch(touches[i], button, phase);
 			if (ret) {
 				break;
 			}
@@ -704,13 +704,13 @@ public class Hud : Bs {
 		return ret;
 	}
 
-	public bool GetTouch(Touch touch, UISlicedSprite c, params TouchPhase[] phase) {
-		Vector2 uiPos = uiCamera.WorldToScreenPoint(c.transform.parent.position);
+	public bool GetTouch(Touch touch, UISlicedSprite button, params TouchPhase[] phase) {
+		Vector2 uiPos = uiCamera.WorldToScreenPoint(button.transform.parent.position);
 		float distSqr = (touch.position - new Vector2(uiPos.x, uiPos.y)).sqrMagnitude;
 		// The button radius is half of its own x scale times the parent's x scale. It is compared
 		// squared against the squared touch distance. Example: scales 100 and 1 give radius 50, so
 		// touches closer than 2500 squared pixels hit.
-		if (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr) {
+		if (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f * (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f) > distSqr) {
 			// Marks a finger that lies on this button so UpdateMove will not start the move pad
 			// with it. Only Ended or Canceled clears the flag. The array has 100 slots indexed by
 			// raw fingerId.
@@ -731,7 +731,7 @@ public class Hud : Bs {
 		// when the touch misses the button.
 		if (phase.Length == 0 || found) {
 			touchPoint = touch.position;
-			return c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr;
+			return button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f * (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f) > distSqr;
 		}
 		return false;
 	}
@@ -915,20 +915,20 @@ public class Hud : Bs {
 		return GetMouseButton();
 	}
 
-	private bool GetShootTouch(UISlicedSprite c) {
+	private bool GetShootTouch(UISlicedSprite pad) {
 		currentTime = Time.timeSinceLevelLoad;
 		for (int i = 0; i < touches.Length; i++) {
-			Vector2 uiPos = uiCamera.WorldToScreenPoint(c.transform.parent.position);
+			Vector2 uiPos = uiCamera.WorldToScreenPoint(pad.transform.parent.position);
 			float distSqr = (touches[i].position - new Vector2(uiPos.x, uiPos.y)).sqrMagnitude;
 			// A tap outside the pad after more than 0.2 s (or before any tap) resets the
 			// double-tap sequence.
 			if (currentTime - lastTouchTime > 0.2f || lastTouchTime == 0.0f) {
-				if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f *
-						(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)) {
+				if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f *
+						(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)) {
 					firstTouch = true;
 				}
 			}
-			if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)
+			if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f * (pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)
 				&& firstTouch && (touches[i].phase == TouchPhase.Began)) {   // should prevent too many touches on the screen when shooting
 				// A first tap on the look side, outside the pad, arms the double tap and does not
 				// fire. A second such tap within 0.2 s fires and rearms.
@@ -939,7 +939,7 @@ public class Hud : Bs {
 					return false;
 				}
 			}
-			if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)
+			if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f * (pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)
 				&& (touches[i].phase == TouchPhase.Began) && !firstTouch) {
 				if ((padOnLeft ? touches[i].position.x > (Screen.width / 3.0f) : touches[i].position.x < Screen.width - (Screen.width / 3.0f)) && (currentTime - lastTouchTime) <= 0.2f) {
 					firstTouch = true;
