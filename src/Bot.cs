@@ -70,7 +70,7 @@ public class Bot : Shared, IComparer<Bs> {
         losTimer = 0;
 
 		//How fast will the player be searching for enemies (Changes over)
-		baseTimer = 1+(float)(Random.Range(0f, 100f)/100f);
+		baseTimer = 1+(Random.Range(0f, 100f)/100f);
 
         pathFound = false;
 
@@ -288,16 +288,16 @@ public class Bot : Shared, IComparer<Bs> {
 
             UpdateShoot();
 
-            float zve = this.rigidbody.velocity.magnitude;
-            if(zve > 1f)
+            float speed = this.rigidbody.velocity.magnitude;
+            if(speed > 1f)
             {
-                leftTrack.speed = zve;
+                leftTrack.speed = speed;
                 leftTrack.GearStatus = 1;
-                rightTrack.speed = zve;
+                rightTrack.speed = speed;
                 rightTrack.GearStatus = 1;
-                leftTrackLod.speed = zve;
+                leftTrackLod.speed = speed;
                 leftTrackLod.GearStatus = 1;
-                rightTrackLod.speed = zve;
+                rightTrackLod.speed = speed;
                 rightTrackLod.GearStatus = 1;
             }
             else
@@ -319,7 +319,7 @@ public class Bot : Shared, IComparer<Bs> {
             searchTimer += Time.fixedDeltaTime;
 
             Shared newTarget = null;
-            RaycastHit hit1;
+            RaycastHit hit;
 
             //Time to search for new enemy
             if (!enemyOnSight && enemy == null && searchTimer >= baseTimer)
@@ -345,13 +345,13 @@ public class Bot : Shared, IComparer<Bs> {
                         {
                             // Line of sight counts only if the first collider hit belongs to the
                             // candidate.
-                            if (Physics.Linecast(position + Vector3.up, _Game.players[i].position + Vector3.up, out hit1))
+                            if (Physics.Linecast(position + Vector3.up, _Game.players[i].position + Vector3.up, out hit))
                             {
                                 Collider[] cols = _Game.players[i].GetComponentsInChildren<Collider>();
 
                                 for (int j = cols.Length - 1; j >= 0; j--)
                                 {
-                                    if (cols[j] == hit1.collider)
+                                    if (cols[j] == hit.collider)
                                     {
                                         newTarget = _Game.players[i];
                                         break;
@@ -381,13 +381,13 @@ public class Bot : Shared, IComparer<Bs> {
             {
                 losTimer -= baseTimer;
                 enemyOnSight = false;
-                if (Physics.Linecast(position + Vector3.up, targetPos + Vector3.up, out hit1))
+                if (Physics.Linecast(position + Vector3.up, targetPos + Vector3.up, out hit))
                 {
                     Collider[] cols = enemy.GetComponentsInChildren<Collider>();
 
                     for (int i = cols.Length - 1; i >= 0; i--)
                     {
-                        if (cols[i] == hit1.collider)
+                        if (cols[i] == hit.collider)
                         {
                             enemyOnSight = true;
                             realStuck = false;
@@ -402,7 +402,7 @@ public class Bot : Shared, IComparer<Bs> {
             }
 
             // Track armour scales force from 2/3 up to full; tracks at zero leave two thirds.
-            float force = this.force * 2f / 3f + this.force / 3f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
+            float availableForce = this.force * 2f / 3f + this.force / 3f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
 
             float pitch = Mathf.Abs(transform.eulerAngles.x);
             float roll = Mathf.Abs(transform.eulerAngles.z);
@@ -417,13 +417,13 @@ public class Bot : Shared, IComparer<Bs> {
                 roll = 360 - roll;
             }
 
-            // Average tilt as a fraction; over 55 degrees it becomes 1, so (1 - max) cuts drive
+            // Average tilt as a fraction; over 55 degrees it becomes 1, so (1 - tilt) cuts drive
             // force to zero on steep slopes.
-            float max = (roll + pitch) / 2f;
+            float tilt = (roll + pitch) / 2f;
 
-            if (max > 55f)
-                max = 100f;
-            max /= 100f;
+            if (tilt > 55f)
+                tilt = 100f;
+            tilt /= 100f;
 
             // Drives toward targetPos unless an enemy in sight is within fireRange, or the bot is
             // stuck.
@@ -434,9 +434,9 @@ public class Bot : Shared, IComparer<Bs> {
 				if(velocityMagn < 2.0f)
 				{
                     // Another tank within 4 units ahead blocks driving instead of pushing into it.
-                    if (Physics.Linecast(position + Vector3.up/2, position + transform.forward * 4 + Vector3.up/2, out hit1)
-                        && hit1.collider.transform.root.GetComponent<Shared>() != null
-                        && hit1.collider.transform.root.GetComponent<Shared>() != this)
+                    if (Physics.Linecast(position + Vector3.up/2, position + transform.forward * 4 + Vector3.up/2, out hit)
+                        && hit.collider.transform.root.GetComponent<Shared>() != null
+                        && hit.collider.transform.root.GetComponent<Shared>() != this)
                     {
                         obsAhead = true;
                     }
@@ -458,12 +458,12 @@ public class Bot : Shared, IComparer<Bs> {
                 //Should we slingshot?
                 else if (stuckTimer > 3 && !obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * 1.5f * (1 - max));
+                    this.rigidbody.AddForce(relativeDestination * availableForce * 1.5f * (1 - tilt));
                 }
                 //Try going straight otherwise
                 else if (!obsAhead)
                 {
-                    this.rigidbody.AddForce(relativeDestination * force * (1 - max));
+                    this.rigidbody.AddForce(relativeDestination * availableForce * (1 - tilt));
                 }
             }
             else
@@ -492,7 +492,7 @@ public class Bot : Shared, IComparer<Bs> {
                 //If we're stuck, back up a little to try again.
                 if (realStuck)
                 {
-                    this.rigidbody.AddForce(-relativeDestination * force * 2f * (1 - max));
+                    this.rigidbody.AddForce(-relativeDestination * availableForce * 2f * (1 - tilt));
                 }
 
 
@@ -502,16 +502,16 @@ public class Bot : Shared, IComparer<Bs> {
 
                 relativeDestination *= circleDir;
 
-                this.rigidbody.AddForce(relativeDestination * force * (1 - max));
+                this.rigidbody.AddForce(relativeDestination * availableForce * (1 - tilt));
 
 
 
                 //Flip circle direction if blocked
                 if (velocityMagn < 2f)
                 {
-                    if (circleStuckTimer > 2f || (Physics.Linecast(position + Vector3.up / 2, position + transform.forward * 4 + Vector3.up/2, out hit1)
-                        && hit1.collider.transform.root.GetComponent<Shared>() != null
-                        && hit1.collider.transform.root.GetComponent<Shared>() != this))
+                    if (circleStuckTimer > 2f || (Physics.Linecast(position + Vector3.up / 2, position + transform.forward * 4 + Vector3.up/2, out hit)
+                        && hit.collider.transform.root.GetComponent<Shared>() != null
+                        && hit.collider.transform.root.GetComponent<Shared>() != this))
                     {
 	                    circleDir *= -1;
 	                    circleTimer = 0;
@@ -537,7 +537,7 @@ public class Bot : Shared, IComparer<Bs> {
             }
 
             // Top speed drops with track armour, down to half when both tracks are at zero.
-            float maxVel = this.maxVel / 2f + this.maxVel / 2f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
+            float allowedVelocity = this.maxVel / 2f + this.maxVel / 2f * ((this.leftTrackArmor + this.rightTrackArmor) / this.initialHealth);
 
 
 
@@ -545,7 +545,7 @@ public class Bot : Shared, IComparer<Bs> {
             Vector3 velVec = Vector3.Project(this.rigidbody.velocity, relativeDestination);
 
             //Bot wants to go slower
-            velVec = Vector3.Slerp(Vector3.ClampMagnitude(this.rigidbody.velocity, maxVel), velVec, 0.1f);
+            velVec = Vector3.Slerp(Vector3.ClampMagnitude(this.rigidbody.velocity, allowedVelocity), velVec, 0.1f);
 
             this.rigidbody.velocity = new Vector3(velVec.x,
                 this.rigidbody.velocity.y,
@@ -591,15 +591,15 @@ public class Bot : Shared, IComparer<Bs> {
         {
 
             // Leads the shot by distance over a third of shell speed.
-            Vector3 targetPos = enemy.position + enemy.velocity * (enemy.position - position).magnitude / (fireSpeed / 3f);
+            Vector3 aimPoint = enemy.position + enemy.velocity * (enemy.position - position).magnitude / (fireSpeed / 3f);
 
             if (Time.time - this.lastTimeShoot > this.fireRate)
             {
                 //Add aiming randomness
-                targetPos += Random.insideUnitSphere * 2.2f * ((enemy.position - position).magnitude / fireRange);
+                aimPoint += Random.insideUnitSphere * 2.2f * ((enemy.position - position).magnitude / fireRange);
             }
 
-            float ofset = 0.0f;
+            float upwardOffset = 0.0f;
 
             //If we're shooting a more distant target, add a bit of upward offset
             if ((enemy.position - position).magnitude > fireRange)
@@ -608,21 +608,21 @@ public class Bot : Shared, IComparer<Bs> {
 
                 // Upward aim grows with the square of the extra distance, e.g. twice fireRange
                 // gives 1 * 4.3 * 0.5 = 2.15 at scale 1.
-                ofset = dist / fireRange;
+                upwardOffset = dist / fireRange;
 
                 // Scale above 1.1 is treated as 1.2.
                 if (this.transform.localScale.x <= 1.1f)
                 {
-                    ofset *= 4.3f * (ofset / 2f * this.transform.localScale.x * this.transform.localScale.x);
+                    upwardOffset *= 4.3f * (upwardOffset / 2f * this.transform.localScale.x * this.transform.localScale.x);
                 }
                 else
                 {
-                    ofset *= 4.3f * (ofset / 2f * 1.2f * 1.2f);
+                    upwardOffset *= 4.3f * (upwardOffset / 2f * 1.2f * 1.2f);
                 }
             }
 
-            turret.Rotate(0, AngleSigned(turret.forward, targetPos - turret.position, turret.up), 0);
-            cannon.LookAt(targetPos + Vector3.up * ofset);
+            turret.Rotate(0, AngleSigned(turret.forward, aimPoint - turret.position, turret.up), 0);
+            cannon.LookAt(aimPoint + Vector3.up * upwardOffset);
 
 
             // Fires only up to five times fireRange, and only with a clear level line 3 units up.
@@ -668,7 +668,7 @@ public class Bot : Shared, IComparer<Bs> {
         List<Node> closed = new List<Node>();
 
         List<Node> path = new List<Node>();
-        List<Vector3> path2 = new List<Vector3>();
+        List<Vector3> routePositions = new List<Vector3>();
         //Calculate the F value from the start node
         start.CalculateF(end.position.x, end.position.z);
 
@@ -700,9 +700,9 @@ public class Bot : Shared, IComparer<Bs> {
                 BuildPath(current, ref path);
                 for (int i = 0; i < path.Count; i++)
                 {
-                    path2.Add(path[i].position);
+                    routePositions.Add(path[i].position);
                 }
-                route = path2;
+                route = routePositions;
                 return true;
             }
 
@@ -717,7 +717,7 @@ public class Bot : Shared, IComparer<Bs> {
                 //If this node is already on the "closed" list, ignore it
                 if (closed.Contains(n))
                     continue;
-                int gg;
+                int stepCost;
                 float distance;
                 // The step cost is the distance from current to n on the ground (x and z), scaled
                 // by 10 and truncated.
@@ -726,8 +726,8 @@ public class Bot : Shared, IComparer<Bs> {
 
                 distance = Mathf.Sqrt(distance_x * distance_x + distance_z * distance_z);
                 distance *= 10;
-                gg = (int)distance;
-                int newGforAdjacent = current.GetG() + gg;
+                stepCost = (int)distance;
+                int newGforAdjacent = current.GetG() + stepCost;
                 bool isBetterG = false;
 
                 //If this node is not on the "open" list, this is the first time that we pass on this node.

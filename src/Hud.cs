@@ -6,7 +6,7 @@ public class Hud : Bs {
 	public bool EnableNoiseRemover = false;
 	public float NoiseRemover;
 	public TouchPhase oldTouchPhase;
-	private float oldD;
+	private float oldDeltaMagnitude;
 
 	// enable this to get rid of those ugly jumps in direction
 	public bool touch2 = true;
@@ -14,7 +14,7 @@ public class Hud : Bs {
 	private float mobileSmooth = 0.15f;
 	private Vector2 mobilemove;
 
-	private Touch[] ts = new Touch[20];
+	private Touch[] previousTouches = new Touch[20];
 
 	// gui stuffs
 	public UISlicedSprite movePad;
@@ -286,8 +286,7 @@ public class Hud : Bs {
 			// gives cos 90 = 0 and sin 90 = 1, so the point is (0, 128).
 			float angle = GetAngle(position) * Mathf.Deg2Rad + (Mathf.PI / 2.0f);
 			float scale = 128.0f;
-			Vector2 point = new Vector2(Mathf.Cos(angle) * scale, Mathf.Sin(angle) * scale);
-			return point;
+			return new Vector2(Mathf.Cos(angle) * scale, Mathf.Sin(angle) * scale);
 		}
 		else return Vector2.zero;
 	}
@@ -593,10 +592,10 @@ public class Hud : Bs {
 
 			for (int i = 0; i < touches.Length; i++) {
 				// Stores this frame's touches by fingerId modulo 20 only after UpdateMove and
-				// GetMouseMobile have run. That way ts still holds the previous frame's touch
+				// GetMouseMobile have run. That way previousTouches still holds the previous frame's touch
 				// while the delta is computed. Moving this loop above those calls would make every
 				// touch2 delta zero.
-				ts[touches[i].fingerId % 20] = touches[i];
+				previousTouches[touches[i].fingerId % 20] = touches[i];
 			}
 		}
 	}
@@ -659,17 +658,17 @@ public class Hud : Bs {
 		float baseRes = 0.5f;
 		float baseSpeed = 0.6f;
 		for (int i = 0; i < touches.Length; i++) {
-			// With touch2 on, the delta is measured against the position stored in ts for the same
+			// With touch2 on, the delta is measured against the position stored in previousTouches for the same
 			// finger. Touch.deltaPosition is not used in that case.
-			Vector2 deltaMove = touch2 ? touches[i].position - ts[touches[i].fingerId % 20].position : touches[i].deltaPosition;
+			Vector2 deltaMove = touch2 ? touches[i].position - previousTouches[touches[i].fingerId % 20].position : touches[i].deltaPosition;
 			// The look area is everything right of the first third when the pad is on the left.
 			// When the pad is on the right, it is everything left of 60% of the width. Touches on
 			// the pad side never aim.
 			if ((padOnLeft ? touches[i].position.x > Screen.width / 3.0f : touches[i].position.x < Screen.width - (Screen.width / 2.5f)) && !edit) {
-				if (EnableNoiseRemover == false || deltaMove.magnitude - oldD < NoiseRemover) {
+				if (EnableNoiseRemover == false || deltaMove.magnitude - oldDeltaMagnitude < NoiseRemover) {
 					if (EnableNoiseRemover == false || oldTouchPhase == TouchPhase.Moved) {
 						if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
-							oldD = deltaMove.magnitude;
+							oldDeltaMagnitude = deltaMove.magnitude;
 							if (!EnableSmooth) {
 								// This unsmoothed path returns on the first qualifying touch.
 								// Vertical gets baseRes * 0.5, a quarter of the drag.
@@ -694,10 +693,10 @@ public class Hud : Bs {
 		return new Vector2(mobilemove.x * baseSpeed, mobilemove.y * baseRes);
 	}
 
-	public bool GetTouch(UISlicedSprite c, params TouchPhase[] phase) {
+	public bool GetTouch(UISlicedSprite button, params TouchPhase[] phase) {
 		bool ret = false;
 		for (int i = 0; i < touches.Length; i++) {
-			ret = GetTouch(touches[i], c, phase);
+			ret = GetTouch(touches[i], button, phase);
 			if (ret) {
 				break;
 			}
@@ -705,13 +704,13 @@ public class Hud : Bs {
 		return ret;
 	}
 
-	public bool GetTouch(Touch touch, UISlicedSprite c, params TouchPhase[] phase) {
-		Vector2 uiPos = uiCamera.WorldToScreenPoint(c.transform.parent.position);
+	public bool GetTouch(Touch touch, UISlicedSprite button, params TouchPhase[] phase) {
+		Vector2 uiPos = uiCamera.WorldToScreenPoint(button.transform.parent.position);
 		float distSqr = (touch.position - new Vector2(uiPos.x, uiPos.y)).sqrMagnitude;
 		// The button radius is half of its own x scale times the parent's x scale. It is compared
 		// squared against the squared touch distance. Example: scales 100 and 1 give radius 50, so
 		// touches closer than 2500 squared pixels hit.
-		if (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr) {
+		if (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f * (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f) > distSqr) {
 			// Marks a finger that lies on this button so UpdateMove will not start the move pad
 			// with it. Only Ended or Canceled clears the flag. The array has 100 slots indexed by
 			// raw fingerId.
@@ -732,8 +731,7 @@ public class Hud : Bs {
 		// when the touch misses the button.
 		if (phase.Length == 0 || found) {
 			touchPoint = touch.position;
-			bool ret = c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr;
-			return ret;
+			return button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f * (button.transform.localScale.x * button.transform.parent.localScale.x / 2.0f) > distSqr;
 		}
 		return false;
 	}
@@ -771,7 +769,7 @@ public class Hud : Bs {
 					if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
 						if (dynamicPadEnabled) {
 							move = newPos - originPad;
-							Vector3 position = move;
+							Vector3 dragOffset = move;
 
 							move.z = move.y;
 							move.y = 0;
@@ -781,17 +779,17 @@ public class Hud : Bs {
 							// and horizontally by height/width to undo the screen's aspect ratio.
 							float dynamicPadRadius = (dynamicMovePad2.transform.localScale.x * dynamicMovePad2.transform.parent.localScale.x / 2.0f);
 
-							float distOrg = (position.x * position.x) + (position.y * position.y);
+							float dragDistSqr = (dragOffset.x * dragOffset.x) + (dragOffset.y * dragOffset.y);
 
 							// Only the direction of the pad drag matters, so move is always unit
 							// length or zero.
 							move = move.normalized;
 
-							if (distOrg <= (dynamicPadRadius * dynamicPadRadius)) {
-								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(position.x, position.y, 0.0f);
+							if (dragDistSqr <= (dynamicPadRadius * dynamicPadRadius)) {
+								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(dragOffset.x, dragOffset.y, 0.0f);
 							}
 							else {
-								float theta = Mathf.Atan2(position.y, position.x);
+								float theta = Mathf.Atan2(dragOffset.y, dragOffset.x);
 								Vector3 newPosition = new Vector3(Mathf.Cos(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.x) * ((float)Screen.height / (float)Screen.width),
 																  Mathf.Sin(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.y),
 																  0.0f);
@@ -831,22 +829,22 @@ public class Hud : Bs {
 					if (touches[i].phase == TouchPhase.Moved || touches[i].phase == TouchPhase.Stationary) {
 						if (dynamicPadEnabled) {
 							move = newPos - originPad;
-							Vector3 position = move;
+							Vector3 dragOffset = move;
 
 							move.z = move.y;
 							move.y = 0;
 
 							float dynamicPadRadius = (dynamicMovePad2.transform.localScale.x * dynamicMovePad2.transform.parent.localScale.x / 2.0f);
 
-							float distOrg = (position.x * position.x) + (position.y * position.y);
+							float dragDistSqr = (dragOffset.x * dragOffset.x) + (dragOffset.y * dragOffset.y);
 
 							move = move.normalized;
 
-							if (distOrg <= (dynamicPadRadius * dynamicPadRadius)) {
-								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(position.x, position.y, 0.0f);
+							if (dragDistSqr <= (dynamicPadRadius * dynamicPadRadius)) {
+								dynamicMovePad2.transform.parent.localPosition = dynamicMovePad.transform.parent.localPosition + new Vector3(dragOffset.x, dragOffset.y, 0.0f);
 							}
 							else {
-								float theta = Mathf.Atan2(position.y, position.x);
+								float theta = Mathf.Atan2(dragOffset.y, dragOffset.x);
 								Vector3 newPosition = new Vector3(Mathf.Cos(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.x) * ((float)Screen.height / (float)Screen.width),
 																  Mathf.Sin(theta) * dynamicPadRadius * (1.0f + dynamicMovePad.transform.parent.localScale.y),
 																  0.0f);
@@ -917,20 +915,20 @@ public class Hud : Bs {
 		return GetMouseButton();
 	}
 
-	private bool GetShootTouch(UISlicedSprite c) {
+	private bool GetShootTouch(UISlicedSprite pad) {
 		currentTime = Time.timeSinceLevelLoad;
 		for (int i = 0; i < touches.Length; i++) {
-			Vector2 uiPos = uiCamera.WorldToScreenPoint(c.transform.parent.position);
+			Vector2 uiPos = uiCamera.WorldToScreenPoint(pad.transform.parent.position);
 			float distSqr = (touches[i].position - new Vector2(uiPos.x, uiPos.y)).sqrMagnitude;
 			// A tap outside the pad after more than 0.2 s (or before any tap) resets the
 			// double-tap sequence.
 			if (currentTime - lastTouchTime > 0.2f || lastTouchTime == 0.0f) {
-				if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f *
-						(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)) {
+				if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f *
+						(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)) {
 					firstTouch = true;
 				}
 			}
-			if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)
+			if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f * (pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)
 				&& firstTouch && (touches[i].phase == TouchPhase.Began)) {   // should prevent too many touches on the screen when shooting
 				// A first tap on the look side, outside the pad, arms the double tap and does not
 				// fire. A second such tap within 0.2 s fires and rearms.
@@ -941,7 +939,7 @@ public class Hud : Bs {
 					return false;
 				}
 			}
-			if (!(c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f * (c.transform.localScale.x * c.transform.parent.localScale.x / 2.0f) > distSqr)
+			if (!(pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f * (pad.transform.localScale.x * pad.transform.parent.localScale.x / 2.0f) > distSqr)
 				&& (touches[i].phase == TouchPhase.Began) && !firstTouch) {
 				if ((padOnLeft ? touches[i].position.x > (Screen.width / 3.0f) : touches[i].position.x < Screen.width - (Screen.width / 3.0f)) && (currentTime - lastTouchTime) <= 0.2f) {
 					firstTouch = true;
@@ -1074,9 +1072,7 @@ public class Hud : Bs {
 	}
 
 	private void OnRotationStateToggle(bool value) {
-		bool rotationState = value;
-
-		PlayerPrefs.SetInt("RotationState", rotationState ? 1 : 0);
+		PlayerPrefs.SetInt("RotationState", value ? 1 : 0);
 
 		if (_Player != null) {
 			_Player.SetRotState();

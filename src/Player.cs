@@ -97,32 +97,32 @@ public class Player : Shared {
 		return canShoot;
 	}
 
-	public void SetSniper(bool b) {
+	public void SetSniper(bool on) {
 		if (isControllable) {
-			sniper = b;
-			if (b) {
+			sniper = on;
+			if (on) {
 				// Remember the camera in use so that leaving sniper mode can return to it.
 				oldCam = curCam;
 				_Game.crossHairCenter.transform.parent.position = new Vector3(0.5f, 0.5f, 0.0f);
 			}
 			// Index 2 is the sniper camera under CamHolder. The wrap in SelectCam keeps an
 			// out-of-range index in bounds.
-			SelectCam(b ? 2 : oldCam);
-			_Game.crossHairCenter.transform.parent.gameObject.SetActive(!b);
-			_Game.crossHair.transform.parent.gameObject.SetActive(!b);
-			_Game.crossHairCircle.transform.parent.gameObject.SetActive(!b);
+			SelectCam(on ? 2 : oldCam);
+			_Game.crossHairCenter.transform.parent.gameObject.SetActive(!on);
+			_Game.crossHair.transform.parent.gameObject.SetActive(!on);
+			_Game.crossHairCircle.transform.parent.gameObject.SetActive(!on);
 		}
 	}
 
-	public void SelectCam(int i) {
+	public void SelectCam(int index) {
 		// The camera list is rebuilt from CamHolder's children on every call, so child order
 		// defines the camera indices.
 		cameras = CamHolder.Cast<Transform>().ToArray();
 		// A modulo wraps the index. With 4 cameras, index 5 selects camera 1.
-		curCam = i % cameras.Length;
+		curCam = index % cameras.Length;
 		
-		for (int i1 = cameras.Length - 1; i1 >= 0; i1--) {
-			cameras[i1].gameObject.SetActive(false);
+		for (int i = cameras.Length - 1; i >= 0; i--) {
+			cameras[i].gameObject.SetActive(false);
 		}
 		
 		camT = cameras[curCam];
@@ -484,8 +484,7 @@ public class Player : Shared {
 				listeners[i].enabled = false;
 			}
 
-			AudioListener audioListener = _Game.player.GetComponent<AudioListener>();
-			audioListener.enabled = true;
+			_Game.player.GetComponent<AudioListener>().enabled = true;
 		}
 	}
 
@@ -530,9 +529,8 @@ public class Player : Shared {
 				Quaternion.Lerp(camera.transform.rotation, correctCamRot, (float) (timestamp - prevtime));
 			camera.transform.position =
 				Vector3.Lerp(camera.transform.position, correctCamPos, (float) (timestamp - prevtime));
-			Quaternion q =
+			cannon.rotation =
 				new Quaternion(correctCannonRot.x, turret.rotation.y, turret.rotation.z, correctCannonRot.w);
-			cannon.rotation = q;
 			firePoint.transform.position = correctFirePointPos;
 			firePoint.transform.rotation = correctFirePointRot;
 		}
@@ -636,10 +634,10 @@ public class Player : Shared {
 		camT.rotation =
 			Quaternion.Euler(new Vector3(0, camRot.y, fps ? rot.eulerAngles.z - oldz : 0));
 		oldz = Mathf.LerpAngle(oldz, rot.eulerAngles.z, Time.deltaTime * 10.0f);
-		Transform camera = camT.GetChild(0);
-		Vector3 camVector = camera.rotation.eulerAngles;
+		Transform camTransform = camT.GetChild(0);
+		Vector3 camVector = camTransform.rotation.eulerAngles;
 		camVector.x = camRot.x;
-		camera.rotation = Quaternion.Euler(camVector);
+		camTransform.rotation = Quaternion.Euler(camVector);
 	}
 	
 	private void Raycasts() {
@@ -648,10 +646,10 @@ public class Player : Shared {
 		RaycastHit[] targetHits = Physics.RaycastAll(camera.ViewportPointToRay(camera.ScreenToViewportPoint(
 			_Hud.uiCamera.WorldToScreenPoint(_Game.crossHairCenter.transform.parent
 				.position))), 3000.0f);
-		float db = 0.0f;
-		float minDist1 = 3000.0f;
-		int closestTarget = 0;
-		Shared targetId = null;
+		float maxDist = 0.0f;
+		float minDist = 3000.0f;
+		int closestIndex = 0;
+		Shared target = null;
 
 		for (int i = 0; i < targetHits.Length; i++) {
 			float dist = targetHits[i].distance;
@@ -659,27 +657,27 @@ public class Player : Shared {
 			// from blocking the third-person ray.
 			if (dist < (camera.transform.position - position).magnitude)
 				continue;
-			if (targetHits[i].distance < minDist1) {
-				minDist1 = targetHits[i].distance;
-				closestTarget = i;
+			if (targetHits[i].distance < minDist) {
+				minDist = targetHits[i].distance;
+				closestIndex = i;
 			}
 			// The turret aims at the farthest hit along the ray. Name tags use the nearest hit.
-			if (targetHits[i].distance > db) {
+			if (targetHits[i].distance > maxDist) {
 				hit = targetHits[i];
-				db = targetHits[i].distance;
+				maxDist = targetHits[i].distance;
 			}
 		}
 
 		if (targetHits.Length > 0)
-			targetId = targetHits[closestTarget].collider.transform.root.GetComponent<Shared>();
+			target = targetHits[closestIndex].collider.transform.root.GetComponent<Shared>();
 
-		if (targetId != null && targetId != this) {
+		if (target != null && target != this) {
 			// When connected, the spot RPC goes out only if the target is not already spotted,
 			// which avoids an RPC every frame.
-			if (PhotonNetwork.connected && !targetId.spotted) {
-				photonView.RPC("PlayerSpotted", PhotonTargets.All, targetId.photonView.viewID, true);
+			if (PhotonNetwork.connected && !target.spotted) {
+				photonView.RPC("PlayerSpotted", PhotonTargets.All, target.photonView.viewID, true);
 			} else if (!PhotonNetwork.connected) {
-				PlayerSpotted(targetId.GetBotID(), true);
+				PlayerSpotted(target.GetBotID(), true);
 			}
 
 			nameTagFade = false;
@@ -688,24 +686,24 @@ public class Player : Shared {
 			tankInfo.color = new Color(tankInfo.color.r, tankInfo.color.g, tankInfo.color.b, 1.0f);
 
 			if (_Game.teamBattle) {
-				nameTag.color = (targetId.red ? redColor : blueColor);
+				nameTag.color = (target.red ? redColor : blueColor);
 			} else if (_Game.deathMatch) {
 				nameTag.color = yellowColor;
 				
 			}
 
 			if (PhotonNetwork.connected) {
-				nameTag.text = targetId.photonView.owner.name;
-				tankInfo.text = targetId.classType + ": " + targetId.tankName;
+				nameTag.text = target.photonView.owner.name;
+				tankInfo.text = target.classType + ": " + target.tankName;
 			} else {
-				nameTag.text = targetId.name;
-				tankInfo.text = targetId.classType + ": " + targetId.tankName;
+				nameTag.text = target.name;
+				tankInfo.text = target.classType + ": " + target.tankName;
 			}
 
 			if (PhotonNetwork.connected) {
-				lastSpotTankId = targetId.photonView.viewID;
+				lastSpotTankId = target.photonView.viewID;
 			} else {
-				lastSpotTankId = targetId.GetBotID();
+				lastSpotTankId = target.GetBotID();
 			}
 		} else {
 			// After one second with no target, the spot is cleared once and the tag begins to
@@ -769,11 +767,11 @@ public class Player : Shared {
 
 		// Render crosshair based on tank type and distance from target
 		if (_Game != null) {
-			if (targetId != null) {
+			if (target != null) {
 				_Game.crossHairCenter.color = (canShoot
 					? (!_Game.deathMatch
-						? targetId.red != red ? Color.red : !sniper ? Color.green : Color.black
-						: targetId.red == red && targetId != this ? Color.red : !sniper ? Color.green : Color.black)
+						? target.red != red ? Color.red : !sniper ? Color.green : Color.black
+						: target.red == red && target != this ? Color.red : !sniper ? Color.green : Color.black)
 					: Color.gray * 0.5f);
 			} else {
 				_Game.crossHairCenter.color = (canShoot ? Color.green : (Color.gray * 0.5f));
@@ -812,7 +810,7 @@ public class Player : Shared {
 			turretTempRot = turret.rotation;
 			cannonTempRot = cannon.localRotation;
 
-			Vector3 flatForeward = ZeroY(transform.forward).normalized;
+			Vector3 flatForward = ZeroY(transform.forward).normalized;
 
 			// Without fresh input, move decays toward zero.
 			move = Vector3.Lerp(move, Vector3.zero, Time.deltaTime);
@@ -823,9 +821,9 @@ public class Player : Shared {
 			// Drive force is applied only if OnCollisionStay fired within the last 0.05 s, that
 			// is, while the tank touches something.
 			if (Time.time - groundedTime < 0.05f) {
-				Vector3 xAngle = transform.eulerAngles;
-				float xRotation = Mathf.Abs(xAngle.x);
-				float zRotation = Mathf.Abs(xAngle.z);
+				Vector3 angles = transform.eulerAngles;
+				float xRotation = Mathf.Abs(angles.x);
+				float zRotation = Mathf.Abs(angles.z);
 
 				if (xRotation > 180) {
 					xRotation = 360 - xRotation;
@@ -859,11 +857,11 @@ public class Player : Shared {
 			// starting armor. With maxVel 12 and track armor at half of initialHealth, the cap is
 			// 6 + 3 = 9.
 			float allowedVelocity = (maxVel / 2.0f) + (maxVel / 2.0f) * ((leftTrackArmor + rightTrackArmor) / initialHealth);
-			Vector3 force1 = Vector3.Project(ZeroY(rigidbody.velocity), flatForeward.normalized);
+			Vector3 flatVelocity = Vector3.Project(ZeroY(rigidbody.velocity), flatForward.normalized);
 			// friq blends between the clamped velocity and the velocity projected on the hull
 			// forward. Larger values remove more sideways slide.
-			force1 = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), allowedVelocity), force1, friq);
-			rigidbody.velocity = new Vector3(force1.x, rigidbody.velocity.y, force1.z);
+			flatVelocity = Vector3.Slerp(Vector3.ClampMagnitude(ZeroY(rigidbody.velocity), allowedVelocity), flatVelocity, friq);
+			rigidbody.velocity = new Vector3(flatVelocity.x, rigidbody.velocity.y, flatVelocity.z);
 
 			velocity = rigidbody.velocity;
 			Stabilize();
@@ -1021,11 +1019,11 @@ public class Player : Shared {
 	/// toward world up, proportional to the gap.
 	/// </summary>
 	private void Stabilize() {
-		float x = 0.5f, y = 5;
+		float intensity = 0.5f, stabilizeSpeed = 5;
 		Vector3 axis = rigidbody.angularVelocity;
-		Vector3 projected = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * x / y, axis) * transform.up;
+		Vector3 projected = Quaternion.AngleAxis(rigidbody.angularVelocity.magnitude * Mathf.Rad2Deg * intensity / stabilizeSpeed, axis) * transform.up;
 		Vector3 cross = Vector3.Cross(projected, Vector3.up);
-		rigidbody.AddTorque(cross * y * y);
+		rigidbody.AddTorque(cross * stabilizeSpeed * stabilizeSpeed);
 	}
 
 	public new void OnCollisionStay(Collision collisionInfo) {
