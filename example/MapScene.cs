@@ -11,7 +11,7 @@
 // level colliders round the map (ground, four walls, ceiling) gives every aiming ray a hit; its
 // walls stand 8 m inside the terrain's edge, so no tank or shell reaches the terrain's last metres.
 // The terrain is 400 x 60 x 400 m with Unity's default resolutions, a 513 x 513 heightmap and a
-// 512 x 512 alphamap of five layers (LevelEditor.Bum indexes each by its own size and paints
+// 512 x 512 alphamap of five layers (LevelEditor.DigCrater indexes each by its own size and paints
 // layer 4).
 using System.Collections.Generic;
 using UnityEngine;
@@ -171,7 +171,7 @@ public static class MapScene
 	}
 
 	/// A closed shell of level colliders round the map, its walls 8 m inside the terrain's edge:
-	/// every aiming ray (3000 long) ends on something, and LevelEditor.Bum's block of cells round a
+	/// every aiming ray (3000 long) ends on something, and LevelEditor.DigCrater's block of cells round a
 	/// shell's end stays on the terrain. The ground under it lies below the lowest terrain point.
 	static void Bounds ()
 	{

@@ -280,7 +280,7 @@ void Update () {
             LevelEditor levelEditor = (LevelEditor)FindObjectOfType(typeof(LevelEditor));
             Terrain terrain = levelEditor != null ? levelEditor.terrain : null;
             if (terrain != null && position.y <= terrain.transform.position.y + terrain.SampleHeight(position))
-                levelEditor.Bum(position);
+                levelEditor.DigCrater(position);
         }
     }
 	

@@ -10,7 +10,7 @@ public class LevelEditor : Bs {
 
 		
 		
-	public void Bum(Vector3 pos, int sz = 4, bool cop = true) {
+	public void DigCrater(Vector3 pos, int sz = 4, bool cop = true) {
 
 		RaycastHit hit;
 		TerrainData td = terrain.terrainData;
