@@ -163,10 +163,10 @@ public class Radar : MonoBehaviour {
 				}else{
 
 					// Team index: red is 1, blue is 0.
-					int teamColor = game.players[i].red ? 1 : 0;
+					int team = game.players[i].red ? 1 : 0;
 					
 					if (game.players[i] != null && !radarID.ContainsKey(game.players[i].name)) {
-						AddRadarPoint(game.players[i].name, teamColor);
+						AddRadarPoint(game.players[i].name, team);
 					}
 				}
 			}
