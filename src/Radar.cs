@@ -480,9 +480,9 @@ public class Radar : MonoBehaviour {
 			
 			float radarDistance = ((worldDistance * (radarSpriteRadius/radarWorldRange))/2f);
 			
-			float radarDegrees = (realAngle * Mathf.PI /180) + (Mathf.PI/2);
+			float radarRadians = (realAngle * Mathf.PI /180) + (Mathf.PI/2);
 			
-			Vector2 radarPosition = new Vector2(Mathf.Cos(radarDegrees) * (radarDistance), Mathf.Sin(radarDegrees) * (radarDistance));
+			Vector2 radarPosition = new Vector2(Mathf.Cos(radarRadians) * (radarDistance), Mathf.Sin(radarRadians) * (radarDistance));
 			
 			return radarPosition;
 		}
