@@ -395,36 +395,36 @@ public class Radar : MonoBehaviour {
 			
 			// Radar names minus lobby owner names leaves the markers of players no longer in the
 			// lobby.
-			List<string> radarGameObjectList = new List<string>(radarID.Keys);
-			List<string> lobbyGameObjectList = new List<string>();
+			List<string> radarNames = new List<string>(radarID.Keys);
+			List<string> lobbyNames = new List<string>();
 			
 			for (int i = 0; i < game.lobbyPlayers.Count; i++){
 				
 				if (game.lobbyPlayers[i] != null && game.lobbyPlayers[i].photonView != null && radarID.ContainsKey(game.lobbyPlayers[i].photonView.owner.name)){
 					
-					lobbyGameObjectList.Add(game.lobbyPlayers[i].photonView.owner.name);
+					lobbyNames.Add(game.lobbyPlayers[i].photonView.owner.name);
 					
 				}
 			}
 			
-			for (int lobbyListCounter = lobbyGameObjectList.Count - 1; lobbyListCounter >= 0; lobbyListCounter--){ 
+			for (int lobbyListCounter = lobbyNames.Count - 1; lobbyListCounter >= 0; lobbyListCounter--){ 
 				
-				for (int radarListCounter = radarGameObjectList.Count - 1; radarListCounter >= 0; radarListCounter--){
+				for (int radarListCounter = radarNames.Count - 1; radarListCounter >= 0; radarListCounter--){
 					
-					if (radarGameObjectList[radarListCounter] == lobbyGameObjectList[lobbyListCounter]){
-						radarGameObjectList.RemoveAt(radarListCounter);
+					if (radarNames[radarListCounter] == lobbyNames[lobbyListCounter]){
+						radarNames.RemoveAt(radarListCounter);
 					}
 				}
 			}
 			
-			for (int remover = radarGameObjectList.Count - 1; remover >= 0; remover--){ 
+			for (int remover = radarNames.Count - 1; remover >= 0; remover--){ 
 				
-				if(radarID.ContainsKey(radarGameObjectList[remover])){
+				if(radarID.ContainsKey(radarNames[remover])){
 					
-					Destroy(radarID[radarGameObjectList[remover]].gameObject);
-					radarID.Remove(radarGameObjectList[remover]);
+					Destroy(radarID[radarNames[remover]].gameObject);
+					radarID.Remove(radarNames[remover]);
 					
-					radarGameObjectList.RemoveAt(remover);
+					radarNames.RemoveAt(remover);
 				}
 			}
 		}
