@@ -8,7 +8,7 @@ public class Radarpoint : MonoBehaviour {
 	
 	private Vector3 lastPos;
 	
-	private UISlicedSprite texture;
+	private UISlicedSprite sprite;
 	
 	private bool isDead;
 	private bool textureSet;
@@ -23,7 +23,7 @@ public class Radarpoint : MonoBehaviour {
 		// Start runs after AddRadarPoint's first SetTexture call, which found no sprite. Clearing
 		// textureSet here lets Radar apply the texture on a later frame.
 		textureSet = false;
-		texture = gameObject.GetComponent<UISlicedSprite>();
+		sprite = gameObject.GetComponent<UISlicedSprite>();
 		isDead = false;
 		lastPosSet = false;
 		timerSet = false;
@@ -42,7 +42,7 @@ public class Radarpoint : MonoBehaviour {
 			if (deathTimer <= 2.0f){
 				// In the last 2 s alpha falls linearly: 1 s left gives 0.5. The colour is also
 				// reset to white.
-				texture.color = new Color(1, 1, 1, deathTimer/2);
+				sprite.color = new Color(1, 1, 1, deathTimer/2);
 			}
 			
 		}
@@ -92,8 +92,8 @@ public class Radarpoint : MonoBehaviour {
 	
 	public void SetTexture(string textureName){
 		
-		if (texture != null){
-			texture.spriteName = textureName;
+		if (sprite != null){
+			sprite.spriteName = textureName;
 		}
 		// Set even without a sprite, so Radar does not retry until the next 2 s reset.
 		textureSet = true;
@@ -101,8 +101,8 @@ public class Radarpoint : MonoBehaviour {
 	
 	public void SetDepth(int depth){
 		
-		if (texture != null){
-			texture.depth = depth;
+		if (sprite != null){
+			sprite.depth = depth;
 		}
 		
 	}
