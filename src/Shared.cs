@@ -109,9 +109,9 @@ public class Shared : Bs
 		isDead = false;
 	}
 	
-	internal Transform Find(string firepoint)
+	internal Transform Find(string childName)
 	{
-		return this.transforms.FirstOrDefault(a=>string.Compare(a.name,firepoint,System.StringComparison.OrdinalIgnoreCase) == 0);
+		return this.transforms.FirstOrDefault(a=>string.Compare(a.name,childName,System.StringComparison.OrdinalIgnoreCase) == 0);
 	}
 	
 	public virtual void Update()
