@@ -668,10 +668,10 @@ public class Shared : Bs
 	
 	public void UpdateShootShake()
 	{
-		float firePoint = 1 - (Time.time - lastTimeShoot);
-		if(firePoint > 0)
+		float shakeStrength = 1 - (Time.time - lastTimeShoot);
+		if(shakeStrength > 0)
 		{
-			float shake = Mathf.Sin((Time.time - lastTimeShoot) * 10) * firePoint * 3;
+			float shake = Mathf.Sin((Time.time - lastTimeShoot) * 10) * shakeStrength * 3;
 			if(this is Player && (this as Player).fps)
 				camera.transform.localRotation = Quaternion.AngleAxis(shake, Vector3.left);
 		}	
