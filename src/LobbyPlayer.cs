@@ -14,7 +14,7 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 	private double lastKillTime;
 
 	private Game game;
-	private Account ac;
+	private Account account;
 	private bool teamAssigned = false;
 	public bool joinedGame = false;
 	private int tier = 0;
@@ -57,10 +57,10 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 		
 		if (photonView.isMine){
 			game = (Game)FindObjectOfType(typeof(Game));
-			ac = (Account)FindObjectOfType(typeof(Account));
-			tankType = ac.tankType;
-			tier = ac.GetTankTier();
-			selectedSkinId = ac.skinId;
+			account = (Account)FindObjectOfType(typeof(Account));
+			tankType = account.tankType;
+			tier = account.GetTankTier();
+			selectedSkinId = account.skinId;
 		}
 		
 		playerId = 0;
@@ -98,16 +98,16 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 		if (game != null && game.gameStart)
 			spawnTimer -= Time.deltaTime;
 
-		if (photonView.isMine && ac == null){
-			ac = (Account)FindObjectOfType(typeof(Account));
-			tankType = ac.tankType;
-			tier = ac.GetTankTier();
-			selectedSkinId = ac.skinId;
+		if (photonView.isMine && account == null){
+			account = (Account)FindObjectOfType(typeof(Account));
+			tankType = account.tankType;
+			tier = account.GetTankTier();
+			selectedSkinId = account.skinId;
 		}
 		
-		if (photonView.isMine && ac != null && game != null){
-			ac.SetKills(kills);
-			ac.SetDeaths(deaths);
+		if (photonView.isMine && account != null && game != null){
+			account.SetKills(kills);
+			account.SetDeaths(deaths);
 		}
 	}
 
