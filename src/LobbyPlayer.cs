@@ -154,7 +154,7 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 	}
 
 	[RPC]
-	public void AddKill(string userName, double m_lastKillTime){
+	public void AddKill(string userName, double killTime){
 		if (userName == photonView.owner.name){
 			kills++;
 
@@ -162,7 +162,7 @@ public class LobbyPlayer : Photon.MonoBehaviour {
 				game.UpdateStats();
 			}
 			
-			lastKillTime = m_lastKillTime;
+			lastKillTime = killTime;
 		}
 	}
 
