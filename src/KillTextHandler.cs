@@ -72,16 +72,16 @@ public class KillTextHandler : MonoBehaviour {
 	}
 	
 	void SetAlphaColor(float alpha, int index){
-		Color temp = killTexts[index].killerText.color;
-		temp.a = alpha;
-		killTexts[index].killerText.color = temp;
+		Color color = killTexts[index].killerText.color;
+		color.a = alpha;
+		killTexts[index].killerText.color = color;
 		
-		temp = killTexts[index].killedText.color;
-		temp.a = alpha;
-		killTexts[index].killedText.color = temp;
+		color = killTexts[index].killedText.color;
+		color.a = alpha;
+		killTexts[index].killedText.color = color;
 		
-		temp = killTexts[index].destroyText.color;
-		temp.a = alpha;
-		killTexts[index].destroyText.color = temp;
+		color = killTexts[index].destroyText.color;
+		color.a = alpha;
+		killTexts[index].destroyText.color = color;
 	}
 }
