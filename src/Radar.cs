@@ -163,10 +163,10 @@ public class Radar : MonoBehaviour {
 				}else{
 
 					// Team index: red is 1, blue is 0.
-					int teamColor = game.players[i].red ? 1 : 0;
+					int team = game.players[i].red ? 1 : 0;
 					
 					if (game.players[i] != null && !radarID.ContainsKey(game.players[i].name)) {
-						AddRadarPoint(game.players[i].name, teamColor);
+						AddRadarPoint(game.players[i].name, team);
 					}
 				}
 			}
@@ -395,36 +395,36 @@ public class Radar : MonoBehaviour {
 			
 			// Radar names minus lobby owner names leaves the markers of players no longer in the
 			// lobby.
-			List<string> radarGameObjectList = new List<string>(radarID.Keys);
-			List<string> lobbyGameObjectList = new List<string>();
+			List<string> radarNames = new List<string>(radarID.Keys);
+			List<string> lobbyNames = new List<string>();
 			
 			for (int i = 0; i < game.lobbyPlayers.Count; i++){
 				
 				if (game.lobbyPlayers[i] != null && game.lobbyPlayers[i].photonView != null && radarID.ContainsKey(game.lobbyPlayers[i].photonView.owner.name)){
 					
-					lobbyGameObjectList.Add(game.lobbyPlayers[i].photonView.owner.name);
+					lobbyNames.Add(game.lobbyPlayers[i].photonView.owner.name);
 					
 				}
 			}
 			
-			for (int lobbyListCounter = lobbyGameObjectList.Count - 1; lobbyListCounter >= 0; lobbyListCounter--){ 
+			for (int lobbyListCounter = lobbyNames.Count - 1; lobbyListCounter >= 0; lobbyListCounter--){ 
 				
-				for (int radarListCounter = radarGameObjectList.Count - 1; radarListCounter >= 0; radarListCounter--){
+				for (int radarListCounter = radarNames.Count - 1; radarListCounter >= 0; radarListCounter--){
 					
-					if (radarGameObjectList[radarListCounter] == lobbyGameObjectList[lobbyListCounter]){
-						radarGameObjectList.RemoveAt(radarListCounter);
+					if (radarNames[radarListCounter] == lobbyNames[lobbyListCounter]){
+						radarNames.RemoveAt(radarListCounter);
 					}
 				}
 			}
 			
-			for (int remover = radarGameObjectList.Count - 1; remover >= 0; remover--){ 
+			for (int remover = radarNames.Count - 1; remover >= 0; remover--){ 
 				
-				if(radarID.ContainsKey(radarGameObjectList[remover])){
+				if(radarID.ContainsKey(radarNames[remover])){
 					
-					Destroy(radarID[radarGameObjectList[remover]].gameObject);
-					radarID.Remove(radarGameObjectList[remover]);
+					Destroy(radarID[radarNames[remover]].gameObject);
+					radarID.Remove(radarNames[remover]);
 					
-					radarGameObjectList.RemoveAt(remover);
+					radarNames.RemoveAt(remover);
 				}
 			}
 		}
@@ -480,9 +480,9 @@ public class Radar : MonoBehaviour {
 			
 			float radarDistance = ((worldDistance * (radarSpriteRadius/radarWorldRange))/2f);
 			
-			float radarDegrees = (realAngle * Mathf.PI /180) + (Mathf.PI/2);
+			float radarRadians = (realAngle * Mathf.PI /180) + (Mathf.PI/2);
 			
-			Vector2 radarPosition = new Vector2(Mathf.Cos(radarDegrees) * (radarDistance), Mathf.Sin(radarDegrees) * (radarDistance));
+			Vector2 radarPosition = new Vector2(Mathf.Cos(radarRadians) * (radarDistance), Mathf.Sin(radarRadians) * (radarDistance));
 			
 			return radarPosition;
 		}
