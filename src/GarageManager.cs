@@ -128,20 +128,20 @@ public class GarageManager : MonoBehaviour
         {
             unlockMessage.enabled = true;
             unlockInformation.enabled = true;
-            Color col1 = unlockInformation.color;
-            Color col2 = unlockMessage.color;
-            unlockInformation.color = new Color(col1.r, col1.g, col1.b, 1);
-            unlockMessage.color = new Color(col2.r, col2.g, col2.b, 1);
+            Color infoColor = unlockInformation.color;
+            Color messageColor = unlockMessage.color;
+            unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 1);
+            unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 1);
             // RequiredTank is used as a 1-based index into allTanks, so a tank requiring tank 3
             // reads allTanks[2]; this assumes allTanks is ordered by ID starting at 1.
             unlockInformation.text = "You need to upgrade\nTier " + allTanks[selected.Tank.RequiredTank - 1].Tier + " " + allTanks[selected.Tank.RequiredTank - 1].ClassType;
         }
         else
         {
-            Color col1 = unlockInformation.color;
-            Color col2 = unlockMessage.color;
-            unlockInformation.color = new Color(col1.r, col1.g, col1.b, 0);
-            unlockMessage.color = new Color(col2.r, col2.g, col2.b, 0);
+            Color infoColor = unlockInformation.color;
+            Color messageColor = unlockMessage.color;
+            unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 0);
+            unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 0);
             unlockMessage.enabled = false;
             unlockInformation.enabled = false;
         }
@@ -166,10 +166,10 @@ public class GarageManager : MonoBehaviour
                 account.GetMoney();
                 cashHandler.UpdateCash();
 
-                Color col1 = unlockInformation.color;
-                Color col2 = unlockMessage.color;
-                unlockInformation.color = new Color(col1.r, col1.g, col1.b, 0);
-                unlockMessage.color = new Color(col2.r, col2.g, col2.b, 0);
+                Color infoColor = unlockInformation.color;
+                Color messageColor = unlockMessage.color;
+                unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 0);
+                unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 0);
                 unlockMessage.enabled = false;
                 unlockInformation.enabled = false;
                 // Re-sorting moves the bought tank into the owned group at the front of the row.
