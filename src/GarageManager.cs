@@ -425,13 +425,13 @@ public class GarageManager : MonoBehaviour
         {
             // Icons are cloned from a template that is active only during this loop, so clones
             // start active while the template stays hidden.
-            GameObject temp = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
-            temp.transform.parent = iconsParent;
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
-            tankInfos.Add(temp.GetComponent<TankInfo>());
-            Tank tempTank = allTanks[i];
-            BoxCollider boxcol = temp.GetComponent<BoxCollider>();
+            GameObject icon = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
+            icon.transform.parent = iconsParent;
+            icon.transform.localScale = Vector3.one;
+            icon.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
+            tankInfos.Add(icon.GetComponent<TankInfo>());
+            Tank tank = allTanks[i];
+            BoxCollider boxcol = icon.GetComponent<BoxCollider>();
             boxcol.size = tankInfos[i].background.transform.localScale;
             boxcol.center = tankInfos[i].background.transform.localPosition;
             tankInfos[i].light.enabled = false;
@@ -439,10 +439,10 @@ public class GarageManager : MonoBehaviour
             bool tankFound = false;
             for (int j = 0; j < yourTanks.Count; j++)
             {
-                if (yourTanks[j].TankName == tempTank.TankName)
+                if (yourTanks[j].TankName == tank.TankName)
                 {
                     tankInfos[i].Tank = yourTanks[j];
-                    tempTank = yourTanks[j];
+                    tank = yourTanks[j];
                     tankFound = true;
                     break;
                 }
@@ -450,68 +450,68 @@ public class GarageManager : MonoBehaviour
 
             if (!tankFound)
             {
-                tankInfos[i].Tank = tempTank;
+                tankInfos[i].Tank = tank;
             }
-            temp.gameObject.name = tempTank.TankName;
+            icon.gameObject.name = tank.TankName;
             // The upgrade count sums five upgrade tracks; the unlock check below compares it to
             // 15.
-            int tempUc = 0;
+            int upgradeCount = 0;
 
-            tempUc += tempTank.ArmorUpgrade;
-            tempUc += tempTank.DamageUpgrade;
-            tempUc += tempTank.SpeedUpgrade;
-            tempUc += tempTank.FireRateUpgrade;
-            tempUc += tempTank.MobilityUpgrade;
+            upgradeCount += tank.ArmorUpgrade;
+            upgradeCount += tank.DamageUpgrade;
+            upgradeCount += tank.SpeedUpgrade;
+            upgradeCount += tank.FireRateUpgrade;
+            upgradeCount += tank.MobilityUpgrade;
 
-            tankInfos[i].UpgradeCount = tempUc;
+            tankInfos[i].UpgradeCount = upgradeCount;
             tankInfos[i].UpdateLabels();
         }
 
-        bool tempBuy;
+        bool unlocked;
 
         for (int i = 0; i < tankInfos.Count; i++)
         {
-            tempBuy = false;
+            unlocked = false;
 
-            TankInfo tempTankInfo = tankInfos[i];
+            TankInfo info = tankInfos[i];
 
             //initialize first tanks in the tree
-            if (tempTankInfo.Tank.ClassType == "Light Tank" && tempTankInfo.Tank.Tier == 1)
+            if (info.Tank.ClassType == "Light Tank" && info.Tank.Tier == 1)
             {
                 centerOnChild.mCenteredObject = tankInfos[i].gameObject;
                 centerOnChild.recenterOnUpdate = true;
 
-                tempBuy = true;
-                tempTankInfo.Locked = false;
-                tempTankInfo.Buy = false;
-                tankInfos[i] = tempTankInfo;
+                unlocked = true;
+                info.Locked = false;
+                info.Buy = false;
+                tankInfos[i] = info;
 
             }
-            else if (tempTankInfo.Tank.ClassType == "Medium Tank" && tempTankInfo.Tank.Tier == 1)
+            else if (info.Tank.ClassType == "Medium Tank" && info.Tank.Tier == 1)
             {
-                tempBuy = true;
-                tempTankInfo.Locked = false;
-                tempTankInfo.Buy = false;
-                tankInfos[i] = tempTankInfo;
+                unlocked = true;
+                info.Locked = false;
+                info.Buy = false;
+                tankInfos[i] = info;
             }
             else
             {
                 //check if player got the tank
                 for (int j = 0; j < yourTanks.Count; j++)
                 {
-                    if (tempTankInfo.Tank.TankName == yourTanks[j].TankName)
+                    if (info.Tank.TankName == yourTanks[j].TankName)
                     {
-                        tempBuy = true;
-                        tempTankInfo.Locked = false;
-                        tempTankInfo.Buy = false;
-                        tankInfos[i] = tempTankInfo;
+                        unlocked = true;
+                        info.Locked = false;
+                        info.Buy = false;
+                        tankInfos[i] = info;
                         break;
                     }
                 }
             }
 
             //if player got not the tank check if the required tank is checked
-            if (!tempBuy)
+            if (!unlocked)
             {
                 for (int j = 0; j < tankInfos.Count; j++)
                 {
@@ -520,22 +520,22 @@ public class GarageManager : MonoBehaviour
                         continue;
                     }
 
-                    TankInfo tempCheckTank = tankInfos[j];
+                    TankInfo otherInfo = tankInfos[j];
 
-                    if (tempTankInfo.Tank.RequiredTank == tempCheckTank.Tank.ID)
+                    if (info.Tank.RequiredTank == otherInfo.Tank.ID)
                     {
-                        if (tempCheckTank.UpgradeCount >= 15)
+                        if (otherInfo.UpgradeCount >= 15)
                         {
-                            tempTankInfo.Locked = true;
-                            tempTankInfo.Buy = true;
-                            tankInfos[i] = tempTankInfo;
+                            info.Locked = true;
+                            info.Buy = true;
+                            tankInfos[i] = info;
                             break;
                         }
                         else
                         {
-                            tempTankInfo.Locked = true;
-                            tempTankInfo.Buy = false;
-                            tankInfos[i] = tempTankInfo;
+                            info.Locked = true;
+                            info.Buy = false;
+                            tankInfos[i] = info;
                             break;
                         }
                     }
