@@ -557,17 +557,17 @@ public class GarageManager : MonoBehaviour
     private void ChangeSkinID(GameObject skinButton)
     {
         Debug.Log("YEAH");
-        int tempID = -1;
-        string tempStr = skinButton.name;
+        int newSkinID = -1;
+        string buttonName = skinButton.name;
 
-        if (tempStr == "skinButton0")
-            tempID = 0;
-        else if (tempStr == "skinButton1")
-            tempID = 1;
+        if (buttonName == "skinButton0")
+            newSkinID = 0;
+        else if (buttonName == "skinButton1")
+            newSkinID = 1;
 
-        if (tempID != skinID)
+        if (newSkinID != skinID)
         {
-            skinID = tempID;
+            skinID = newSkinID;
         }
         else
         {
