@@ -623,7 +623,7 @@ public class GarageManager : MonoBehaviour
         // Scroll range uses the full catalogue count, not the singleplayer list length.
         centerItems.ItemCount = allTanks.Count - 5;
 
-        Tank tempTank = null;
+        Tank tank = null;
 
         tankIconInstance.SetActive(true);
         
@@ -632,25 +632,25 @@ public class GarageManager : MonoBehaviour
         {
             // The prefab is instantiated only to read its Tank component and destroyed at once;
             // the component is still used afterwards as a data holder.
-            GameObject temp = (GameObject)Instantiate(Resources.Load(singleplayerTanks[i]), Vector3.zero, Quaternion.identity);
-            tempTank = temp.GetComponent<Tank>();
-            Destroy(temp);
+            GameObject tankObject = (GameObject)Instantiate(Resources.Load(singleplayerTanks[i]), Vector3.zero, Quaternion.identity);
+            tank = tankObject.GetComponent<Tank>();
+            Destroy(tankObject);
 
 
-            GameObject tempSingleplayerTank = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
-            tempSingleplayerTank.transform.parent = iconsParent;
-            tempSingleplayerTank.transform.localScale = Vector3.one;
-            tempSingleplayerTank.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
-            tankInfos.Add(tempSingleplayerTank.GetComponent<TankInfo>());
-            tankInfos[i].Tank = tempTank;
-            BoxCollider boxcol = tempSingleplayerTank.GetComponent<BoxCollider>();
+            GameObject icon = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
+            icon.transform.parent = iconsParent;
+            icon.transform.localScale = Vector3.one;
+            icon.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
+            tankInfos.Add(icon.GetComponent<TankInfo>());
+            tankInfos[i].Tank = tank;
+            BoxCollider boxcol = icon.GetComponent<BoxCollider>();
             boxcol.size = tankInfos[i].background.transform.localScale;
             boxcol.center = tankInfos[i].background.transform.localPosition;
             tankInfos[i].light.enabled = false;
-            tempTank.TankName = singleplayerTanks[i];
+            tank.TankName = singleplayerTanks[i];
             // Every singleplayer tank is shown as tier 3 and fully unlocked.
-            tempTank.Tier = 3;
-            tempSingleplayerTank.gameObject.name = tempTank.TankName;
+            tank.Tier = 3;
+            icon.gameObject.name = tank.TankName;
             tankInfos[i].Buy = false;
             tankInfos[i].Locked = false;
             tankInfos[i].UpdateLabels();
