@@ -672,17 +672,17 @@ public class GarageManager : MonoBehaviour
 
         for (int i = 0; i < tankInfos.Count; i++)
         {
-            bool local = false;
+            bool owned = false;
             for (int j = 0; j < yourTanks.Count; j++)
             {
                 if (tankInfos[i].Tank.TankName == yourTanks[j].TankName)
                 {
                     yours.Add(tankInfos[i]);
-                    local = true;
+                    owned = true;
                     break;
                 }
             }
-            if (!local)
+            if (!owned)
             {
                 if (tankInfos[i].Buy)
                 {
