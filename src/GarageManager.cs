@@ -725,12 +725,12 @@ public class GarageManager : MonoBehaviour
     /// </summary>
     private void ChangeViewModel()
     {
-        GameObject pre = (GameObject)Resources.Load(selected.Tank.TankName);
-        GameObject temp = (GameObject)Instantiate(pre);
+        GameObject prefab = (GameObject)Resources.Load(selected.Tank.TankName);
+        GameObject model = (GameObject)Instantiate(prefab);
 
-        selectedModel = temp;
+        selectedModel = model;
 
-        MeshRenderer[] renderers = temp.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] renderers = model.GetComponentsInChildren<MeshRenderer>();
 
         skinID = 0;
         ChangeSkin(renderers, 0);
@@ -748,16 +748,16 @@ public class GarageManager : MonoBehaviour
         }
 
         //set same scale for every tank
-        temp.transform.parent = tankViewParent;
+        model.transform.parent = tankViewParent;
         
-        Tank tempTank = temp.GetComponent<Tank>();
+        Tank tank = model.GetComponent<Tank>();
         
         
         // Non-light classes are shown 10 percent smaller; a light tank gets scale 100/1.3, about
         // 76.9, others about 69.2.
         float scaleFactor = 1;
 
-        switch (tempTank.ClassType)
+        switch (tank.ClassType)
         {
             case "Light Tank":
                 scaleFactor = 1;
@@ -773,16 +773,16 @@ public class GarageManager : MonoBehaviour
                 break;
         }
 
-        float val = 100 * (scaleFactor / 1.3f);
+        float scale = 100 * (scaleFactor / 1.3f);
 
-        temp.transform.localScale = new Vector3(val, val, val);
-        temp.transform.position = tankViewParent.position;
+        model.transform.localScale = new Vector3(scale, scale, scale);
+        model.transform.position = tankViewParent.position;
         // Takes over the old preview's rotation before destroying it, so a turned preview keeps
         // its angle across selections.
-        temp.transform.rotation = tankViewInstance.transform.rotation;
+        model.transform.rotation = tankViewInstance.transform.rotation;
         Destroy(tankViewInstance);
-        tankViewInstance = temp;
-        tankViewInstance.gameObject.name = tempTank.TankName;
+        tankViewInstance = model;
+        tankViewInstance.gameObject.name = tank.TankName;
         // The preview is moved to the Tank layer, which a separate camera can render.
         SetLayerRecursively(tankViewInstance, LayerMask.NameToLayer("Tank"));
 
