@@ -902,8 +902,8 @@ public class GarageManager : MonoBehaviour
     /// <summary>
     /// Ascending by Tank ID.
     /// </summary>
-    private static int CompareListByID(TankInfo i2, TankInfo i1)
+    private static int CompareListByID(TankInfo a, TankInfo b)
     {
-        return i2.Tank.ID.CompareTo(i1.Tank.ID);
+        return a.Tank.ID.CompareTo(b.Tank.ID);
     }
 }
