@@ -15,7 +15,7 @@ public class UpgradeManager : MonoBehaviour
     public GarageManager garageManager = null;
     private TankInfo selected = null;
     private List<UpgradeInfo> upgradeInfos = new List<UpgradeInfo>();
-    private List<UpgradeInfo> temp = new List<UpgradeInfo>();
+    private List<UpgradeInfo> rowUpgrades = new List<UpgradeInfo>();
     /// <summary>
     /// Keyed by tank ID; each entry lists five ascending costs for levels 1 to 5. A tank ID with no
     /// entry throws KeyNotFoundException.
@@ -89,7 +89,7 @@ public class UpgradeManager : MonoBehaviour
     public void SelectedUpgrade( GameObject _current)
     {
         UpgradeInfo upgrade_info = _current.GetComponent<UpgradeInfo>();
-        temp.Clear();
+        rowUpgrades.Clear();
 
         #region calculations
 
@@ -131,7 +131,7 @@ public class UpgradeManager : MonoBehaviour
             if (upgradeInfos[i] == upgrade_info)
                 origin_end = i;
 
-            temp.Add(upgradeInfos[i]);
+            rowUpgrades.Add(upgradeInfos[i]);
         }
         #endregion
 
@@ -172,7 +172,7 @@ public class UpgradeManager : MonoBehaviour
 
         #endregion
 
-        temp.Clear();
+        rowUpgrades.Clear();
 
         #region SELECT UPGRADES
 
