@@ -88,7 +88,7 @@ public class UpgradeManager : MonoBehaviour
     /// <param name="_current"></param>
     public void SelectedUpgrade( GameObject _current)
     {
-        UpgradeInfo upgrade_info = _current.GetComponent<UpgradeInfo>();
+        UpgradeInfo clickedInfo = _current.GetComponent<UpgradeInfo>();
         rowUpgrades.Clear();
 
         #region calculations
@@ -97,7 +97,7 @@ public class UpgradeManager : MonoBehaviour
         int end = 5;
 
         // An unknown type leaves the Armor range 0 to 5.
-        switch (upgrade_info.UpgradeType)
+        switch (clickedInfo.UpgradeType)
         {
             case "Armor":
                 start = 0;
@@ -123,13 +123,13 @@ public class UpgradeManager : MonoBehaviour
 
         #region ORIGIN START/END
         int origin_start = 0;
-        int origin_end = 0;
+        int clickedIndex = 0;
 
         for (int i = start; i < end; i++)
         {
-            // origin_end becomes the clicked icon's index within this row.
-            if (upgradeInfos[i] == upgrade_info)
-                origin_end = i;
+            // clickedIndex becomes the clicked icon's index within this row.
+            if (upgradeInfos[i] == clickedInfo)
+                clickedIndex = i;
 
             rowUpgrades.Add(upgradeInfos[i]);
         }
@@ -141,7 +141,7 @@ public class UpgradeManager : MonoBehaviour
 
         // Moves start to the first unconfirmed level so already owned upgrades are neither charged
         // nor toggled; if every level up to the click is owned, start moves past the click.
-        for (int i = start; i <= origin_end; i++)
+        for (int i = start; i <= clickedIndex; i++)
         {
             if (!upgradeInfos[i].Confirmed)
             {
@@ -151,23 +151,23 @@ public class UpgradeManager : MonoBehaviour
                 break;
             }
         }
-        if (!found_new) start = origin_end + 1;
+        if (!found_new) start = clickedIndex + 1;
         #endregion
 
         #region SELECTED
 
-        bool is_selected = false;
+        bool wasSelected = false;
 
         // A second click on a selected icon deselects it and refunds its cost before the loop, and
         // the loop then skips it.
-        if (upgrade_info.Selected)
+        if (clickedInfo.Selected)
         {
-            upgrade_info.Selected = false;
-            totalCost -= upgrade_info.Cost;
+            clickedInfo.Selected = false;
+            totalCost -= clickedInfo.Cost;
 
-            upgrade_info.UpdateState();
+            clickedInfo.UpdateState();
 
-            is_selected = true;                
+            wasSelected = true;                
         }
 
         #endregion
@@ -182,10 +182,10 @@ public class UpgradeManager : MonoBehaviour
         {
             // After a deselect, levels above the click are also deselected, which keeps a row's
             // selection contiguous.
-            if (is_selected && i == origin_end) continue;
+            if (wasSelected && i == clickedIndex) continue;
             
             //let user unselect
-            if (i > origin_end)
+            if (i > clickedIndex)
             {
                 if (upgradeInfos[i].Selected)
                 {
