@@ -248,7 +248,7 @@ public class UpgradeManager : MonoBehaviour
     public void ConfirmUpgrades()
     {
         string type = string.Empty;
-        int temp_cost = 0;
+        int runCost = 0;
         
         for (int i = 0; i < upgradeInfos.Count; i++)
         {
@@ -277,7 +277,7 @@ public class UpgradeManager : MonoBehaviour
                             break;
                  }
 
-                temp_cost += upgradeInfos[i].Cost;
+                runCost += upgradeInfos[i].Cost;
 
                 // The fixed bounds 5, 10, 15, 20 and 25 are the row ends; the last level of a row
                 // always closes the run, so costs never carry into the next row. Example: Armor
@@ -286,65 +286,65 @@ public class UpgradeManager : MonoBehaviour
                 {
                     if (i == 4)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 10)
                 {
                     if (i == 9)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 15)
                 {
                     if (i == 14)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 20)
                 {
                     if (i == 19)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 25)
                 {
                     if (i == 24)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
 
