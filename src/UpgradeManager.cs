@@ -466,7 +466,7 @@ public class UpgradeManager : MonoBehaviour
         #region reset upgrades states
         if (upgradeInfos.Count != 0)
         {
-            int param = 0;
+            int ownedLevels = 0;
 
             // Re-syncs the 25 icons with the currently selected tank, which may differ from the
             // tank they were built for: owned levels become confirmed and any pending choice is
@@ -476,19 +476,19 @@ public class UpgradeManager : MonoBehaviour
                 switch (i)
                 {
                     case 0:
-                        param = selected.Tank.ArmorUpgrade;
+                        ownedLevels = selected.Tank.ArmorUpgrade;
                         break;
                     case 1:
-                        param = selected.Tank.SpeedUpgrade;
+                        ownedLevels = selected.Tank.SpeedUpgrade;
                         break;
                     case 2:
-                        param = selected.Tank.DamageUpgrade;
+                        ownedLevels = selected.Tank.DamageUpgrade;
                         break;
                     case 3:
-                        param = selected.Tank.FireRateUpgrade;
+                        ownedLevels = selected.Tank.FireRateUpgrade;
                         break;
                     case 4:
-                        param = selected.Tank.MobilityUpgrade;
+                        ownedLevels = selected.Tank.MobilityUpgrade;
                         break;
                 }
 
@@ -497,7 +497,7 @@ public class UpgradeManager : MonoBehaviour
                     int index = j + (i * 5);
                     int tempvalue = j;
 
-                    if (j < param)
+                    if (j < ownedLevels)
                     {
                         upgradeInfos[index].Selected = false;
                         upgradeInfos[index].Confirmed = true;
@@ -539,7 +539,7 @@ public class UpgradeManager : MonoBehaviour
         sizeY = upgradesArea.localScale.y / 5;
 
         string type = string.Empty;
-        int param = 0;
+        int ownedLevels = 0;
 
         for (int i = 0; i < 5; i++)
         {
@@ -547,23 +547,23 @@ public class UpgradeManager : MonoBehaviour
             {
                 case 0:
                     type = "Armor";
-                    param = selected.Tank.ArmorUpgrade;
+                    ownedLevels = selected.Tank.ArmorUpgrade;
                     break;
                 case 1:
                     type = "Speed";
-                    param = selected.Tank.SpeedUpgrade;
+                    ownedLevels = selected.Tank.SpeedUpgrade;
                     break;
                 case 2:
                     type = "FireDamage";
-                    param = selected.Tank.DamageUpgrade;
+                    ownedLevels = selected.Tank.DamageUpgrade;
                     break;
                 case 3:
                     type = "ReloadSpeed";
-                    param = selected.Tank.FireRateUpgrade;
+                    ownedLevels = selected.Tank.FireRateUpgrade;
                     break;
                 case 4:
                     type = "Mobility";
-                    param = selected.Tank.MobilityUpgrade;
+                    ownedLevels = selected.Tank.MobilityUpgrade;
                     break;
             }
 
@@ -593,7 +593,7 @@ public class UpgradeManager : MonoBehaviour
                     upgradeInfos[upgradeInfos.Count - 1].RequiredUpgrade = null;
                 }
 
-                if (j < param)
+                if (j < ownedLevels)
                 {
                     upgradeInfos[index].Selected = false;
                     upgradeInfos[index].Confirmed = true;
