@@ -569,15 +569,15 @@ public class UpgradeManager : MonoBehaviour
 
             for (int j = 0; j < 5; j++)
             {
-                GameObject temp_icon = GameObject.Instantiate(upgradeIconInstance, Vector3.zero, Quaternion.identity) as GameObject;
-                temp_icon.transform.parent = upgradesParent;
-                temp_icon.transform.localScale = Vector3.one;
-                temp_icon.transform.localPosition = new Vector3(j * sizeX, i * -sizeY, 0);
+                GameObject icon = GameObject.Instantiate(upgradeIconInstance, Vector3.zero, Quaternion.identity) as GameObject;
+                icon.transform.parent = upgradesParent;
+                icon.transform.localScale = Vector3.one;
+                icon.transform.localPosition = new Vector3(j * sizeX, i * -sizeY, 0);
 
-                upgradeInfos.Add(temp_icon.GetComponent<UpgradeInfo>());
+                upgradeInfos.Add(icon.GetComponent<UpgradeInfo>());
                 int index = upgradeInfos.Count - 1;
 
-                temp_icon.name = type + (j + 1).ToString();
+                icon.name = type + (j + 1).ToString();
                 upgradeInfos[index].UpgradeType = type;
                 upgradeInfos[index].Cost = costInfos[selected.Tank.ID].Cost(j);
                 upgradeInfos[index].UpgradeNumber = j + 1;
