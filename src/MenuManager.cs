@@ -145,13 +145,13 @@ public class MenuManager : MonoBehaviour
 			if(account.GetRewardScreen())
 			{
 				account.rewardScreen = false;
-				CashHandler CH = (CashHandler) FindObjectOfType(typeof(CashHandler));
+				CashHandler cashHandler = (CashHandler) FindObjectOfType(typeof(CashHandler));
 				swt_rewards.SetScreen();
 				SwitchState();
 				
-				if(CH != null)
+				if(cashHandler != null)
 				{
-					CH.UpdateCash();
+					cashHandler.UpdateCash();
 				}
 			}
 			else
@@ -404,12 +404,12 @@ public class MenuManager : MonoBehaviour
 					h.Initialize();
 				}
 				
-				PageManager pM = enableScreenPage.GetComponent<PageManager>();
+				PageManager pageManager = enableScreenPage.GetComponent<PageManager>();
 				
-				if (pM != null)
+				if (pageManager != null)
 				{
 					//by default, put the PageManager to the PanelManager
-					enableScreen.GetComponent<PanelManager>().SetNewPageManager(pM);
+					enableScreen.GetComponent<PanelManager>().SetNewPageManager(pageManager);
 					enableScreen.GetComponent<PanelManager>().containsPageManager = true;
 				}
 				else
