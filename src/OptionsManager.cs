@@ -252,15 +252,15 @@ public class OptionsManager : ScreenManager
 
     private void InitRotationStateToggle()
     {
-        bool i = false;
+        bool rotationOn = false;
 
         // Applies the saved quality level, the one the quality slider shows.
         QualitySettings.SetQualityLevel(PlayerPrefs.GetInt("GFXQuality", 3), false);
 
-        i = PlayerPrefs.GetInt("RotationState", 1) == 1 ? true : false;
-        rotationState.isChecked = i;
+        rotationOn = PlayerPrefs.GetInt("RotationState", 1) == 1 ? true : false;
+        rotationState.isChecked = rotationOn;
         // Writes the default back, so the key exists after the first visit.
-        PlayerPrefs.SetInt("RotationState",i ? 1 : 0);
+        PlayerPrefs.SetInt("RotationState",rotationOn ? 1 : 0);
         rotationState.eventReceiver = base.gameObject;
         rotationState.functionName = "OnRotationStateToggle";
     }
