@@ -205,14 +205,14 @@ public class OptionsManager : ScreenManager
     {
         // The fullSize terms cancel to value * 4, truncated and then offset by one, giving labels
         // 1 to 5; the default 0.6 shows "3".
-        int i = (int)((4f / (graphicsQualitySlider.fullSize.x / ((PlayerPrefs.GetFloat("GFXQualityValue", 0.6f) *
+        int shownLevel = (int)((4f / (graphicsQualitySlider.fullSize.x / ((PlayerPrefs.GetFloat("GFXQualityValue", 0.6f) *
              graphicsQualitySlider.fullSize.x)))));
-        i += 1;
+        shownLevel += 1;
         // Five steps snap the slider to 0, 0.25, 0.5, 0.75 and 1, which keeps value * 4 a whole
         // number.
         graphicsQualitySlider.numberOfSteps = 5;
         graphicsQualitySlider.sliderValue = PlayerPrefs.GetFloat("GFXQualityValue", 0.6f);
-        graphicsQualityLabel.text = (i).ToString();
+        graphicsQualityLabel.text = (shownLevel).ToString();
 
         graphicsQualitySlider.eventReceiver = base.gameObject;
         graphicsQualitySlider.functionName = "OnGraphicsQualitySliderChange";
@@ -224,9 +224,9 @@ public class OptionsManager : ScreenManager
         graphicsQuality = Mathf.CeilToInt(value * 5f);
         QualitySettings.SetQualityLevel(graphicsQuality, false);
 
-        int i = (int)((4f / (graphicsQualitySlider.fullSize.x / ((value * graphicsQualitySlider.fullSize.x)))));
-        i += 1;
-        graphicsQualityLabel.text = (i).ToString();
+        int shownLevel = (int)((4f / (graphicsQualitySlider.fullSize.x / ((value * graphicsQualitySlider.fullSize.x)))));
+        shownLevel += 1;
+        graphicsQualityLabel.text = (shownLevel).ToString();
         
         // Stores both the level and the raw slider position, and the slider is restored from the
         // raw position.
