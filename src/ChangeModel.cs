@@ -224,29 +224,29 @@ public class ChangeModel : MonoBehaviour {
     }
 
 	public void SetTankMaterialsToGrayScale() {
-		MeshRenderer[] TankMaterials = tankmodel.GetComponentsInChildren<MeshRenderer>();
-		for(int i = 0; i < TankMaterials.Length; i++) {
-			switch ((TankMaterials[i].gameObject.name)) {
+		MeshRenderer[] renderers = tankmodel.GetComponentsInChildren<MeshRenderer>();
+		for(int i = 0; i < renderers.Length; i++) {
+			switch ((renderers[i].gameObject.name)) {
 				// Tracks get a transparent grayscale shader and every other mesh gets an opaque
 				// one.
 				case "Lefttrack":
-					TankMaterials[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
+					renderers[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
 					break;
 				case "Righttrack":
-					TankMaterials[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
+					renderers[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
 					break;
 				default:
-					TankMaterials[i].material.shader = Shader.Find("Custom/GreyScale");
+					renderers[i].material.shader = Shader.Find("Custom/GreyScale");
 					break;
 			}
 		}
 	}
 
 	public void SetTankMaterialsToBlack() {
-		MeshRenderer[] TankMaterials = tankmodel.GetComponentsInChildren<MeshRenderer>();
-		for (int i = 0; i < TankMaterials.Length; i++) {
-			TankMaterials[i].material.shader = Shader.Find("Diffuse2");
-			TankMaterials[i].material.color = Color.black;
+		MeshRenderer[] renderers = tankmodel.GetComponentsInChildren<MeshRenderer>();
+		for (int i = 0; i < renderers.Length; i++) {
+			renderers[i].material.shader = Shader.Find("Diffuse2");
+			renderers[i].material.color = Color.black;
 		}
 	}
 
