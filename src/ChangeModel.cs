@@ -68,8 +68,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 		
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 		
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		// Tells the Account the class so the HUD ammo display matches; nothing happens if no
@@ -120,8 +119,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		if (account != null) {account.SendMessage("SetTankType", classType, SendMessageOptions.DontRequireReceiver);}
@@ -165,8 +163,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 		
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 		
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		if (account != null) {account.SendMessage("SetTankType", classType, SendMessageOptions.DontRequireReceiver);}
