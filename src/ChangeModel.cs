@@ -68,8 +68,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 		
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 		
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		// Tells the Account the class so the HUD ammo display matches; nothing happens if no
@@ -120,8 +119,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		if (account != null) {account.SendMessage("SetTankType", classType, SendMessageOptions.DontRequireReceiver);}
@@ -165,8 +163,7 @@ public class ChangeModel : MonoBehaviour {
 		}
 		
 		// For HUD - Ammo ui
-		Tank T = inst.GetComponent<Tank>();
-		string classType = T.ClassType;
+		string classType = inst.GetComponent<Tank>().ClassType;
 		
 		Account account = (Account) FindObjectOfType(typeof(Account));
 		if (account != null) {account.SendMessage("SetTankType", classType, SendMessageOptions.DontRequireReceiver);}
@@ -224,29 +221,29 @@ public class ChangeModel : MonoBehaviour {
     }
 
 	public void SetTankMaterialsToGrayScale() {
-		MeshRenderer[] TankMaterials = tankmodel.GetComponentsInChildren<MeshRenderer>();
-		for(int i = 0; i < TankMaterials.Length; i++) {
-			switch ((TankMaterials[i].gameObject.name)) {
+		MeshRenderer[] renderers = tankmodel.GetComponentsInChildren<MeshRenderer>();
+		for(int i = 0; i < renderers.Length; i++) {
+			switch ((renderers[i].gameObject.name)) {
 				// Tracks get a transparent grayscale shader and every other mesh gets an opaque
 				// one.
 				case "Lefttrack":
-					TankMaterials[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
+					renderers[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
 					break;
 				case "Righttrack":
-					TankMaterials[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
+					renderers[i].material.shader = Shader.Find("Custom/GrayScale_Transparent");
 					break;
 				default:
-					TankMaterials[i].material.shader = Shader.Find("Custom/GreyScale");
+					renderers[i].material.shader = Shader.Find("Custom/GreyScale");
 					break;
 			}
 		}
 	}
 
 	public void SetTankMaterialsToBlack() {
-		MeshRenderer[] TankMaterials = tankmodel.GetComponentsInChildren<MeshRenderer>();
-		for (int i = 0; i < TankMaterials.Length; i++) {
-			TankMaterials[i].material.shader = Shader.Find("Diffuse2");
-			TankMaterials[i].material.color = Color.black;
+		MeshRenderer[] renderers = tankmodel.GetComponentsInChildren<MeshRenderer>();
+		for (int i = 0; i < renderers.Length; i++) {
+			renderers[i].material.shader = Shader.Find("Diffuse2");
+			renderers[i].material.color = Color.black;
 		}
 	}
 

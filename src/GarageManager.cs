@@ -128,20 +128,20 @@ public class GarageManager : MonoBehaviour
         {
             unlockMessage.enabled = true;
             unlockInformation.enabled = true;
-            Color col1 = unlockInformation.color;
-            Color col2 = unlockMessage.color;
-            unlockInformation.color = new Color(col1.r, col1.g, col1.b, 1);
-            unlockMessage.color = new Color(col2.r, col2.g, col2.b, 1);
+            Color infoColor = unlockInformation.color;
+            Color messageColor = unlockMessage.color;
+            unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 1);
+            unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 1);
             // RequiredTank is used as a 1-based index into allTanks, so a tank requiring tank 3
             // reads allTanks[2]; this assumes allTanks is ordered by ID starting at 1.
             unlockInformation.text = "You need to upgrade\nTier " + allTanks[selected.Tank.RequiredTank - 1].Tier + " " + allTanks[selected.Tank.RequiredTank - 1].ClassType;
         }
         else
         {
-            Color col1 = unlockInformation.color;
-            Color col2 = unlockMessage.color;
-            unlockInformation.color = new Color(col1.r, col1.g, col1.b, 0);
-            unlockMessage.color = new Color(col2.r, col2.g, col2.b, 0);
+            Color infoColor = unlockInformation.color;
+            Color messageColor = unlockMessage.color;
+            unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 0);
+            unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 0);
             unlockMessage.enabled = false;
             unlockInformation.enabled = false;
         }
@@ -166,10 +166,10 @@ public class GarageManager : MonoBehaviour
                 account.GetMoney();
                 cashHandler.UpdateCash();
 
-                Color col1 = unlockInformation.color;
-                Color col2 = unlockMessage.color;
-                unlockInformation.color = new Color(col1.r, col1.g, col1.b, 0);
-                unlockMessage.color = new Color(col2.r, col2.g, col2.b, 0);
+                Color infoColor = unlockInformation.color;
+                Color messageColor = unlockMessage.color;
+                unlockInformation.color = new Color(infoColor.r, infoColor.g, infoColor.b, 0);
+                unlockMessage.color = new Color(messageColor.r, messageColor.g, messageColor.b, 0);
                 unlockMessage.enabled = false;
                 unlockInformation.enabled = false;
                 // Re-sorting moves the bought tank into the owned group at the front of the row.
@@ -425,13 +425,13 @@ public class GarageManager : MonoBehaviour
         {
             // Icons are cloned from a template that is active only during this loop, so clones
             // start active while the template stays hidden.
-            GameObject temp = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
-            temp.transform.parent = iconsParent;
-            temp.transform.localScale = Vector3.one;
-            temp.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
-            tankInfos.Add(temp.GetComponent<TankInfo>());
-            Tank tempTank = allTanks[i];
-            BoxCollider boxcol = temp.GetComponent<BoxCollider>();
+            GameObject icon = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
+            icon.transform.parent = iconsParent;
+            icon.transform.localScale = Vector3.one;
+            icon.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
+            tankInfos.Add(icon.GetComponent<TankInfo>());
+            Tank tank = allTanks[i];
+            BoxCollider boxcol = icon.GetComponent<BoxCollider>();
             boxcol.size = tankInfos[i].background.transform.localScale;
             boxcol.center = tankInfos[i].background.transform.localPosition;
             tankInfos[i].light.enabled = false;
@@ -439,10 +439,10 @@ public class GarageManager : MonoBehaviour
             bool tankFound = false;
             for (int j = 0; j < yourTanks.Count; j++)
             {
-                if (yourTanks[j].TankName == tempTank.TankName)
+                if (yourTanks[j].TankName == tank.TankName)
                 {
                     tankInfos[i].Tank = yourTanks[j];
-                    tempTank = yourTanks[j];
+                    tank = yourTanks[j];
                     tankFound = true;
                     break;
                 }
@@ -450,68 +450,68 @@ public class GarageManager : MonoBehaviour
 
             if (!tankFound)
             {
-                tankInfos[i].Tank = tempTank;
+                tankInfos[i].Tank = tank;
             }
-            temp.gameObject.name = tempTank.TankName;
+            icon.gameObject.name = tank.TankName;
             // The upgrade count sums five upgrade tracks; the unlock check below compares it to
             // 15.
-            int tempUc = 0;
+            int upgradeCount = 0;
 
-            tempUc += tempTank.ArmorUpgrade;
-            tempUc += tempTank.DamageUpgrade;
-            tempUc += tempTank.SpeedUpgrade;
-            tempUc += tempTank.FireRateUpgrade;
-            tempUc += tempTank.MobilityUpgrade;
+            upgradeCount += tank.ArmorUpgrade;
+            upgradeCount += tank.DamageUpgrade;
+            upgradeCount += tank.SpeedUpgrade;
+            upgradeCount += tank.FireRateUpgrade;
+            upgradeCount += tank.MobilityUpgrade;
 
-            tankInfos[i].UpgradeCount = tempUc;
+            tankInfos[i].UpgradeCount = upgradeCount;
             tankInfos[i].UpdateLabels();
         }
 
-        bool tempBuy;
+        bool unlocked;
 
         for (int i = 0; i < tankInfos.Count; i++)
         {
-            tempBuy = false;
+            unlocked = false;
 
-            TankInfo tempTankInfo = tankInfos[i];
+            TankInfo info = tankInfos[i];
 
             //initialize first tanks in the tree
-            if (tempTankInfo.Tank.ClassType == "Light Tank" && tempTankInfo.Tank.Tier == 1)
+            if (info.Tank.ClassType == "Light Tank" && info.Tank.Tier == 1)
             {
                 centerOnChild.mCenteredObject = tankInfos[i].gameObject;
                 centerOnChild.recenterOnUpdate = true;
 
-                tempBuy = true;
-                tempTankInfo.Locked = false;
-                tempTankInfo.Buy = false;
-                tankInfos[i] = tempTankInfo;
+                unlocked = true;
+                info.Locked = false;
+                info.Buy = false;
+                tankInfos[i] = info;
 
             }
-            else if (tempTankInfo.Tank.ClassType == "Medium Tank" && tempTankInfo.Tank.Tier == 1)
+            else if (info.Tank.ClassType == "Medium Tank" && info.Tank.Tier == 1)
             {
-                tempBuy = true;
-                tempTankInfo.Locked = false;
-                tempTankInfo.Buy = false;
-                tankInfos[i] = tempTankInfo;
+                unlocked = true;
+                info.Locked = false;
+                info.Buy = false;
+                tankInfos[i] = info;
             }
             else
             {
                 //check if player got the tank
                 for (int j = 0; j < yourTanks.Count; j++)
                 {
-                    if (tempTankInfo.Tank.TankName == yourTanks[j].TankName)
+                    if (info.Tank.TankName == yourTanks[j].TankName)
                     {
-                        tempBuy = true;
-                        tempTankInfo.Locked = false;
-                        tempTankInfo.Buy = false;
-                        tankInfos[i] = tempTankInfo;
+                        unlocked = true;
+                        info.Locked = false;
+                        info.Buy = false;
+                        tankInfos[i] = info;
                         break;
                     }
                 }
             }
 
             //if player got not the tank check if the required tank is checked
-            if (!tempBuy)
+            if (!unlocked)
             {
                 for (int j = 0; j < tankInfos.Count; j++)
                 {
@@ -520,22 +520,22 @@ public class GarageManager : MonoBehaviour
                         continue;
                     }
 
-                    TankInfo tempCheckTank = tankInfos[j];
+                    TankInfo otherInfo = tankInfos[j];
 
-                    if (tempTankInfo.Tank.RequiredTank == tempCheckTank.Tank.ID)
+                    if (info.Tank.RequiredTank == otherInfo.Tank.ID)
                     {
-                        if (tempCheckTank.UpgradeCount >= 15)
+                        if (otherInfo.UpgradeCount >= 15)
                         {
-                            tempTankInfo.Locked = true;
-                            tempTankInfo.Buy = true;
-                            tankInfos[i] = tempTankInfo;
+                            info.Locked = true;
+                            info.Buy = true;
+                            tankInfos[i] = info;
                             break;
                         }
                         else
                         {
-                            tempTankInfo.Locked = true;
-                            tempTankInfo.Buy = false;
-                            tankInfos[i] = tempTankInfo;
+                            info.Locked = true;
+                            info.Buy = false;
+                            tankInfos[i] = info;
                             break;
                         }
                     }
@@ -557,17 +557,17 @@ public class GarageManager : MonoBehaviour
     private void ChangeSkinID(GameObject skinButton)
     {
         Debug.Log("YEAH");
-        int tempID = -1;
-        string tempStr = skinButton.name;
+        int newSkinID = -1;
+        string buttonName = skinButton.name;
 
-        if (tempStr == "skinButton0")
-            tempID = 0;
-        else if (tempStr == "skinButton1")
-            tempID = 1;
+        if (buttonName == "skinButton0")
+            newSkinID = 0;
+        else if (buttonName == "skinButton1")
+            newSkinID = 1;
 
-        if (tempID != skinID)
+        if (newSkinID != skinID)
         {
-            skinID = tempID;
+            skinID = newSkinID;
         }
         else
         {
@@ -623,7 +623,7 @@ public class GarageManager : MonoBehaviour
         // Scroll range uses the full catalogue count, not the singleplayer list length.
         centerItems.ItemCount = allTanks.Count - 5;
 
-        Tank tempTank = null;
+        Tank tank = null;
 
         tankIconInstance.SetActive(true);
         
@@ -632,25 +632,25 @@ public class GarageManager : MonoBehaviour
         {
             // The prefab is instantiated only to read its Tank component and destroyed at once;
             // the component is still used afterwards as a data holder.
-            GameObject temp = (GameObject)Instantiate(Resources.Load(singleplayerTanks[i]), Vector3.zero, Quaternion.identity);
-            tempTank = temp.GetComponent<Tank>();
-            Destroy(temp);
+            GameObject tankObject = (GameObject)Instantiate(Resources.Load(singleplayerTanks[i]), Vector3.zero, Quaternion.identity);
+            tank = tankObject.GetComponent<Tank>();
+            Destroy(tankObject);
 
 
-            GameObject tempSingleplayerTank = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
-            tempSingleplayerTank.transform.parent = iconsParent;
-            tempSingleplayerTank.transform.localScale = Vector3.one;
-            tempSingleplayerTank.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
-            tankInfos.Add(tempSingleplayerTank.GetComponent<TankInfo>());
-            tankInfos[i].Tank = tempTank;
-            BoxCollider boxcol = tempSingleplayerTank.GetComponent<BoxCollider>();
+            GameObject icon = (GameObject)Instantiate(tankIconInstance, Vector3.zero, Quaternion.identity);
+            icon.transform.parent = iconsParent;
+            icon.transform.localScale = Vector3.one;
+            icon.transform.localPosition = Vector3.zero + new Vector3(i * sizeX, 0, -2);
+            tankInfos.Add(icon.GetComponent<TankInfo>());
+            tankInfos[i].Tank = tank;
+            BoxCollider boxcol = icon.GetComponent<BoxCollider>();
             boxcol.size = tankInfos[i].background.transform.localScale;
             boxcol.center = tankInfos[i].background.transform.localPosition;
             tankInfos[i].light.enabled = false;
-            tempTank.TankName = singleplayerTanks[i];
+            tank.TankName = singleplayerTanks[i];
             // Every singleplayer tank is shown as tier 3 and fully unlocked.
-            tempTank.Tier = 3;
-            tempSingleplayerTank.gameObject.name = tempTank.TankName;
+            tank.Tier = 3;
+            icon.gameObject.name = tank.TankName;
             tankInfos[i].Buy = false;
             tankInfos[i].Locked = false;
             tankInfos[i].UpdateLabels();
@@ -672,17 +672,17 @@ public class GarageManager : MonoBehaviour
 
         for (int i = 0; i < tankInfos.Count; i++)
         {
-            bool local = false;
+            bool owned = false;
             for (int j = 0; j < yourTanks.Count; j++)
             {
                 if (tankInfos[i].Tank.TankName == yourTanks[j].TankName)
                 {
                     yours.Add(tankInfos[i]);
-                    local = true;
+                    owned = true;
                     break;
                 }
             }
-            if (!local)
+            if (!owned)
             {
                 if (tankInfos[i].Buy)
                 {
@@ -725,12 +725,12 @@ public class GarageManager : MonoBehaviour
     /// </summary>
     private void ChangeViewModel()
     {
-        GameObject pre = (GameObject)Resources.Load(selected.Tank.TankName);
-        GameObject temp = (GameObject)Instantiate(pre);
+        GameObject prefab = (GameObject)Resources.Load(selected.Tank.TankName);
+        GameObject model = (GameObject)Instantiate(prefab);
 
-        selectedModel = temp;
+        selectedModel = model;
 
-        MeshRenderer[] renderers = temp.GetComponentsInChildren<MeshRenderer>();
+        MeshRenderer[] renderers = model.GetComponentsInChildren<MeshRenderer>();
 
         skinID = 0;
         ChangeSkin(renderers, 0);
@@ -748,16 +748,16 @@ public class GarageManager : MonoBehaviour
         }
 
         //set same scale for every tank
-        temp.transform.parent = tankViewParent;
+        model.transform.parent = tankViewParent;
         
-        Tank tempTank = temp.GetComponent<Tank>();
+        Tank tank = model.GetComponent<Tank>();
         
         
         // Non-light classes are shown 10 percent smaller; a light tank gets scale 100/1.3, about
         // 76.9, others about 69.2.
         float scaleFactor = 1;
 
-        switch (tempTank.ClassType)
+        switch (tank.ClassType)
         {
             case "Light Tank":
                 scaleFactor = 1;
@@ -773,16 +773,16 @@ public class GarageManager : MonoBehaviour
                 break;
         }
 
-        float val = 100 * (scaleFactor / 1.3f);
+        float scale = 100 * (scaleFactor / 1.3f);
 
-        temp.transform.localScale = new Vector3(val, val, val);
-        temp.transform.position = tankViewParent.position;
+        model.transform.localScale = new Vector3(scale, scale, scale);
+        model.transform.position = tankViewParent.position;
         // Takes over the old preview's rotation before destroying it, so a turned preview keeps
         // its angle across selections.
-        temp.transform.rotation = tankViewInstance.transform.rotation;
+        model.transform.rotation = tankViewInstance.transform.rotation;
         Destroy(tankViewInstance);
-        tankViewInstance = temp;
-        tankViewInstance.gameObject.name = tempTank.TankName;
+        tankViewInstance = model;
+        tankViewInstance.gameObject.name = tank.TankName;
         // The preview is moved to the Tank layer, which a separate camera can render.
         SetLayerRecursively(tankViewInstance, LayerMask.NameToLayer("Tank"));
 
@@ -902,8 +902,8 @@ public class GarageManager : MonoBehaviour
     /// <summary>
     /// Ascending by Tank ID.
     /// </summary>
-    private static int CompareListByID(TankInfo i2, TankInfo i1)
+    private static int CompareListByID(TankInfo a, TankInfo b)
     {
-        return i2.Tank.ID.CompareTo(i1.Tank.ID);
+        return a.Tank.ID.CompareTo(b.Tank.ID);
     }
 }

@@ -15,7 +15,7 @@ public class UpgradeManager : MonoBehaviour
     public GarageManager garageManager = null;
     private TankInfo selected = null;
     private List<UpgradeInfo> upgradeInfos = new List<UpgradeInfo>();
-    private List<UpgradeInfo> temp = new List<UpgradeInfo>();
+    private List<UpgradeInfo> rowUpgrades = new List<UpgradeInfo>();
     /// <summary>
     /// Keyed by tank ID; each entry lists five ascending costs for levels 1 to 5. A tank ID with no
     /// entry throws KeyNotFoundException.
@@ -88,8 +88,8 @@ public class UpgradeManager : MonoBehaviour
     /// <param name="_current"></param>
     public void SelectedUpgrade( GameObject _current)
     {
-        UpgradeInfo upgrade_info = _current.GetComponent<UpgradeInfo>();
-        temp.Clear();
+        UpgradeInfo clickedInfo = _current.GetComponent<UpgradeInfo>();
+        rowUpgrades.Clear();
 
         #region calculations
 
@@ -97,7 +97,7 @@ public class UpgradeManager : MonoBehaviour
         int end = 5;
 
         // An unknown type leaves the Armor range 0 to 5.
-        switch (upgrade_info.UpgradeType)
+        switch (clickedInfo.UpgradeType)
         {
             case "Armor":
                 start = 0;
@@ -123,15 +123,15 @@ public class UpgradeManager : MonoBehaviour
 
         #region ORIGIN START/END
         int origin_start = 0;
-        int origin_end = 0;
+        int clickedIndex = 0;
 
         for (int i = start; i < end; i++)
         {
-            // origin_end becomes the clicked icon's index within this row.
-            if (upgradeInfos[i] == upgrade_info)
-                origin_end = i;
+            // clickedIndex becomes the clicked icon's index within this row.
+            if (upgradeInfos[i] == clickedInfo)
+                clickedIndex = i;
 
-            temp.Add(upgradeInfos[i]);
+            rowUpgrades.Add(upgradeInfos[i]);
         }
         #endregion
 
@@ -141,7 +141,7 @@ public class UpgradeManager : MonoBehaviour
 
         // Moves start to the first unconfirmed level so already owned upgrades are neither charged
         // nor toggled; if every level up to the click is owned, start moves past the click.
-        for (int i = start; i <= origin_end; i++)
+        for (int i = start; i <= clickedIndex; i++)
         {
             if (!upgradeInfos[i].Confirmed)
             {
@@ -151,28 +151,28 @@ public class UpgradeManager : MonoBehaviour
                 break;
             }
         }
-        if (!found_new) start = origin_end + 1;
+        if (!found_new) start = clickedIndex + 1;
         #endregion
 
         #region SELECTED
 
-        bool is_selected = false;
+        bool wasSelected = false;
 
         // A second click on a selected icon deselects it and refunds its cost before the loop, and
         // the loop then skips it.
-        if (upgrade_info.Selected)
+        if (clickedInfo.Selected)
         {
-            upgrade_info.Selected = false;
-            totalCost -= upgrade_info.Cost;
+            clickedInfo.Selected = false;
+            totalCost -= clickedInfo.Cost;
 
-            upgrade_info.UpdateState();
+            clickedInfo.UpdateState();
 
-            is_selected = true;                
+            wasSelected = true;                
         }
 
         #endregion
 
-        temp.Clear();
+        rowUpgrades.Clear();
 
         #region SELECT UPGRADES
 
@@ -182,10 +182,10 @@ public class UpgradeManager : MonoBehaviour
         {
             // After a deselect, levels above the click are also deselected, which keeps a row's
             // selection contiguous.
-            if (is_selected && i == origin_end) continue;
+            if (wasSelected && i == clickedIndex) continue;
             
             //let user unselect
-            if (i > origin_end)
+            if (i > clickedIndex)
             {
                 if (upgradeInfos[i].Selected)
                 {
@@ -248,7 +248,7 @@ public class UpgradeManager : MonoBehaviour
     public void ConfirmUpgrades()
     {
         string type = string.Empty;
-        int temp_cost = 0;
+        int runCost = 0;
         
         for (int i = 0; i < upgradeInfos.Count; i++)
         {
@@ -277,7 +277,7 @@ public class UpgradeManager : MonoBehaviour
                             break;
                  }
 
-                temp_cost += upgradeInfos[i].Cost;
+                runCost += upgradeInfos[i].Cost;
 
                 // The fixed bounds 5, 10, 15, 20 and 25 are the row ends; the last level of a row
                 // always closes the run, so costs never carry into the next row. Example: Armor
@@ -286,65 +286,65 @@ public class UpgradeManager : MonoBehaviour
                 {
                     if (i == 4)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 10)
                 {
                     if (i == 9)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 15)
                 {
                     if (i == 14)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 20)
                 {
                     if (i == 19)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
                 else if (i < 25)
                 {
                     if (i == 24)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                     else if (!upgradeInfos[i + 1].Selected)
                     {
-                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), temp_cost.ToString());
-                        temp_cost = 0;
+                        account.BuyUpgrade(selected.Tank.TankName, type, upgradeInfos[i].number.ToString(), runCost.ToString());
+                        runCost = 0;
                     }
                 }
 
@@ -466,7 +466,7 @@ public class UpgradeManager : MonoBehaviour
         #region reset upgrades states
         if (upgradeInfos.Count != 0)
         {
-            int param = 0;
+            int ownedLevels = 0;
 
             // Re-syncs the 25 icons with the currently selected tank, which may differ from the
             // tank they were built for: owned levels become confirmed and any pending choice is
@@ -476,19 +476,19 @@ public class UpgradeManager : MonoBehaviour
                 switch (i)
                 {
                     case 0:
-                        param = selected.Tank.ArmorUpgrade;
+                        ownedLevels = selected.Tank.ArmorUpgrade;
                         break;
                     case 1:
-                        param = selected.Tank.SpeedUpgrade;
+                        ownedLevels = selected.Tank.SpeedUpgrade;
                         break;
                     case 2:
-                        param = selected.Tank.DamageUpgrade;
+                        ownedLevels = selected.Tank.DamageUpgrade;
                         break;
                     case 3:
-                        param = selected.Tank.FireRateUpgrade;
+                        ownedLevels = selected.Tank.FireRateUpgrade;
                         break;
                     case 4:
-                        param = selected.Tank.MobilityUpgrade;
+                        ownedLevels = selected.Tank.MobilityUpgrade;
                         break;
                 }
 
@@ -497,7 +497,7 @@ public class UpgradeManager : MonoBehaviour
                     int index = j + (i * 5);
                     int tempvalue = j;
 
-                    if (j < param)
+                    if (j < ownedLevels)
                     {
                         upgradeInfos[index].Selected = false;
                         upgradeInfos[index].Confirmed = true;
@@ -539,7 +539,7 @@ public class UpgradeManager : MonoBehaviour
         sizeY = upgradesArea.localScale.y / 5;
 
         string type = string.Empty;
-        int param = 0;
+        int ownedLevels = 0;
 
         for (int i = 0; i < 5; i++)
         {
@@ -547,37 +547,37 @@ public class UpgradeManager : MonoBehaviour
             {
                 case 0:
                     type = "Armor";
-                    param = selected.Tank.ArmorUpgrade;
+                    ownedLevels = selected.Tank.ArmorUpgrade;
                     break;
                 case 1:
                     type = "Speed";
-                    param = selected.Tank.SpeedUpgrade;
+                    ownedLevels = selected.Tank.SpeedUpgrade;
                     break;
                 case 2:
                     type = "FireDamage";
-                    param = selected.Tank.DamageUpgrade;
+                    ownedLevels = selected.Tank.DamageUpgrade;
                     break;
                 case 3:
                     type = "ReloadSpeed";
-                    param = selected.Tank.FireRateUpgrade;
+                    ownedLevels = selected.Tank.FireRateUpgrade;
                     break;
                 case 4:
                     type = "Mobility";
-                    param = selected.Tank.MobilityUpgrade;
+                    ownedLevels = selected.Tank.MobilityUpgrade;
                     break;
             }
 
             for (int j = 0; j < 5; j++)
             {
-                GameObject temp_icon = GameObject.Instantiate(upgradeIconInstance, Vector3.zero, Quaternion.identity) as GameObject;
-                temp_icon.transform.parent = upgradesParent;
-                temp_icon.transform.localScale = Vector3.one;
-                temp_icon.transform.localPosition = new Vector3(j * sizeX, i * -sizeY, 0);
+                GameObject icon = GameObject.Instantiate(upgradeIconInstance, Vector3.zero, Quaternion.identity) as GameObject;
+                icon.transform.parent = upgradesParent;
+                icon.transform.localScale = Vector3.one;
+                icon.transform.localPosition = new Vector3(j * sizeX, i * -sizeY, 0);
 
-                upgradeInfos.Add(temp_icon.GetComponent<UpgradeInfo>());
+                upgradeInfos.Add(icon.GetComponent<UpgradeInfo>());
                 int index = upgradeInfos.Count - 1;
 
-                temp_icon.name = type + (j + 1).ToString();
+                icon.name = type + (j + 1).ToString();
                 upgradeInfos[index].UpgradeType = type;
                 upgradeInfos[index].Cost = costInfos[selected.Tank.ID].Cost(j);
                 upgradeInfos[index].UpgradeNumber = j + 1;
@@ -593,7 +593,7 @@ public class UpgradeManager : MonoBehaviour
                     upgradeInfos[upgradeInfos.Count - 1].RequiredUpgrade = null;
                 }
 
-                if (j < param)
+                if (j < ownedLevels)
                 {
                     upgradeInfos[index].Selected = false;
                     upgradeInfos[index].Confirmed = true;
