@@ -15,14 +15,14 @@ public class ExitScript : MonoBehaviour {
         {
             // Exits only when none of enabledChildren is active, so Escape closes nothing while a
             // sub-panel is open.
-            int smt = 0;
+            int activeChildren = 0;
             for (int i = 0; i < enabledChildren.Length; i++)
             {
                 if (enabledChildren[i].activeSelf == true)
-                    smt++;
+                    activeChildren++;
             }
 
-            if (smt == 0)
+            if (activeChildren == 0)
             {
                 GetComponent<ScreenSwitchTrigger>().ExitSignal();
             }
