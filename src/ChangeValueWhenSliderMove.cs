@@ -5,18 +5,18 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class ChangeValueWhenSliderMove : MonoBehaviour {
 
-    private UISlider uis;
+    private UISlider slider;
     public UILabel uil;
 
 
 	// Use this for initialization
 	void Start () {
-        uis = GetComponent<UISlider>();
+        slider = GetComponent<UISlider>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
         // Slider value 0..1 is shown as an integer percentage; 0.456 shows 45.
-        uil.text = ((int)(uis.sliderValue * 100)).ToString();
+        uil.text = ((int)(slider.sliderValue * 100)).ToString();
 	}
 }
