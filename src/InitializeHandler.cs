@@ -27,22 +27,22 @@ public class InitializeHandler : MonoBehaviour {
 	 {
 			if(target == null) target = gameObject;
 			
-			UIRelativeOffSet[] a = target.GetComponentsInChildren<UIRelativeOffSet>();
-			for( int i = 0; i < a.Length; ++i)
+			UIRelativeOffSet[] relativeOffsets = target.GetComponentsInChildren<UIRelativeOffSet>();
+			for( int i = 0; i < relativeOffsets.Length; ++i)
 			{
-				   a[i].uiCamera = _camera;
+				   relativeOffsets[i].uiCamera = _camera;
 			}
 
-		     UIRelativeOffSetChild[] b = target.GetComponentsInChildren<UIRelativeOffSetChild>();
-			for( int i = 0; i < b.Length; ++i)
+		     UIRelativeOffSetChild[] relativeOffsetChildren = target.GetComponentsInChildren<UIRelativeOffSetChild>();
+			for( int i = 0; i < relativeOffsetChildren.Length; ++i)
 			{
-				   b[i].uiCamera = _camera;
+				   relativeOffsetChildren[i].uiCamera = _camera;
 			}
 
-			UIStretch2[] d = target.GetComponentsInChildren<UIStretch2>();
-			for( int i = 0; i < d.Length; ++i)
+			UIStretch2[] stretches = target.GetComponentsInChildren<UIStretch2>();
+			for( int i = 0; i < stretches.Length; ++i)
 			{
-				   d[i].uiCamera = _camera;
+				   stretches[i].uiCamera = _camera;
 			}
 	 }
 	 
@@ -127,18 +127,18 @@ public class InitializeHandler : MonoBehaviour {
 	 /// group; group 0 is left as measured.
 	 /// </summary>
 	 private void UIFitLabel_Initialize() {
-     UIFitLabel[] myArray = target.GetComponentsInChildren<UIFitLabel>();
-     for (int i = 0; i != myArray.Length; i++)//alle UIFitLabels
+     UIFitLabel[] fitLabels = target.GetComponentsInChildren<UIFitLabel>();
+     for (int i = 0; i != fitLabels.Length; i++)//alle UIFitLabels
      {
-         myArray[i].SetRelativeSizeFromLabel();
+         fitLabels[i].SetRelativeSizeFromLabel();
      }
      System.Collections.Generic.List<System.Collections.Generic.List<UIFitLabel> > groups=new System.Collections.Generic.List<System.Collections.Generic.List<UIFitLabel>>();//gruppiert nach groupNumber
      int highestGroupNumber = 0;
-     for (int i = 0; i != myArray.Length; i++)//höchste GroupNumber
+     for (int i = 0; i != fitLabels.Length; i++)//höchste GroupNumber
      {
-         if (myArray[i].groupNumber > highestGroupNumber)
+         if (fitLabels[i].groupNumber > highestGroupNumber)
          {
-             highestGroupNumber = myArray[i].groupNumber;
+             highestGroupNumber = fitLabels[i].groupNumber;
          }
      }
      // Creates highestGroupNumber + 1 lists; group n goes into list n - 1, so the last list stays
@@ -148,12 +148,12 @@ public class InitializeHandler : MonoBehaviour {
          groups.Add(new System.Collections.Generic.List<UIFitLabel>());
      }
 
-     for (int i = 0; i != myArray.Length; i++)//sortiere nach goups
+     for (int i = 0; i != fitLabels.Length; i++)//sortiere nach goups
      {
-         if (myArray[i].groupNumber > 0)
+         if (fitLabels[i].groupNumber > 0)
          {
-             int index = myArray[i].groupNumber - 1;
-             groups[index].Add(myArray[i]);
+             int index = fitLabels[i].groupNumber - 1;
+             groups[index].Add(fitLabels[i]);
          }
      }
      for (int i = highestGroupNumber; i >= 0; i--)
@@ -179,9 +179,9 @@ public class InitializeHandler : MonoBehaviour {
              groups[i][j].relative_size = biggest;
          }
      }
-     for (int i = 0; i != myArray.Length; i++)//neuer relativeSize, jetzt gleich wie parent
+     for (int i = 0; i != fitLabels.Length; i++)//neuer relativeSize, jetzt gleich wie parent
      {
-         myArray[i].Initalize();
+         fitLabels[i].Initalize();
      }
 	 }
 	 
