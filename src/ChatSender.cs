@@ -45,9 +45,9 @@ public class ChatSender : Photon.MonoBehaviour {
 		/// when no object of that name exists.
 		/// </summary>
 		void Awake(){
-			GameObject C = GameObject.Find("ChatSystem");
-			if (C != null) {
-				transform.parent = C.transform;
+			GameObject chatSystem = GameObject.Find("ChatSystem");
+			if (chatSystem != null) {
+				transform.parent = chatSystem.transform;
 				transform.position = Vector3.zero;
 			}
 			transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
