@@ -10,7 +10,7 @@ public class ChatSwitchHandler : MonoBehaviour{
 	public float					width;
 	public Transform				mTrans;
 	public SpringPanel				spanel;
-	private bool					update = false;
+	private bool					readState = false;
 
 	public ChatSender				chatSender;
 	public GameObject				chat;
@@ -25,7 +25,7 @@ public class ChatSwitchHandler : MonoBehaviour{
 	/// <summary>
 	/// Called after a ChatSender attaches so the next settled position is read again.
 	/// </summary>
-	public void CheckState() { if (spanel == null) { spanel = iconsTrans.GetComponent<SpringPanel>(); update = true; } }
+	public void CheckState() { if (spanel == null) { spanel = iconsTrans.GetComponent<SpringPanel>(); readState = true; } }
 	public void SetDeathMatch() {}
 
 
@@ -57,13 +57,13 @@ public class ChatSwitchHandler : MonoBehaviour{
 	/// On the first frame the panel springs back to zero, which forces the initial state to be
 	/// read.
 	/// </summary>
-	void Update() { if (initPosition) {spanel.enabled = false; spanel.target = Vector3.zero; spanel.enabled = true; initPosition = false; update = true;} else {
+	void Update() { if (initPosition) {spanel.enabled = false; spanel.target = Vector3.zero; spanel.enabled = true; initPosition = false; readState = true;} else {
 		// Input and position are ignored while the spring is still moving.
-		if (update) { if (spanel.enabled == true) {return;} 
+		if (readState) { if (spanel.enabled == true) {return;} 
 			if (Input.GetKeyDown(KeyCode.R)) {chat.SetActive(false);} 
 			else if (Input.GetKeyDown (KeyCode.Y)) {chat.SetActive(true); chatSender.ChangeToGlobalChat(); UIinput.Selected(true); chatInput.selectChatArea = true;}
 			else if (Input.GetKeyDown(KeyCode.T)) {chat.SetActive(true); chatSender.ChangeToTeamChat(); UIinput.Selected(true); chatInput.selectChatArea = true;}
-			if (update && spanel != null) { if (spanel.enabled == false) {
+			if (readState && spanel != null) { if (spanel.enabled == false) {
 					int state = -1;
 					bool sameState = false;
 					// Each state i covers the x range between -width-2iw and width-2iw; with width
@@ -101,6 +101,6 @@ public class ChatSwitchHandler : MonoBehaviour{
 
 					// Clearing spanel makes CheckState fetch it again before the next position
 					// check.
-					update = false; spanel = null;
+					readState = false; spanel = null;
 			} } } } }
 }
