@@ -58,20 +58,20 @@ public class OrganizeTiers : MonoBehaviour
 		// index keeps its last value when nothing matches. Names here already passed the filter
 		// above, so a match always exists.
 		int index = -1;
-		int lvl = -1;
-		string iName = string.Empty;
+		int tierIndex = -1;
+		string tankName = string.Empty;
 		for (int j = 0; j < tanks.Count; j++)
 		{
-			iName = tanks[j].gameObject.name;
-			if (iName == gameObject.name)
+			tankName = tanks[j].gameObject.name;
+			if (tankName == gameObject.name)
 				continue;
 			
-			lvl = int.Parse(iName.Substring(1, 1).ToString());
-			lvl = lvl-1;
-			iName = iName.Remove(0,3);
+			tierIndex = int.Parse(tankName.Substring(1, 1).ToString());
+			tierIndex = tierIndex-1;
+			tankName = tankName.Remove(0,3);
 			for (int i = 0; i < tierNames.Count; i++)
 			{
-				if (iName == tierNames[i])
+				if (tankName == tierNames[i])
 				{
 					index = i;
 					break;
@@ -79,7 +79,7 @@ public class OrganizeTiers : MonoBehaviour
 			}
 			// Each category list must already hold at least as many slots as the highest tier.
 			// Tier 5 needs index 4.
-			tiers[index][lvl] = tanks[j].transform;
+			tiers[index][tierIndex] = tanks[j].transform;
 		}
 
 		float defaultOffset = CellWidth;
@@ -89,10 +89,10 @@ public class OrganizeTiers : MonoBehaviour
 		{
 			for (int j = 0; j < tiers[i].Count; j++)
 			{
-				iName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
+				tankName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
 				// A tank goes in exactly one of the two passes: either it is unlocked or for sale,
 				// or it is locked and not for sale.
-				if (!lockingManager.lockInfos[iName].locked || lockingManager.lockInfos[iName].buy)
+				if (!lockingManager.lockInfos[tankName].locked || lockingManager.lockInfos[tankName].buy)
 				{					
 					newOrder.Add(tiers[i][j]);
 				}
@@ -103,8 +103,8 @@ public class OrganizeTiers : MonoBehaviour
 		{
 			for (int j = 0; j < tiers[i].Count; j++)
 			{
-				iName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
-				if (lockingManager.lockInfos[iName].locked && !lockingManager.lockInfos[iName].buy)
+				tankName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
+				if (lockingManager.lockInfos[tankName].locked && !lockingManager.lockInfos[tankName].buy)
 				{
 					newOrder.Add(tiers[i][j]);
 				}
@@ -154,26 +154,26 @@ public class OrganizeTiers : MonoBehaviour
 		tiers[3] = tier4;		
 		
 		int index = -1;
-		int lvl = -1;
-		string iName = string.Empty;
+		int tierIndex = -1;
+		string tankName = string.Empty;
 		for (int j = 0; j < tanks.Count; j++)
 		{
-			iName = tanks[j].gameObject.name;
-			if (iName == gameObject.name)
+			tankName = tanks[j].gameObject.name;
+			if (tankName == gameObject.name)
 				continue;
 			
-			lvl = int.Parse(iName.Substring(1, 1).ToString());
-			lvl = lvl-1;
-			iName = iName.Remove(0,3);
+			tierIndex = int.Parse(tankName.Substring(1, 1).ToString());
+			tierIndex = tierIndex-1;
+			tankName = tankName.Remove(0,3);
 			for (int i = 0; i < tierNames.Count; i++)
 			{
-				if (iName == tierNames[i])
+				if (tankName == tierNames[i])
 				{
 					index = i;
 					break;
 				}
 			}
-			tiers[index][lvl] = tanks[j].transform;
+			tiers[index][tierIndex] = tanks[j].transform;
 		}		
 
 		float defaultOffset = CellWidth;
@@ -183,8 +183,8 @@ public class OrganizeTiers : MonoBehaviour
 		{
 			for (int j = 0; j < tiers[i].Count; j++)
 			{
-				iName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
-				if (!lockingManager.lockInfos[iName].locked || lockingManager.lockInfos[iName].buy)
+				tankName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
+				if (!lockingManager.lockInfos[tankName].locked || lockingManager.lockInfos[tankName].buy)
 				{					
 					newOrder.Add(tiers[i][j]);
 				}
@@ -195,8 +195,8 @@ public class OrganizeTiers : MonoBehaviour
 		{
 			for (int j = 0; j < tiers[i].Count; j++)
 			{
-				iName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
-				if (lockingManager.lockInfos[iName].locked && !lockingManager.lockInfos[iName].buy)
+				tankName = tiers[i][j].gameObject.name.Replace("(Clone)", string.Empty);
+				if (lockingManager.lockInfos[tankName].locked && !lockingManager.lockInfos[tankName].buy)
 				{					
 					newOrder.Add(tiers[i][j]);
 				}
