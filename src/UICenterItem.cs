@@ -157,16 +157,16 @@ public class UICenterItem : MonoBehaviour {
 			arrowClick = false;
 			return;
 		}
-		float tempX = mTrans.localPosition.x;
-		tempX -= startX;
-		tempX = -tempX;
+		float offsetX = mTrans.localPosition.x;
+		offsetX -= startX;
+		offsetX = -offsetX;
 		// Half-width margins make the boundary the middle between items; with sizeX 200, offset
 		// 250 gives index 1.
 		float halfSizeX = sizeX / 2.0f;
 		
 		for (int i = 0; i < itemCount; i++)
 		{
-			if (tempX < 0.0f) {
+			if (offsetX < 0.0f) {
 				index = 0;
 				if (!getStartX) {
 					update = true;
@@ -175,7 +175,7 @@ public class UICenterItem : MonoBehaviour {
 			}
 			
 			// Past the last item clamps to itemCount, the same upper limit MoveRight allows.
-			if (tempX > itemCount * sizeX - halfSizeX) {
+			if (offsetX > itemCount * sizeX - halfSizeX) {
 				index = itemCount;
 				if (!getStartX) {
 					update = true;
@@ -183,7 +183,7 @@ public class UICenterItem : MonoBehaviour {
 				break;
 			}
 			
-			if (tempX < i * sizeX + halfSizeX) {
+			if (offsetX < i * sizeX + halfSizeX) {
 				index = i;
 				break;
 			}
