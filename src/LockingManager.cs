@@ -94,9 +94,9 @@ public class LockingManager : MonoBehaviour
 			t_lockInfos[i].FindBuyInfo();
 			// Keys leave out "(Clone)" so that instantiated copies match the names in the tables
 			// above.
-			string _name = t_lockInfos[i].gameObject.name.Replace("(Clone)", string.Empty);
+			string tankName = t_lockInfos[i].gameObject.name.Replace("(Clone)", string.Empty);
 
-			lockInfos.Add(_name, t_lockInfos[i]);
+			lockInfos.Add(tankName, t_lockInfos[i]);
 		}
 	}
 	
