@@ -13,16 +13,16 @@ public class InitCheckBoxValFromPrefs : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		bool state = false;
+		bool isMobile = false;
 		#if UNITY_ANDROID || UNITY_IPHONE
-		state = true;
+		isMobile = true;
 		#endif
 		
 		parentObject = gameObject;
 		
 		if(parentObject.name == "MovementStyle")
 		{
-			parentObject.GetComponent<UICheckbox>().isChecked = (PlayerPrefs.GetInt(playerPrefName, state ? 1 : 0) == 0) ? false : true;
+			parentObject.GetComponent<UICheckbox>().isChecked = (PlayerPrefs.GetInt(playerPrefName, isMobile ? 1 : 0) == 0) ? false : true;
 		}
 		else
 		{
