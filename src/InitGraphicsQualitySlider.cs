@@ -17,15 +17,15 @@ public class InitGraphicsQualitySlider : MonoBehaviour
 		if (label != null)
 		{
 			// Level 0 is shown as "1", so the label reads 1 to 5.
-			int val = Mathf.CeilToInt(parentSlider.sliderValue * 5);
+			int level = Mathf.CeilToInt(parentSlider.sliderValue * 5);
 			
-			if (val == 0) 
+			if (level == 0) 
 			{
 				label.text = "1";
 			}
 			else
 			{
-				label.text = val.ToString();
+				label.text = level.ToString();
 			}
 		}
 
