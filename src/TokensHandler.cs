@@ -22,7 +22,7 @@ public class TokensHandler : MonoBehaviour
 		upgradeCount += _upgradeIncrement;
 
 		// if the tank is completely upgraded
-		if (upgradeCount == 25)
+		if (upgradeCount == maxUpgrades)
 		{
 			infoLabel.text = "Your Tank Is\nFully\nUpgraded";
 			infoLabel.gameObject.GetComponent<UIFitLabel>().SetRelativeSizeFromLabel();
