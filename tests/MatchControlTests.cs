@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// The single-player match controls (issue 5, jobs 3 to 8): driving and shooting the player's tank
+/// The single-player match controls: driving and shooting the player's tank
 /// with desktop input, the pause menu's score rows, HUD layout editing, spectating, the radar, and
 /// the terrain and effect scripts. Each match starts from the main menu as a player starts it:
 /// garage, T-70, Play, the mode, Start.
@@ -84,7 +84,7 @@ public class MatchControlTests
 	// ---- one test a job ----
 
 	[Fact]
-	public void Job3_WsDriveAdTurnTheMouseAimsMouse0FiresAndCCyclesCameras ()
+	public void WsDriveAdTurnTheMouseAimsMouse0FiresAndCCyclesCameras ()
 	{
 		StartMatch ("TeamBattle");
 		Player p = Bs._Player;
@@ -111,7 +111,7 @@ public class MatchControlTests
 	}
 
 	[Fact]
-	public void Job4_TabOpensAndClosesThePauseMenuWithNameKillsAndDeathsRows ()
+	public void TabOpensAndClosesThePauseMenuWithNameKillsAndDeathsRows ()
 	{
 		Game game = StartMatch ("TeamBattle");
 		Shared mate = Mate (game);
@@ -129,7 +129,7 @@ public class MatchControlTests
 	}
 
 	[Fact]
-	public void Job5_EditModeNAndMScaleTheButtonConfirmSavesItAndTheNextMatchPutsItThere ()
+	public void EditModeNAndMScaleTheButtonConfirmSavesItAndTheNextMatchPutsItThere ()
 	{
 		StartMatch ("TeamBattle");
 		Run ("press Tab", "click EditHUD");
@@ -162,7 +162,7 @@ public class MatchControlTests
 	}
 
 	[Fact]
-	public void Job6_WhileDeadMouse0WatchesEachLivingTeammateThenTheOverview ()
+	public void WhileDeadMouse0WatchesEachLivingTeammateThenTheOverview ()
 	{
 		Game game = StartMatch ("TeamBattle");
 		Player p = Bs._Player;
@@ -194,7 +194,7 @@ public class MatchControlTests
 	}
 
 	[Fact]
-	public void Job7_RadarMarksEachTankAroundThePlayerInTeamColoursAndFadesTheDead ()
+	public void RadarMarksEachTankAroundThePlayerInTeamColoursAndFadesTheDead ()
 	{
 		Game game = StartMatch ("TeamBattle");
 		Radar radar = (Radar)Object.FindObjectOfType (typeof(Radar));
@@ -231,7 +231,7 @@ public class MatchControlTests
 	}
 
 	[Fact]
-	public void Job8_BumDigsAndPaintsEffectsAndPopUpsRemoveThemselvesTracksStep ()
+	public void DigCraterDigsAndPaintsEffectsAndPopUpsRemoveThemselvesTracksStep ()
 	{
 		StartMatch ("TeamBattle");
 		LevelEditor editor = (LevelEditor)Object.FindObjectOfType (typeof(LevelEditor));

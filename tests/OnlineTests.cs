@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Online play (issue 7) through the example's scenes with --online: the garage and upgrades against
+/// Online play through the example's scenes with --online: the garage and upgrades against
 /// the game-server stand-in, the lobby and a match in the Photon stand-in's room, and the chat.
 /// Each test signs in a new user (the server keeps its users while the tests run).
 public class OnlineTests : IDisposable
@@ -413,7 +413,7 @@ public class OnlineTests : IDisposable
 		Assert.Null (Find<ChatSender> ());
 	}
 
-	// ---- the garage after the locker and the upgrades (issue 12)
+	// ---- the garage after the locker and the upgrades
 
 	[Fact]
 	public void TheGarageIconCountsAConfirmedUpgrade ()
