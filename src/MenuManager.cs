@@ -171,7 +171,7 @@ public class MenuManager : MonoBehaviour
 					{
 						if (tweenList[l].gameObject.CompareTag("screen"))
 						{
-							if(tweenList[l].tweenGroup == (int)Transition.IN) //IN
+							if(tweenList[l].tweenGroup == (int)Transition.IN)
 							{
 								foreach(InitializeHandler h in startScreen.GetComponentsInChildren<InitializeHandler>())
 								{
@@ -180,7 +180,7 @@ public class MenuManager : MonoBehaviour
 								tweenList[l].Reset();
 								tweenList[l].Play(true);
 							}
-							else if (tweenList[l].tweenGroup == (int)Transition.OUT) //OUT
+							else if (tweenList[l].tweenGroup == (int)Transition.OUT)
 							{
 								tweenList[l].Reset();
 							}
@@ -251,7 +251,7 @@ public class MenuManager : MonoBehaviour
 				{
 					if (tweenList[i].gameObject.CompareTag("screen"))
 					{
-						if(tweenList[i].tweenGroup == (int)Transition.IN) //IN
+						if(tweenList[i].tweenGroup == (int)Transition.IN)
 						{
 							foreach(InitializeHandler h in enableScreen.GetComponentsInChildren<InitializeHandler>())
 							{
@@ -260,7 +260,7 @@ public class MenuManager : MonoBehaviour
 							tweenList[i].Reset();
 							tweenList[i].Play(true);
 						}
-						else if (tweenList[i].tweenGroup == (int)Transition.OUT) //OUT
+						else if (tweenList[i].tweenGroup == (int)Transition.OUT)
 						{
 							tweenList[i].Reset();
 						}
@@ -332,7 +332,7 @@ public class MenuManager : MonoBehaviour
 			{
 				if (tweenList[i].gameObject.CompareTag("screen"))
 				{
-					if(tweenList[i].tweenGroup == (int)Transition.IN) //IN
+					if(tweenList[i].tweenGroup == (int)Transition.IN)
 					{
 						foreach(InitializeHandler h in enableScreen.GetComponentsInChildren<InitializeHandler>())
 						{
@@ -341,7 +341,7 @@ public class MenuManager : MonoBehaviour
 						tweenList[i].Reset();
 						tweenList[i].Play(true);
 					}
-					else if (tweenList[i].tweenGroup == (int)Transition.OUT) //OUT
+					else if (tweenList[i].tweenGroup == (int)Transition.OUT)
 					{
 						tweenList[i].Reset();
 					}
@@ -367,7 +367,7 @@ public class MenuManager : MonoBehaviour
 				{
 					if (tweenList[i].gameObject.CompareTag("page"))
 					{
-						if(tweenList[i].tweenGroup == (int)Transition.IN) //IN
+						if(tweenList[i].tweenGroup == (int)Transition.IN)
 						{
 							foreach(InitializeHandler h in enableScreen.GetComponentsInChildren<InitializeHandler>())
 							{
@@ -422,12 +422,12 @@ public class MenuManager : MonoBehaviour
 				{
 					if (tweenList[i].gameObject.CompareTag("page"))
 					{
-						if(tweenList[i].tweenGroup == (int)Transition.IN) //IN
+						if(tweenList[i].tweenGroup == (int)Transition.IN)
 						{
 							tweenList[i].Reset();
 							tweenList[i].Play(true);
 						}
-						else if (tweenList[i].tweenGroup == (int)Transition.OUT) //OUT
+						else if (tweenList[i].tweenGroup == (int)Transition.OUT)
 						{
 							tweenList[i].Reset();
 						}
